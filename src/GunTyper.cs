@@ -1,0 +1,12 @@
+using System;
+
+[Serializable]
+public enum GunTyper
+{
+    Pistol,
+    Auto,
+    Sniper,
+    Hagle,
+    Melee,
+    Rocket
+}

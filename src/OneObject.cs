@@ -1,0 +1,148 @@
+using System;
+using System.Collections;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+public class Item
+{
+	public string type;
+	public int effect;
+	public bool stackAble;
+	public int stacks;
+	public int money;
+	public Texture2D texture;
+	public string name;
+	public GameObject gameObject;
+	public GameObject prefab;
+	public string tekst;
+	public string note;
+}
+
+[Serializable]
+public class OneObject : MonoBehaviour
+{
+	public bool sleeping;
+	public Item fakeItem;
+	private Transform gameCharacter;
+	public GUISkin skin;
+	public Inventory inventory;
+
+	public virtual void Start()
+	{
+		fakeItem.gameObject = ((Component)this).gameObject;
+		if (fakeItem.type == "Primary" || fakeItem.type == "Secondary")
+		{
+			object damage = UnityRuntimeServices.GetProperty(((Component)this).GetComponent("OneWeapon"), "damage");
+			fakeItem.effect = (int)RuntimeServices.Coerce(damage, typeof(int));
+		}
+		gameCharacter = GameObject.FindGameObjectWithTag("Player").transform;
+		inventory = (Inventory)(object)((Component)gameCharacter).GetComponent(typeof(Inventory));
+		if (fakeItem.type != "Money")
+		{
+			fakeItem.prefab = (GameObject)Resources.Load(RuntimeServices.op_Addition("Prefabs/", fakeItem.name));
+		}
+		else if (fakeItem.type == "Money")
+		{
+			fakeItem.tekst = RuntimeServices.op_Addition("Gold: ", (object)fakeItem.money);
+		}
+		inventory = (Inventory)(object)((Component)gameCharacter).GetComponent(typeof(Inventory));
+	}
+
+	public virtual void FindInfo()
+	{
+		if (!sleeping)
+		{
+			if (fakeItem.type == "Building Material" && (UnityEngine.Object)((Component)this).rigidbody == (UnityEngine.Object)null)
+			{
+				CameraFindObjects.tekst = string.Empty;
+			}
+			else
+			{
+				CameraFindObjects.tekst = fakeItem.tekst;
+			}
+		}
+	}
+
+	public virtual void DoSomething()
+	{
+		if (!sleeping)
+		{
+			if (!RuntimeServices.EqualityOperator(Inventory.buildingMaterial, null))
+			{
+				if (Inventory.buildingMaterial.name != fakeItem.name)
+				{
+					inventory.AddItem(fakeItem);
+				}
+				else
+				{
+					print(fakeItem.stacks);
+					Inventory.buildingMaterial.stacks += fakeItem.stacks;
+				}
+			}
+			else
+			{
+				inventory.AddItem(fakeItem);
+			}
+			if (fakeItem.type == "Building Cube" && (UnityEngine.Object)((Rigidbody)((Component)this).GetComponent(typeof(Rigidbody))) == (UnityEngine.Object)null && (UnityEngine.Object)((Component)this).transform.parent != (UnityEngine.Object)null)
+			{
+				StartCoroutine_Auto(BlockRedo());
+			}
+			else
+			{
+				UnityEngine.Object.Destroy(fakeItem.gameObject);
+			}
+		}
+	}
+
+	public virtual IEnumerator BlockRedo()
+	{
+		yield return new WaitForSeconds(180);
+		Transform blockTransform = ((Component)this).transform.parent;
+		Transform parentTransform = blockTransform.parent;
+		UnityEngine.Object.Destroy(blockTransform.gameObject);
+		if (parentTransform.GetComponentsInChildren(typeof(BuildingCube), true).Length != 0)
+		{
+			yield break;
+		}
+		if (parentTransform.GetComponentInChildren(typeof(Building)) != null)
+		{
+			yield return new WaitForSeconds(30);
+		}
+		UnityEngine.Object.Destroy(parentTransform.gameObject);
+	}
+
+	public virtual void AddWeapon()
+	{
+		inventory.StartCoroutine_Auto(inventory.AddWeapon(fakeItem));
+		UnityEngine.Object.Destroy(fakeItem.gameObject);
+	}
+
+	public virtual void AddSecondaryWeapon()
+	{
+		inventory.StartCoroutine_Auto(inventory.AddWeaponSecondary(fakeItem));
+		UnityEngine.Object.Destroy(fakeItem.gameObject);
+	}
+
+	public virtual void AddMeleeWeapon()
+	{
+		inventory.StartCoroutine_Auto(inventory.AddWeaponKnife(fakeItem));
+		UnityEngine.Object.Destroy(fakeItem.gameObject);
+	}
+
+	public virtual void AddShop()
+	{
+		UnityRuntimeServices.Invoke(((Component)gameCharacter).GetComponent("Shopping"), "AddItem", new object[1] { fakeItem }, typeof(MonoBehaviour));
+		UnityEngine.Object.Destroy(fakeItem.gameObject);
+	}
+
+	public virtual string Name()
+	{
+		return fakeItem.name;
+	}
+
+	public virtual void Main()
+	{
+	}
+}

@@ -1,0 +1,10 @@
+using System;
+
+[Serializable]
+public enum Page
+{
+    None,
+    Main,
+    Options,
+    Credits
+}

@@ -1,0 +1,10 @@
+using System;
+
+[Serializable]
+public enum WeaponTyper
+{
+    Weapon1,
+    Weapon2,
+    Knife,
+    BuildingMaterial
+}
