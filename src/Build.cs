@@ -70,7 +70,7 @@ public class Build : MonoBehaviour
 	
 	public virtual IEnumerator AddCube ()
 	{
-		Item item = ScriptableObject.CreateInstance(typeof(Item)) as Item;
+		Item item = new Item();
 		GameObject cubePlace;
 		RaycastHit hit;
 		cubePlace = (UnityEngine.Object.Instantiate(Resources.Load("Cube")) as GameObject);
@@ -105,7 +105,7 @@ public class Build : MonoBehaviour
 				// With no building material entry, this object's fakeItem becomes a one-stack
 				// entry and is added to the inventory list.
 				item = (GetComponent(typeof(OneObject)) as OneObject).fakeItem;
-				item.icon = (Resources.Load("BuildingCube") as Texture2D);
+				item.texture = (Resources.Load("BuildingCube") as Texture2D);
 				item.name = "Building Material";
 				item.stacks = 1;
 				item.type = "Building Material";

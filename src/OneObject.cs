@@ -18,6 +18,9 @@ public class Item
 	public GameObject prefab;
 	public string tekst;
 	public string note;
+	public int amount;
+	public Vector3 pos;
+	public int digit;
 }
 
 [Serializable]

@@ -13,6 +13,8 @@ public class Talk : MonoBehaviour
 	public static UnityScript.Lang.Array tekst = new UnityScript.Lang.Array();
 	[System.NonSerialized]
 	public static UnityScript.Lang.Array tekst2 = new UnityScript.Lang.Array();
+	[System.NonSerialized]
+	public static bool showChat;
 	public GameObject origin;
 	private int offset;
 	private dynamic Player;
@@ -119,13 +121,13 @@ public class Talk : MonoBehaviour
 								if (Player.quests[k].mainQuest)
 								{
 									Object mesh = Object.Instantiate(Resources.Load("Prefabs/Boat"), GameObject.Find("BoatSpawn").transform.position, GameObject.Find("BoatSpawn").transform.rotation);
-									Player.QuestFinish(entry.quest.questName);
+									Player.StartCoroutine_Auto(Player.QuestFinish(entry.quest.questName));
 									StartCoroutine_Auto(Ready());
 								}
 								else if (Player.quests[k].howMany == 0)
 								{
 									print ("?");
-									Player.QuestFinish(entry.quest.questName);
+									Player.StartCoroutine_Auto(Player.QuestFinish(entry.quest.questName));
 									StartCoroutine_Auto(Ready());
 									return;
 								}
@@ -142,7 +144,7 @@ public class Talk : MonoBehaviour
 											{
 												((System.Collections.CollectionBase)Inventory.InvItems).RemoveAt(l);
 											}
-											Player.QuestFinish(entry.quest.questName);
+											Player.StartCoroutine_Auto(Player.QuestFinish(entry.quest.questName));
 											StartCoroutine_Auto(Ready());
 										}
 									}
