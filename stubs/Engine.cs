@@ -203,13 +203,15 @@ namespace UnityEngine
 				object y = top.Current;
 				if (y is IEnumerator nested) { co.stack.Push(nested); continue; }
 				co.waitingFor = y;
+				co.frame = Time.frameCount;
 				if (y is WaitForSeconds w) co.until = Time.time + w.seconds;
 				return;
 			}
 			co.done = true;
 		}
 
-		static bool Ready(Coroutine co) => co.waitingFor switch
+		// What a coroutine yields is never over in the frame it yielded.
+		static bool Ready(Coroutine co) => co.frame < Time.frameCount && co.waitingFor switch
 		{
 			WaitForSeconds _ => Time.time >= co.until - 1e-5f,
 			Coroutine other => other.done,

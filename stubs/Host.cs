@@ -47,6 +47,7 @@ namespace UnityEngine
 			Input.axes.Clear();
 			Input.EndFrame();
 			GUI.drawn.Clear();
+			resourceCache.Clear();
 			PlayerPrefs.Reload();
 			Log.Clear();
 		}
@@ -91,7 +92,7 @@ namespace UnityEngine
 		// Everything the GUI drew in the last frame, and the GUITexts and GUITextures that show.
 		public static string Show()
 		{
-			var lines = Gui.Select(e => e.ToString()).ToList();
+			var lines = Gui.Where(e => e.text != "").Select(e => e.ToString()).ToList();
 			lines.AddRange(Texts.Where(t => t.text != "").Select(t => $"GUIText {t.name}: {t.text}"));
 			lines.AddRange(Textures.Select(t => $"GUITexture {t.name}: {(t.texture == null ? "" : t.texture.name)}"));
 			return string.Join(Environment.NewLine, lines);

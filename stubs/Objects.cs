@@ -216,6 +216,7 @@ namespace UnityEngine
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal object waitingFor;
 		internal float until;
+		internal int frame;
 		internal bool done;
 	}
 

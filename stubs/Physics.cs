@@ -50,7 +50,8 @@ namespace UnityEngine
 				if (tmin > tmax) return false;
 			}
 			dist = tmin;
-			return true;
+			// A ray that starts inside a collider does not hit it.
+			return tmin > 0;
 		}
 	}
 

@@ -13,7 +13,7 @@ public abstract class Game
 	protected Game()
 	{
 		Host.Echo = false;
-		Host.PrefsFile = Path.Combine(Path.GetTempPath(), "island-tests-prefs.json");
+		Host.PrefsFile = Path.Combine(Path.GetTempPath(), "island-tests-" + Environment.ProcessId + ".json");
 		File.Delete(Host.PrefsFile);
 		Host.Reset();
 		foreach (Type t in typeof(Inventory).Assembly.GetTypes().Where(t => t.TypeInitializer != null && !t.IsGenericTypeDefinition))
@@ -29,5 +29,24 @@ public abstract class Game
 		Host.Frames(1);
 	}
 
+	// Runs the example's commands, one a line; returns what they print.
+	protected static string Play(string script) =>
+		string.Concat(script.Split('\n', StringSplitOptions.RemoveEmptyEntries).Select(Commands.Run));
+
+	// From the Menu to the tutorial cave as a new player named Bob with all 25 skill points on health.
+	protected static void NewGame(string name = "Bob")
+	{
+		Load("Menu");
+		Play("click NewGame\ntype " + name + "\n" + string.Concat(Enumerable.Repeat("click >\n", 25)) + "click Start game\nframes 3");
+	}
+
+	// On from the cave to the island: the knife picked up and held, through the cave door.
+	protected static void ToMain()
+	{
+		NewGame();
+		Play("face Knife\ntap E\ntap I\nclick Knife\ntap I\nframes 30\nface Cave door\ntap E\nframes 60");
+	}
+
+	protected static GameObject Player => GameObject.FindWithTag("Player");
 	protected static T Find<T>() where T : Component => (T)UnityEngine.Object.FindObjectOfType(typeof(T));
 }

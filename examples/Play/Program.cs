@@ -51,12 +51,13 @@ where                                  print the player's position and the level
 			case "help": return Help;
 			case "press": Host.Press(Rest(w, 1)); Host.Frames(1); break;
 			case "release": Host.Release(Rest(w, 1)); Host.Frames(1); break;
-			case "tap": Host.Tap(Rest(w, 1)); break;
+			case "tap": Host.Tap(Rest(w, 1)); Host.Frames(2); break;
 			case "axis": Host.Axis(Rest(w, 1, 1), F(w[^1])); break;
 			case "pointer": Host.Pointer(F(w[1]), F(w[2])); Host.Frames(1); break;
 			case "click":
 			case "rclick":
 				if (!Host.Click(Rest(w, 1), w[0] == "rclick" ? 1 : 0)) return "nothing to click: " + Rest(w, 1) + "\n";
+				Host.Frames(2);
 				break;
 			case "type":
 				bool indexed = w.Length > 2 && int.TryParse(w[^1], out _);
