@@ -115,7 +115,7 @@ public class Build : MonoBehaviour
 				Inventory.buildingMaterial = item;
 				Inventory.InvItems.Add(item);
 				item.digit = -1;
-				StartCoroutine((GameObject.FindGameObjectWithTag("MainCam").GetComponent(typeof(Inventory)) as Inventory).UpdateItems());
+				StartCoroutine((GameObject.FindGameObjectWithTag("Player").GetComponent(typeof(Inventory)) as Inventory).UpdateItems());
 			}
 			else
 			{
@@ -124,7 +124,7 @@ public class Build : MonoBehaviour
 				Inventory.buildingMaterial.stacks -= 1;
 				if (Inventory.buildingMaterial.stacks < 1)
 				{
-					(GameObject.FindGameObjectWithTag("MainCam").GetComponent(typeof(Inventory)) as Inventory).RemoveItem(5);
+					(GameObject.FindGameObjectWithTag("Player").GetComponent(typeof(Inventory)) as Inventory).RemoveItem(5);
 					Inventory.buildingMaterial = null;
 				}
 			}

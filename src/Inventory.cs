@@ -383,7 +383,7 @@ public void InventoryWindow(int id) {
 
 public void SellManyItems(Item items, int number) {
 	money += items.money * number;
-	((Shopping)GetComponent("Shopping")).AddShopItem(items, number);
+	((Shopping)GetComponent("Shopping")).StartCoroutine(((Shopping)GetComponent("Shopping")).AddShopItem(items, number));
 	if(items.stackAble) {
 		if(items.stacks >= number + 1) {  
 	   		items.stacks -= number; 
@@ -498,6 +498,20 @@ if(!OneWeapon.start) {
 		}
 	}
 }
+}
+
+// The inventory window draws InvItems anew each GUI pass, so an item added from outside shows from the next frame.
+public IEnumerator UpdateItems() {
+	yield return null;
+}
+
+// Empties a Character window slot whose item is used up (5: the building material) without putting it back.
+public void RemoveItem(int slot) {
+	if(slot == 5) {
+		buildingMaterial = null;
+		Destroy((Object)CreateBM);
+		playerWeapons.StartCoroutine(playerWeapons.RemoveWeapon());
+	}
 }
 
 public IEnumerator AddShopItem(Item fakeItem, int number) {
