@@ -313,6 +313,33 @@ public class OneWeapon : UnityEngine.MonoBehaviour {
             UnityEngine.GUILayout.EndArea();
         }
     }
+    public virtual void Update() {
+        if (gameObject.active && !Pausee.PauseOn && !Inventory.InventoryOn && !ladetid) {
+            if ((GunType == GunTyper.Auto ? UnityEngine.Input.GetButton("Fire1") : UnityEngine.Input.GetButtonDown("Fire1")) && canShoot && UnityEngine.Time.time > nextFire) {
+                if (GunType == GunTyper.Melee) MeeleShoot();
+                else if (GunType == GunTyper.Rocket) RocketShoot();
+                else if (GunType != GunTyper.Hagle) Shoot();
+                else if (ammo <= 0 && clipCount > 0) StartCoroutine("Reload");
+                else if (ammo > 0) {
+                    // One shell for the whole spread; HagleShoot counts at most one hit against the count from before the shot.
+                    Inventory.bulletsShot++;
+                    ammo--;
+                    for (int si = 0; si < Inventory.InvItems.length; si++) if (((Item)Inventory.InvItems[si]).name == "Shotgun Shell" && ((Item)Inventory.InvItems[si]).stacks >= 1) {
+                        ((Item)Inventory.InvItems[si]).stacks--;
+                        if (((Item)Inventory.InvItems[si]).stacks == 0) Inventory.InvItems.RemoveAt(si);
+                    }
+                    int hitsBefore = Inventory.bulletsHit;
+                    for (int i = 0; i < hagleSkudd; i++) HagleShoot(hitsBefore);
+                    if (pumpe) Pumpe();
+                }
+            }
+            if (bytte) {
+                animation.Play(bytteAni);
+                canShoot = false;
+                bytte = false;
+            }
+        }
+    }
     public virtual void Pumpe() {
         animation.Play(pumpeAni);
     }

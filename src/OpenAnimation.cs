@@ -42,6 +42,19 @@ public class OpenAnimation : MonoBehaviour
 		}
 	}
 
+	public virtual void DoSomething()
+	{
+		bool hasKey = false;
+		for (int i = 0; i < Inventory.InvItems.length; i++)
+		{
+			hasKey |= RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(Inventory.InvItems[i], "name"), keyName);
+		}
+		if (!key || hasKey)
+		{
+			animation.Play(anim);
+		}
+	}
+
 	public virtual void Main()
 	{
 	}

@@ -27,7 +27,7 @@ public class PlayerDrown : MonoBehaviour
         {
             oksygenLevel -= Time.deltaTime * 5;
             if (oksygenLevel <= 0)
-                GetComponent<PlayerHealth>().Die();
+                GetComponent<PlayerHealth>().StartCoroutine(GetComponent<PlayerHealth>().Die());
         }
     }
 
