@@ -68,10 +68,13 @@ namespace UnityEngine
 				Debug.LogError("SendMessage " + method + " has no receiver!");
 		}
 
+		// Awake and Main run once the object is active (for an inactive one, when it first is, before its Start).
 		internal static void Awaken(Component c)
 		{
-			if (!(c is MonoBehaviour) || c.gameObject.asset) return;
+			if (!(c is MonoBehaviour b) || c.gameObject.asset || b.awoken) return;
 			if (deferredAwake != null) { deferredAwake.Add(c); return; }
+			if (!c.gameObject.activeInHierarchy) return;
+			b.awoken = true;
 			Call(c, "Awake");
 			Call(c, "Main");
 		}
@@ -162,7 +165,7 @@ namespace UnityEngine
 			}
 			copy.transform.position = position ?? src.transform.position;
 			copy.transform.rotation = rotation ?? src.transform.rotation;
-			foreach (var (_, to) in pairs) if (to.gameObject.activeInHierarchy) Awaken(to);
+			foreach (var (_, to) in pairs) Awaken(to);
 			return map[original] as Object;
 		}
 
@@ -235,7 +238,10 @@ namespace UnityEngine
 			{
 				any = false;
 				foreach (MonoBehaviour b in Live())
+				{
+					Awaken(b);
 					if (b.enabled && !b.started && !b.destroyed) { b.started = true; any = true; Call(b, "Start"); }
+				}
 			}
 			if (Time.deltaTime > 0) { Each("FixedUpdate"); PhysicsWorld.Step(Time.deltaTime); }
 			PhysicsWorld.Events();
@@ -286,6 +292,8 @@ namespace UnityEngine
 			{
 				var list = deferredAwake;
 				deferredAwake = outer;
+				list.RemoveAll(c => c.destroyed || !c.gameObject.activeInHierarchy);
+				foreach (MonoBehaviour c in list) c.awoken = true;
 				foreach (Component c in list) if (!c.destroyed) Call(c, "Awake");
 				foreach (Component c in list) if (!c.destroyed) Call(c, "Main");
 			}

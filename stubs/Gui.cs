@@ -74,6 +74,7 @@ namespace UnityEngine
 			window = lastLabel = null;
 			fieldCount = 0;
 			Event.current.button = clickButton;
+			Event.current.mousePosition = pointer;
 		}
 		internal static void EndFrame()
 		{

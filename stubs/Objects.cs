@@ -222,7 +222,7 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-		internal bool started;
+		internal bool started, awoken;
 		internal int guiDepth;
 		public bool useGUILayout = true;
 		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);

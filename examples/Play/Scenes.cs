@@ -9,7 +9,7 @@ public static partial class Scenes
 	public static void Register()
 	{
 		Items();
-		ItemsOfGoods(); ItemsOfPeople(); ItemsOfCombat(); ItemsOfWorld(); ItemsOfHud();
+		ItemsOfGoods(); ItemsOfPeople(); ItemsOfCombat(); ItemsOfWorld(); ItemsOfHud(); ItemsOfSave();
 		Host.Scene("Menu", Menu);
 		Host.Scene("Start", Start);
 		Host.Scene("Main", Main);
@@ -24,6 +24,9 @@ public static partial class Scenes
 	static partial void ItemsOfCombat();
 	static partial void ItemsOfWorld();
 	static partial void ItemsOfHud();
+	static partial void ItemsOfSave();
+	static partial void StartOfSave();
+	static partial void MainOfSave();
 	static partial void LevelsOfCombat();
 	static partial void LevelsOfWorld();
 	static partial void StartOfGoods();
@@ -81,7 +84,7 @@ public static partial class Scenes
 		GameObject door = Make.Obj("Cave door", new Vector3(0, 1.5f, -12), null, "Door");
 		door.Box(new Vector3(3, 3, 0.5f));
 		door.Add<TutorialEnter>(t => t.spawn = new Vector3(50, Ground + 1, 50));
-		StartOfGoods(); StartOfPeople(); StartOfCombat(); StartOfWorld(); StartOfHud();
+		StartOfGoods(); StartOfPeople(); StartOfCombat(); StartOfWorld(); StartOfHud(); StartOfSave();
 	}
 
 	// The island: terrain, time of day, sun, clouds and the enemy spawner.
@@ -100,7 +103,7 @@ public static partial class Scenes
 		destroyer.Box(new Vector3(1700, 200, 10), true);
 		destroyer.layer = 2;
 		destroyer.Add<CloudDestroyer>();
-		MainOfGoods(); MainOfPeople(); MainOfCombat(); MainOfWorld(); MainOfHud();
+		MainOfGoods(); MainOfPeople(); MainOfCombat(); MainOfWorld(); MainOfHud(); MainOfSave();
 	}
 
 	static float[,] Flat(int n, float h)
