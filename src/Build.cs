@@ -97,7 +97,6 @@ public class Build : MonoBehaviour
 			cubePlace.transform.position = temp - temp3;
 			// The collider is enabled only after the cube has its final position and rotation.
 			cubePlace.collider.enabled = true;
-			cubePlace.AddComponent(typeof(OneObject));
 			(cubePlace.GetComponent(typeof(OneObject)) as OneObject).sleeping = false;
 			
 			if (Inventory.buildingMaterial == null)
@@ -131,6 +130,7 @@ public class Build : MonoBehaviour
 		}
 		else
 		{
+			UnityEngine.Object.Destroy(cubePlace);
 			yield return null;
 		}
 	}

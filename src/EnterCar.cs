@@ -29,7 +29,7 @@ public class EnterCar : MonoBehaviour
 
     public void DeactivateCar()
     {
-        transform.parent.gameObject.BroadcastMessage("DeactivateCar");
+        transform.parent.gameObject.SendMessage("DeactivateCar");
         GetComponent<MouseLook>().enabled = true;
         GetComponent<FPSWalker>().enabled = true;
         GetComponent<CameraFindObjects>().enabled = true;

@@ -66,6 +66,7 @@ public class FramesPerSecond : MonoBehaviour
 		}
 		if (!Inventory.InventoryOn)
 		{
+			if (Time.deltaTime == 0f) return; // a paused frame has no rate (0 / 0)
 			timeleft -= Time.deltaTime;
 			// Each frame adds its timeScale-weighted rate, and the average of these is shown; 25
 			// frames of 0.02s at timeScale 1 show 50.00.

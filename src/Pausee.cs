@@ -529,6 +529,8 @@ public class Pausee : MonoBehaviour {
 		// Controls-tab values are applied here: X goes to the first MouseLook and Y to the second.
 		this.mouseLook.normalSX = this.sensitivityX;
 		this.mouseLook2.normalSY = this.sensitivityY;
+		this.mouseLook.sensitivityX = this.mouseLook.normalSX;
+		this.mouseLook2.sensitivityY = this.mouseLook2.normalSY;
 		UnityEngine.Screen.lockCursor = true;
 	}
 	/// <summary>

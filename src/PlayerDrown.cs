@@ -10,6 +10,7 @@ public class PlayerDrown : MonoBehaviour
     {
         drowning = false;
         oksygenLevel = 100;
+        UnderWater.underWater = false;
     }
 
     public void OnGUI()

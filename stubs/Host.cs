@@ -43,6 +43,10 @@ namespace UnityEngine
 			Engine.pendingLevel = null;
 			Time.time = Time.realtimeSinceStartup = 0;
 			Time.timeScale = 1;
+			Screen.SetResolution(1024, 768, false);
+			QualitySettings.currentLevel = QualityLevel.Good;
+			AudioListener.volume = 1;
+			Random.seed = 1;
 			Input.held.Clear();
 			Input.axes.Clear();
 			Input.EndFrame();
@@ -87,7 +91,7 @@ namespace UnityEngine
 		public static IEnumerable<GUITexture> Textures => Engine.objects.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<GUITexture>()).Where(t => t != null && t.enabled);
 		// Whether the GUI, a GUIText or a GUITexture shows the text.
 		public static bool Shows(string text) =>
-			Gui.Any(e => e.text.Contains(text)) || Texts.Any(t => t.text.Contains(text)) || Textures.Any(t => t.texture != null && t.texture.name == text);
+			Gui.Any(e => e.text.Contains(text)) || Texts.Any(t => t.text != null && t.text.Contains(text)) || Textures.Any(t => t.texture != null && t.texture.name == text);
 
 		// Everything the GUI drew in the last frame, and the GUITexts and GUITextures that show.
 		public static string Show()

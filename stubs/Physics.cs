@@ -93,17 +93,25 @@ namespace UnityEngine
 		{
 			normal = Vector3.up;
 			float step = 0.25f;
+			// The trees are part of the terrain's collider: upright boxes on the ground, 1 wide and 8 high by their scales.
+			bool Under(Vector3 p) => p.y <= terrain.SampleHeight(p) + transform.position.y || terrain.terrainData.treeInstances.Any(t =>
+			{
+				Vector3 foot = transform.position + Vector3.Scale(t.position, terrain.terrainData.size);
+				float ground = terrain.SampleHeight(foot) + transform.position.y;
+				return Math.Abs(p.x - foot.x) <= t.widthScale / 2 && Math.Abs(p.z - foot.z) <= t.widthScale / 2 && p.y >= ground && p.y <= ground + 8 * t.heightScale;
+			});
+			// Past this distance the ray is out of the terrain's bounds (an endless ray that misses it ends).
+			max = Math.Min(max, (ray.origin - bounds.center).magnitude + bounds.extents.magnitude);
 			for (dist = 0; dist <= max; dist += step)
 			{
 				Vector3 p = ray.GetPoint(dist);
-				if (terrain.Inside(p) && p.y <= terrain.SampleHeight(p) + transform.position.y)
+				if (terrain.Inside(p) && Under(p))
 				{
 					float lo = Math.Max(0, dist - step), hi = dist;
 					for (int i = 0; i < 20; i++)
 					{
 						float mid = (lo + hi) / 2;
-						Vector3 m = ray.GetPoint(mid);
-						if (m.y <= terrain.SampleHeight(m) + transform.position.y) hi = mid; else lo = mid;
+						if (Under(ray.GetPoint(mid))) hi = mid; else lo = mid;
 					}
 					dist = hi;
 					return true;
@@ -458,7 +466,8 @@ namespace UnityEngine
 				{
 					if (a == b || b.transform.IsChildOf(a.transform.root) || (b.isTrigger && a.isTrigger) || !a.bounds.Intersects(b.bounds)) continue;
 					if (a.isTrigger || b.isTrigger) now.Add(a.isTrigger ? (a, b) : (b, a));
-					else if (Body(a) != null && !Body(a).isKinematic && !(a is CharacterController) && !(b is CharacterController)) hitsNow.Add((a, b));
+					// One collision a pair, though both bodies move.
+					else if (Body(a) != null && !Body(a).isKinematic && !(a is CharacterController) && !(b is CharacterController) && !hitsNow.Contains((b, a))) hitsNow.Add((a, b));
 				}
 			foreach (var (trigger, other) in now.Where(p => !touching.Contains(p)).ToList())
 			{

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Reflection.Emit;
 using UnityEngine;
 using Xunit;
 
@@ -16,10 +17,17 @@ public abstract class Game
 		Host.PrefsFile = Path.Combine(Path.GetTempPath(), "island-tests-" + Environment.ProcessId + ".json");
 		File.Delete(Host.PrefsFile);
 		Host.Reset();
+		foreach (FieldInfo f in typeof(Inventory).Assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition).SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)))
+			if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+		// Reflection will not run a type initializer twice; a call from emitted code does.
 		foreach (Type t in typeof(Inventory).Assembly.GetTypes().Where(t => t.TypeInitializer != null && !t.IsGenericTypeDefinition))
-			t.TypeInitializer.Invoke(null, null);
-		foreach (FieldInfo f in typeof(Inventory).Assembly.GetTypes().SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)))
-			if (!f.IsLiteral && !f.IsInitOnly && f.DeclaringType.TypeInitializer == null) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+		{
+			var rerun = new DynamicMethod("cctor", null, Type.EmptyTypes, t.Module, true);
+			ILGenerator il = rerun.GetILGenerator();
+			il.Emit(OpCodes.Call, t.TypeInitializer);
+			il.Emit(OpCodes.Ret);
+			rerun.Invoke(null, null);
+		}
 		Scenes.Register();
 	}
 

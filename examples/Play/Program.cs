@@ -87,8 +87,10 @@ where                                  print the player's position and the level
 		from.y = 0;
 		if (from.magnitude < 0.01f) from = Vector3.back;
 		Vector3 stand = at + from.normalized * 2;
-		if (Terrain.activeTerrain != null) stand.y = Mathf.Max(at.y, Terrain.activeTerrain.SampleHeight(stand)) + 1.1f;
+		stand.y = (Terrain.activeTerrain != null ? Mathf.Max(at.y, Terrain.activeTerrain.SampleHeight(stand)) : at.y) + 1.1f;
 		player.transform.position = stand;
+		// Stands on what is under that spot, so the aim still holds once the player has landed.
+		if (Physics.Raycast(stand, Vector3.down, out RaycastHit floor, 20)) player.transform.position = floor.point + Vector3.up * 0.9f;
 		Transform cam = GameObject.FindWithTag("MainCam").transform;
 		Vector3 look = at - cam.position;
 		foreach (MouseLook m in player.GetComponentsInChildren<MouseLook>())

@@ -18,6 +18,7 @@ public static partial class Scenes
 		cam.Add<Camera>();
 		MouseLook look2 = cam.Add<MouseLook>(m => m.axes = MPRotationAxes.MouseY);
 		cam.Add<PlayerWeapons>();
+		cam.Add<GrenadeThrower>(g => { g.grenade = Make.Load("Prefabs/Grenade").rigidbody; g.speed = 6; });
 		Transform drop = Make.Obj("DropPoint", new Vector3(0, 0.5f, 1.5f), p.transform).transform;
 		Make.Obj("Minimap", new Vector3(0, 100, 0), p.transform, "Camera2").Add<Camera>(c => { c.orthographic = true; c.orthographicSize = 50; });
 		p.Add<Inventory>(i =>
@@ -78,7 +79,7 @@ public static partial class Scenes
 		Make.Prefab("Cloud", () =>
 		{
 			GameObject c = Make.Obj("Cloud", default, null, "Cloud");
-			c.Box(new Vector3(20, 5, 20));
+			c.Box(Vector3.one);
 			c.Add<Rigidbody>(r => r.useGravity = false);
 			return c;
 		});
