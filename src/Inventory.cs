@@ -866,6 +866,7 @@ public void Save(){
 			if(!PlayerPrefsX.SetStringArray("InventoryNames",names))
 				Debug.Log("Can't save name!");
 		}
+	else PlayerPrefs.DeleteKey("InventoryNames");
 		
 		
 		//----- ADD ITEM STACKS TO ARRAY AND SAVE -----

@@ -96,7 +96,7 @@ public class HighQualityImage : MonoBehaviour {
 		else if(EvenNumber(xHighTemp) && !EvenNumber(yCounter)) {
 			
 			colorLow = lowImage.GetPixel(xHighTemp / multiplier, yCounter / multiplier);
-			colorHigh = lowImage.GetPixel(xHighTemp / multiplier + 1, yCounter / multiplier);
+			colorHigh = lowImage.GetPixel(xHighTemp / multiplier, yCounter / multiplier + 1);
 			
 			nr = (Mathf.Max (colorLow.r,colorHigh.r)-Mathf.Min (colorLow.r,colorHigh.r))/2;
 			ng = (Mathf.Max (colorLow.g,colorHigh.g)-Mathf.Min (colorLow.g,colorHigh.g))/2;
@@ -112,7 +112,7 @@ public class HighQualityImage : MonoBehaviour {
 		else if(!EvenNumber(xHighTemp) && EvenNumber(yCounter)) {
 			
 			colorLow = lowImage.GetPixel(xHighTemp / multiplier, yCounter / multiplier);
-			colorHigh = lowImage.GetPixel(xHighTemp / multiplier, yCounter / multiplier + 1);
+			colorHigh = lowImage.GetPixel(xHighTemp / multiplier + 1, yCounter / multiplier);
 			
 
 			nr = (Mathf.Max (colorLow.r,colorHigh.r)-Mathf.Min (colorLow.r,colorHigh.r))/2;

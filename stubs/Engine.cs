@@ -86,8 +86,8 @@ namespace UnityEngine
 			t.IsClass && !t.IsArray && t != typeof(string) && t.IsSerializable && !typeof(Object).IsAssignableFrom(t)
 			&& t.Namespace?.StartsWith("System") != true && t.Namespace?.StartsWith("UnityScript") != true && t.GetConstructor(Type.EmptyTypes) != null;
 
-		// Unity serializes no field of type object nor of a scripting collection (UnityScript's Array, a Hashtable): a copy keeps its own.
-		static bool Unserialized(Type t) => t == typeof(object) || (!t.IsValueType && !t.IsArray && t != typeof(string) && !(t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+		// Unity serializes no script field of type object nor of a scripting collection (UnityScript's Array, a Hashtable): a copy keeps its own.
+		static bool Unserialized(FieldInfo f) => f.DeclaringType.Assembly != typeof(Engine).Assembly && f.FieldType is Type t && (t == typeof(object) || !t.IsValueType && !t.IsArray && t != typeof(string) && !(t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
 			&& (t.Namespace?.StartsWith("System") == true || t.Namespace?.StartsWith("UnityScript") == true || t.Namespace?.StartsWith("Boo") == true));
 
 		static IEnumerable<FieldInfo> Fields(Type t)
@@ -164,7 +164,7 @@ namespace UnityEngine
 			copy.name = src.name + "(Clone)";
 			foreach (var (from, to) in pairs)
 			{
-				foreach (FieldInfo f in Fields(from.GetType())) if (!Unserialized(f.FieldType)) f.SetValue(to, CopyValue(f.GetValue(from), map));
+				foreach (FieldInfo f in Fields(from.GetType())) if (!Unserialized(f)) f.SetValue(to, CopyValue(f.GetValue(from), map));
 				if (from is Behaviour b) ((Behaviour)to).enabled = b.enabled;
 			}
 			copy.transform.position = position ?? src.transform.position;
