@@ -80,6 +80,19 @@ public class CombatTests : Game
 	}
 
 	[Fact]
+	public void HeldFire1KeepsAnAutomaticFiringAtItsRateButAPistolFiresOncePerPress()
+	{
+		NewGame();
+		Play(Pick("Machine gun", "Pistol", "Bullet") + "tap I\nclick Machine gun\nclick Pistol\ntap I\nface Bear\nwait 2");
+		Assert.Equal("Machine gun", Held.gunName);
+		Play("press Fire1\nwait 0.45\nrelease Fire1");
+		Assert.InRange(Inventory.bulletsShot, 4, 5);
+		int shots = Inventory.bulletsShot;
+		Play("tap 2\nwait 2\npress Fire1\nwait 0.45\nrelease Fire1");
+		Assert.Equal(("Pistol", shots + 1), (Held.gunName, Inventory.bulletsShot));
+	}
+
+	[Fact]
 	public void EnemiesSpawnWakeAttackDieAndABossComesAgain()
 	{
 		ToMain();

@@ -62,6 +62,7 @@ public static partial class Scenes
 		});
 		System.Action<OneWeapon> gun(int max, float damage) => w => { w.maxammo = max; w.damage = damage; w.fakeBullet = Make.Load("Prefabs/FakeBullet").transform; w.bulletHole = Make.Load("Bullet hole"); };
 		Make.Prefab("Prefabs/Pistol", () => Weapon("Pistol", "Secondary", GunTyper.Pistol, gun(8, 20)));
+		Make.Prefab("Prefabs/Machine gun", () => Weapon("Machine gun", "Primary", GunTyper.Auto, w => { gun(30, 5)(w); w.fireRate = 0.1f; }));
 		Make.Prefab("Prefabs/Shotgun", () => Weapon("Shotgun", "Primary", GunTyper.Hagle, w => { gun(4, 10)(w); w.hagleSkudd = 6; w.pumpe = true; }));
 		Make.Prefab("Prefabs/Rocket Launcher", () => Weapon("Rocket Launcher", "Primary", GunTyper.Rocket, w => { gun(1, 0)(w); w.rocketPrefab = Make.Load("Rocket shell"); w.rocketSpeed = 1000; }));
 		Make.Prefab("Prefabs/Axe", () => Weapon("Axe", "Melee", GunTyper.Melee, w => w.damage = 30));
@@ -111,6 +112,7 @@ public static partial class Scenes
 		string[] items = { "Pistol", "Shotgun", "Bullet", "Shotgun Shell", "Rocket", "Grenade" };
 		int[] stacks = { 1, 1, 10, 8, 2, 2 };
 		for (int i = 0; i < items.Length; i++) Stack(Put(items[i], new Vector3(-10 + i % 2 * 2, 0.5f, -4 - i / 2 * 2)), stacks[i]);
+		Put("Machine gun", new Vector3(-12, 0.5f, -6));
 		// A big, tough sleeper to try the weapons on (no EnemyActivator in Start wakes it).
 		GameObject bear = Spawn("Wolf", new Vector3(8, 1.5f, -6));
 		bear.name = "Bear";
