@@ -312,7 +312,6 @@ namespace UnityEngine
 		public static float timeScale = 1;
 		public static int frameCount { get; internal set; }
 		public static float realtimeSinceStartup { get; internal set; }
-		public static float timeSinceLevelLoad => time;
 		internal static void BeginFrame()
 		{
 			deltaTime = fixedDeltaTime * timeScale;

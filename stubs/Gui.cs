@@ -5,14 +5,9 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public class GUIStyleState { public Color textColor = Color.white; public Texture2D background; }
-
 	public class GUIStyle
 	{
 		public string name = "";
-		public int fontSize;
-		public bool wordWrap;
-		public GUIStyleState normal = new GUIStyleState();
 		public GUIStyle() { }
 		public GUIStyle(string name) { this.name = name; }
 		public static implicit operator GUIStyle(string name) => new GUIStyle(name);
@@ -159,8 +154,6 @@ namespace UnityEngine
 			return scroll;
 		}
 		public static void EndScrollView() => Pop();
-		public static void BeginGroup(Rect r) => Push(new Vector2(r.x, r.y));
-		public static void EndGroup() => Pop();
 
 		// GUILayout stacks what it draws down its area.
 		internal static Rect Next(float height = 22)

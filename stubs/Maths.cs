@@ -73,11 +73,6 @@ namespace UnityEngine
 			normal.Normalize();
 			tangent = (tangent - Project(tangent, normal)).normalized;
 		}
-		public static Vector3 MoveTowards(Vector3 a, Vector3 b, float step)
-		{
-			Vector3 d = b - a;
-			return d.magnitude <= step ? b : a + d.normalized * step;
-		}
 	}
 
 	public struct Vector4
@@ -160,8 +155,6 @@ namespace UnityEngine
 		public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b) => new Matrix4x4 { m = b.m * a.m };
 		public Matrix4x4 inverse { get { Num.Matrix4x4.Invert(m, out var r); return new Matrix4x4 { m = r }; } }
 		public Vector3 MultiplyPoint(Vector3 p) => new Vector3(Num.Vector3.Transform(p.N, m));
-		public Vector3 MultiplyPoint3x4(Vector3 p) => MultiplyPoint(p);
-		public Vector3 MultiplyVector(Vector3 v) => new Vector3(Num.Vector3.TransformNormal(v.N, m));
 	}
 
 	public struct Color
@@ -170,13 +163,10 @@ namespace UnityEngine
 		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 		public Color(float r, float g, float b) : this(r, g, b, 1) { }
 		public static Color white => new Color(1, 1, 1);
-		public static Color black => new Color(0, 0, 0);
 		public static Color red => new Color(1, 0, 0);
 		public static Color green => new Color(0, 1, 0);
-		public static Color blue => new Color(0, 0, 1);
 		public static Color yellow => new Color(1, 0.92f, 0.016f);
 		public static Color gray => new Color(0.5f, 0.5f, 0.5f);
-		public static Color clear => new Color(0, 0, 0, 0);
 		public static Color Lerp(Color a, Color b, float t)
 		{
 			t = Mathf.Clamp01(t);
@@ -196,10 +186,6 @@ namespace UnityEngine
 	{
 		public float x, y, width, height;
 		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
-		public float xMin => x;
-		public float yMin => y;
-		public float xMax => x + width;
-		public float yMax => y + height;
 		public bool Contains(Vector2 p) => p.x >= x && p.x < x + width && p.y >= y && p.y < y + height;
 		public bool Contains(Vector3 p) => Contains((Vector2)p);
 		public override string ToString() => $"(x:{x:F0}, y:{y:F0}, width:{width:F0}, height:{height:F0})";
@@ -240,7 +226,6 @@ namespace UnityEngine
 		public static float Round(float f) => MathF.Round(f, MidpointRounding.ToEven);
 		public static int RoundToInt(float f) => (int)Round(f);
 		public static float Floor(float f) => MathF.Floor(f);
-		public static int FloorToInt(float f) => (int)MathF.Floor(f);
 		public static float Sqrt(float f) => MathF.Sqrt(f);
 		public static float Sin(float f) => MathF.Sin(f);
 		public static float Cos(float f) => MathF.Cos(f);
@@ -266,14 +251,5 @@ namespace UnityEngine
 		public static float value => (float)rng.NextDouble();
 		public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
 		public static float Range(float min, float max) => min + (max - min) * value;
-		public static Vector3 insideUnitSphere
-		{
-			get
-			{
-				Vector3 v;
-				do v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f)); while (v.sqrMagnitude > 1);
-				return v;
-			}
-		}
 	}
 }

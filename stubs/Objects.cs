@@ -14,14 +14,12 @@ namespace UnityEngine
 	public class AddComponentMenu : Attribute { public AddComponentMenu(string s) { } }
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 	public enum Space { World, Self }
-	public enum HideFlags { None }
 
 	public class Object
 	{
 		string _name = "";
 		internal bool destroyed;
 		public virtual string name { get => _name; set => _name = value; }
-		public HideFlags hideFlags;
 		static bool Dead(Object o) => (object)o == null || o.destroyed;
 		public static bool operator ==(Object a, Object b) => Dead(a) ? Dead(b) : !Dead(b) && ReferenceEquals(a, b);
 		public static bool operator !=(Object a, Object b) => !(a == b);
@@ -29,14 +27,12 @@ namespace UnityEngine
 		public override bool Equals(object o) => o is Object u ? this == u : o == null && Dead(this);
 		public override int GetHashCode() => base.GetHashCode();
 		public override string ToString() => name + " (" + GetType().Name + ")";
-		public int GetInstanceID() => base.GetHashCode();
 
 		public static void Destroy(Object obj) => Destroy(obj, 0);
 		public static void Destroy(Object obj, float t)
 		{
 			if (!Dead(obj)) Engine.destroys.Add((obj, Time.time + t));
 		}
-		public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
 		public static void DontDestroyOnLoad(Object obj)
 		{
 			GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
@@ -224,7 +220,6 @@ namespace UnityEngine
 	{
 		internal bool started, awoken;
 		internal int guiDepth;
-		public bool useGUILayout = true;
 		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
 		public Coroutine StartCoroutine_Auto(IEnumerator routine) => Engine.StartCoroutine(this, routine);
 		public Coroutine StartCoroutine(string methodName, object value = null)
@@ -233,13 +228,10 @@ namespace UnityEngine
 			object r = m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { Engine.Convert(value, m.GetParameters()[0].ParameterType) });
 			return r is IEnumerator e ? StartCoroutine(e) : null;
 		}
-		public void StopCoroutine(string methodName) => Engine.coroutines.RemoveAll(c => c.owner == this && c.stack.Last().GetType().Name.Contains("<" + methodName + ">"));
-		public void StopAllCoroutines() => Engine.coroutines.RemoveAll(c => c.owner == this);
 		public void Invoke(string methodName, float time) => Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, next = Time.time + time, rate = -1 });
 		public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, next = Time.time + time, rate = repeatRate });
 		public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.owner == this);
 		public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
-		public bool IsInvoking(string methodName) => Engine.invokes.Any(i => i.owner == this && i.method == methodName);
 		public static void print(object message) => Debug.Log(message);
 	}
 
@@ -278,7 +270,6 @@ namespace UnityEngine
 			Transform c = children.FirstOrDefault(t => t.name == parts[0] && !t.destroyed);
 			return c == null || parts.Length == 1 ? c : c.Find(parts[1]);
 		}
-		public void DetachChildren() { foreach (Transform c in children.ToList()) c.parent = null; }
 		public bool IsChildOf(Transform t) => this == t || (parentValue != null && parentValue.IsChildOf(t));
 
 		public Vector3 lossyScale => parentValue == null ? localScale : Vector3.Scale(parentValue.lossyScale, localScale);
@@ -324,12 +315,6 @@ namespace UnityEngine
 			Quaternion q = Quaternion.AngleAxis(angle, axis);
 			if (space == Space.Self) localRotation = localRotation * q;
 			else rotation = q * rotation;
-		}
-		public void RotateAround(Vector3 point, Vector3 axis, float angle)
-		{
-			Quaternion q = Quaternion.AngleAxis(angle, axis);
-			position = point + q * (position - point);
-			rotation = q * rotation;
 		}
 		public void LookAt(Vector3 target) { if (target != position) rotation = Quaternion.LookRotation(target - position); }
 		public void LookAt(Transform target) => LookAt(target.position);

@@ -187,7 +187,6 @@ namespace UnityEngine
 			collisionFlags = flags;
 			return flags;
 		}
-		public bool SimpleMove(Vector3 speed) => (Move((speed + Physics.gravity) * Time.deltaTime) & CollisionFlags.Below) != 0;
 	}
 
 	public class Rigidbody : Component
@@ -206,7 +205,6 @@ namespace UnityEngine
 			velocity += mode switch { ForceMode.Force => force * dt / mass, ForceMode.Acceleration => force * dt, ForceMode.Impulse => force / mass, _ => force };
 		}
 		public void AddForce(float x, float y, float z) => AddForce(new Vector3(x, y, z));
-		public void AddRelativeForce(Vector3 force, ForceMode mode = ForceMode.Force) => AddForce(transform.rotation * force, mode);
 		public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force)
 		{
 			if (isKinematic) return;
@@ -231,9 +229,7 @@ namespace UnityEngine
 			Collider c = GetComponentInChildren<Collider>();
 			return c != null ? c.ClosestPointOnBounds(p) : transform.position;
 		}
-		public void MovePosition(Vector3 p) => transform.position = p;
 		public void Sleep() { velocity = angularVelocity = Vector3.zero; }
-		public void WakeUp() { }
 	}
 
 	public struct WheelHit
@@ -301,12 +297,6 @@ namespace UnityEngine
 			float tx = fx - ix, ty = fy - iy;
 			float h = Mathf.Lerp(Mathf.Lerp(H(ix, iy), H(ix + 1, iy), tx), Mathf.Lerp(H(ix, iy + 1), H(ix + 1, iy + 1), tx), ty);
 			return h * size.y;
-		}
-		public float[,] GetHeights(int x, int y, int w, int h)
-		{
-			var r = new float[h, w];
-			for (int j = 0; j < h; j++) for (int i = 0; i < w; i++) r[j, i] = H(x + i, y + j);
-			return r;
 		}
 		public void SetHeights(int x, int y, float[,] values)
 		{

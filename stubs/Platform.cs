@@ -47,7 +47,6 @@ namespace UnityEngine
 		public static bool GetKey(KeyCode k) => held.Contains(Name(k));
 		public static bool GetKeyDown(KeyCode k) => down.Contains(Name(k));
 		public static bool GetKeyUp(KeyCode k) => up.Contains(Name(k));
-		public static bool GetMouseButton(int b) => held.Contains("mouse " + b);
 		public static bool GetMouseButtonDown(int b) => down.Contains("mouse " + b);
 		public static bool GetMouseButtonUp(int b) => up.Contains("mouse " + b);
 		public static float GetAxis(string name) => axes.TryGetValue(name, out float v) ? v : 0;
@@ -70,14 +69,12 @@ namespace UnityEngine
 	{
 		public static string loadedLevelName { get; internal set; } = "";
 		public static bool isEditor => false;
-		public static bool isLoadingLevel => Engine.pendingLevel != null;
 		public static string unityVersion => "4 (stand-in)";
 		public static void LoadLevel(string name)
 		{
 			if (!Host.scenes.ContainsKey(name)) { Debug.LogError("Level '" + name + "' couldn't be loaded"); return; }
 			Engine.pendingLevel = name;
 		}
-		public static void Quit() { }
 		public static void ExternalEval(string script) => Host.Page?.Invoke("eval", new object[] { script });
 		public static void ExternalCall(string function, params object[] args) => Host.Page?.Invoke(function, args);
 		public static AsyncOperation RequestUserAuthorization(UserAuthorization mode) => new AsyncOperation();
@@ -139,7 +136,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) => Host.Print(message?.ToString() ?? "Null");
-		public static void LogWarning(object message) => Host.Print("Warning: " + message);
 		public static void LogError(object message) => Host.Print("Error: " + message);
 		public static void LogException(Exception e) => Host.Print("Exception: " + e);
 	}

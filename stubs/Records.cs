@@ -12,7 +12,6 @@ namespace UnityEngine
 	public class Animation : Behaviour
 	{
 		public AnimationClip clip;
-		public bool playAutomatically = true;
 		public Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 		float playingUntil = -1;
 		public string playing;
@@ -95,14 +94,11 @@ namespace UnityEngine
 		public void Apply() { }
 	}
 
-	public class Shader : Object { public static Shader Find(string name) => new Shader { name = name }; }
-
 	public class Material : Object
 	{
 		readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 		public Color color = Color.white;
 		public Texture mainTexture;
-		public Shader shader;
 		public int passCount = 1;
 		public bool SetPass(int pass) => true;
 		public Material() { }
@@ -115,15 +111,12 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		public Material material = new Material(), sharedMaterial;
-		public Material[] materials = new Material[0];
 	}
 	public class MeshRenderer : Renderer { }
 
 	public static class RenderSettings
 	{
 		public static Material skybox = new Material { name = "Skybox" };
-		public static bool fog;
-		public static Color ambientLight = Color.gray;
 	}
 
 	public class Camera : Behaviour
@@ -143,10 +136,8 @@ namespace UnityEngine
 		public Rect pixelInset;
 		// The screen rect it covers, from the bottom left, as Unity places it.
 		internal Rect ScreenRect => new Rect(transform.position.x * Screen.width + pixelInset.x, transform.position.y * Screen.height + pixelInset.y, pixelInset.width, pixelInset.height);
-		public bool HitTest(Vector3 p) => ScreenRect.Contains(p);
 	}
 
-	public class Font : Object { }
 	public enum TextAlignment { Left, Center, Right }
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 
@@ -154,7 +145,6 @@ namespace UnityEngine
 	{
 		public string text = "";
 		public int fontSize;
-		public Font font;
 		public Material material = new Material();
 		public Vector2 pixelOffset;
 		public TextAnchor anchor;
@@ -166,7 +156,6 @@ namespace UnityEngine
 	{
 		public bool emit = true, enabled = true;
 		public int emitted;
-		public float minSize, maxSize;
 		public void Emit() => emitted++;
 		public void Emit(int count) => emitted += count;
 	}
@@ -197,15 +186,11 @@ namespace UnityEngine
 			vertices = v.ToArray();
 			triangles = t.ToArray();
 		}
-		public void RecalculateBounds() { }
-		public void RecalculateNormals() { }
-		public void Optimize() { }
 	}
 
 	public struct CombineInstance
 	{
 		public Mesh mesh;
-		public int subMeshIndex;
 		public Matrix4x4 transform;
 	}
 
@@ -233,7 +218,6 @@ namespace UnityEngine
 
 	public static class GL
 	{
-		public const int LINES = 1;
 		public static void PushMatrix() { }
 		public static void PopMatrix() { }
 		public static void LoadPixelMatrix() { }
@@ -248,6 +232,5 @@ namespace UnityEngine
 		public static AudioClip Start(string deviceName, bool loop, int lengthSec, int frequency) =>
 			new AudioClip { name = deviceName, length = lengthSec, frequency = frequency, samples = lengthSec * frequency };
 		public static void End(string deviceName) { }
-		public static bool IsRecording(string deviceName) => false;
 	}
 }
