@@ -13,8 +13,8 @@ public static class Program
 		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
 		Host.Page = (function, args) => Console.WriteLine("page: " + function + "(" + string.Join(", ", args) + ")");
 		Scenes.Register();
+		// No frame runs before the first command, so the page's answer (kongregate) can come before the menu starts.
 		Host.Load("Menu");
-		Host.Frames(1);
 		Console.WriteLine("Menu loaded. Type help for the commands.");
 		string line;
 		while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
