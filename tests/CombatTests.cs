@@ -4,10 +4,8 @@ using Xunit;
 
 public class CombatTests : Game
 {
-	static string Pick(params string[] items) => string.Concat(items.Select(i => "face " + i + "\ntap E\n"));
 	static int Stacks(string name) => Inventory.InvItems.ToBuiltin(typeof(Item)).Cast<Item>().Where(i => i.name == name).Sum(i => i.stacks);
 	static OneWeapon Held => GameObject.FindWithTag("MainCam").GetComponentsInChildren<OneWeapon>().FirstOrDefault();
-	static T Get<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
 	static string Fire(int times) => string.Concat(Enumerable.Repeat("tap Fire1\nwait 0.2\n", times));
 	// Takes an item up from due south of the spawn and holds it while looking north (at the knife), so it points where the player looks.
 	static string HoldFacingNorth(string item) => "face " + item + "\ntap E\nface Knife\ntap I\nclick " + item + "\ntap I\n";

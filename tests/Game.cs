@@ -55,6 +55,11 @@ public abstract class Game
 		Play("face Knife\ntap E\ntap I\nclick Knife\ntap I\nframes 30\nface Cave door\ntap E\nframes 60");
 	}
 
+	// Faces each object in turn and presses E on it.
+	protected static string Pick(params string[] items) => string.Concat(items.Select(i => "face " + i + "\ntap E\n"));
+	// The inventory's entry of that name.
+	protected static Item Inv(string name) => Inventory.InvItems.Cast<Item>().FirstOrDefault(i => i.name == name);
+	protected static T Get<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
 	protected static GameObject Player => GameObject.FindWithTag("Player");
 	protected static T Find<T>() where T : Component => (T)UnityEngine.Object.FindObjectOfType(typeof(T));
 }

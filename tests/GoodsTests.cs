@@ -5,8 +5,6 @@ using Xunit;
 // Look and use, picking up, the inventory, loot, the shop and books.
 public class GoodsTests : Game
 {
-	static string Pick(params string[] names) => string.Concat(names.Select(n => "face " + n + "\ntap E\n"));
-	static Item Inv(string name) => Inventory.InvItems.Cast<Item>().FirstOrDefault(i => i.name == name);
 	static Item Shop(string name) => Shopping.ShopItems.Cast<Item>().FirstOrDefault(i => i.name == name);
 
 	[Fact]

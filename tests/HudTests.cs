@@ -13,7 +13,6 @@ public class HudTests : Game
 	// floor; from the spawn's side, strafes north off it into the pool.
 	const string OffTheLedge = "face Ledge top\naxis Vertical 1\nwait 2\naxis Vertical 0\nwait 1";
 	const string IntoThePool = "face Ledge top\naxis Horizontal -1\nwait 2\naxis Horizontal 0\nwait 1";
-	static void PickUp(params string[] things) { foreach (string t in things) Play("face " + t + "\ntap E"); }
 
 	[Fact]
 	public void PauseMenuStopsTheGameSetsTheOptionsAndTorchesFollowTheDistance()
@@ -117,7 +116,7 @@ public class HudTests : Game
 	public void MouseTurnsThePlayerAndCameraWithinTheLimitsInvertedOnRequestAndRecoilLiftsTheView()
 	{
 		NewGame();
-		PickUp("Revolver bullets", "Old Revolver");
+		Play(Pick("Revolver bullets", "Old Revolver"));
 		Play("tap I\nclick Old Revolver\ntap I\nwait 2");
 		float yaw = Look.rotationX;
 		Play("axis Mouse X 1\nframes 1\naxis Mouse X 0");
@@ -145,7 +144,7 @@ public class HudTests : Game
 	public void DamageHurtsAndLevelsHealthPotionsHealToTheMaximumDrowningKillsAndTheNextGameStartsDry()
 	{
 		NewGame();
-		PickUp("Red Potion");
+		Play(Pick("Red Potion"));
 		Play(OffTheLedge);
 		Assert.Equal(112, PlayerHealth.Health);
 		Assert.True(Host.Shows("Hurt"));
@@ -183,7 +182,7 @@ public class HudTests : Game
 	public void AHelmetTakesItsArmourInPercentOffEachHurtUntilTakenOff()
 	{
 		NewGame();
-		PickUp("Hard Hat");
+		Play(Pick("Hard Hat"));
 		Play("tap I\nclick Hard Hat");
 		Assert.True(Host.Shows("Armor: 50/100"));
 		Play("tap I\n" + OffTheLedge);

@@ -4,7 +4,6 @@ using Xunit;
 
 public class SaveTests : Game
 {
-	static Item Held(string name) => Inventory.InvItems.Cast<Item>().FirstOrDefault(i => i.name == name);
 
 	static Item Lying(string name) => GameObject.FindGameObjectsWithTag("Item").Select(g => g.GetComponent<OneObject>().fakeItem).FirstOrDefault(i => i.name == name);
 
@@ -22,14 +21,14 @@ public class SaveTests : Game
 		Assert.Equal(45, Inventory.money);
 		Assert.Equal(2, Find<Quests>().quests.Count);
 		Assert.True(Find<DayNight>().timeOfDay - time > 5);
-		Assert.Equal(7, Held("Rope").stacks);
+		Assert.Equal(7, Inv("Rope").stacks);
 		Assert.True(PlayerHealth.Health < 126);
 		Assert.Equal(2, PlayerLevels.runLevel);
 		Assert.Null(GameObject.FindWithTag("Camera2"));
 		Play("tap P\nclick Load\nframes 10");
 		Assert.Equal(0, Inventory.money);
 		Assert.Equal("Leave the island", ((Quest)Assert.Single(Find<Quests>().quests)).questName);
-		Assert.Equal(4, Held("Rope").stacks);
+		Assert.Equal(4, Inv("Rope").stacks);
 		Assert.Equal("Cap", Inventory.helmet.name);
 		Assert.True(Host.Shows("Knife"));
 		Assert.Equal(126, PlayerHealth.Health);
@@ -60,7 +59,7 @@ public class SaveTests : Game
 		Play("click Main Menu\nframes 2\nclick Continue\nframes 5");
 		Assert.Equal("Start", Application.loadedLevelName);
 		Assert.InRange(Vector3.Distance(saved, Player.transform.position), 0, 0.1f);
-		Assert.NotNull(Held("Knife"));
+		Assert.NotNull(Inv("Knife"));
 		Assert.Null(Lying("Knife"));
 	}
 
@@ -194,9 +193,9 @@ public class SaveTests : Game
 	{
 		ToMain();
 		Play("face Cap\ntap E\ntap P\nclick Save\nframes 2\nclick Continue\ntap I\nrclick Cap\ntap I");
-		Assert.Null(Held("Cap"));
+		Assert.Null(Inv("Cap"));
 		Play("tap P\nclick Save\nframes 2\nclick Load\nframes 5");
-		Assert.Null(Held("Cap"));
+		Assert.Null(Inv("Cap"));
 		Assert.NotNull(Lying("Cap"));
 	}
 }

@@ -5,7 +5,6 @@ using Xunit;
 // Building, cars, doors and the arena.
 public class WorldTests : Game
 {
-	static T Get<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
 	static GameObject[] Cubes => Object.FindObjectsOfType(typeof(GameObject)).Cast<GameObject>().Where(g => g.name == "Cube").ToArray();
 	static Item[] Items => Inventory.InvItems.ToBuiltin(typeof(Item)).Cast<Item>().ToArray();
 	static int Enemies => GameObject.FindGameObjectsWithTag("Enemy").Length;

@@ -113,11 +113,12 @@ public static partial class Scenes
 		return heights;
 	}
 
-	// A world copy of the registered item prefab, named like the item, to be picked up.
-	public static GameObject Put(string item, Vector3 at)
+	// A world copy of the registered item prefab, named like the item, to be picked up (with its own stack count, if given).
+	public static GameObject Put(string item, Vector3 at, int stacks = 0)
 	{
 		GameObject g = (GameObject)Object.Instantiate(Make.Load("Prefabs/" + item), at, Quaternion.identity);
 		g.name = item;
+		if (stacks > 0) g.GetComponent<OneObject>().fakeItem.stacks = stacks;
 		g.tag = "Item";
 		g.GetComponent<BoxCollider>().enabled = true;
 		return g;

@@ -111,7 +111,7 @@ public static partial class Scenes
 		Put("Rocket Launcher", new Vector3(0, 0.5f, -7));
 		string[] items = { "Pistol", "Shotgun", "Bullet", "Shotgun Shell", "Rocket", "Grenade" };
 		int[] stacks = { 1, 1, 10, 8, 2, 2 };
-		for (int i = 0; i < items.Length; i++) Stack(Put(items[i], new Vector3(-10 + i % 2 * 2, 0.5f, -4 - i / 2 * 2)), stacks[i]);
+		for (int i = 0; i < items.Length; i++) Put(items[i], new Vector3(-10 + i % 2 * 2, 0.5f, -4 - i / 2 * 2), stacks[i]);
 		Put("Machine gun", new Vector3(-12, 0.5f, -6));
 		// A big, tough sleeper to try the weapons on (no EnemyActivator in Start wakes it).
 		GameObject bear = Spawn("Wolf", new Vector3(8, 1.5f, -6));
@@ -119,8 +119,6 @@ public static partial class Scenes
 		bear.transform.localScale = Vector3.one * 1.5f;
 		bear.GetComponent<Enemy>().Health = 400;
 	}
-
-	static void Stack(GameObject item, int n) => item.GetComponent<OneObject>().fakeItem.stacks = n;
 
 	// A shooting range of its own: two armed enemies that the level's EnemyActivator wakes, a pistol and bullets.
 	static partial void LevelsOfCombat() => Host.Scene("Range", () =>
@@ -130,7 +128,7 @@ public static partial class Scenes
 		Spawn("Gunman", new Vector3(-3, 1, 12)).name = "Gunman";
 		Spawn("Soldier", new Vector3(3, 1, 12)).name = "Soldier";
 		Put("Pistol", new Vector3(0, 0.5f, -3));
-		Stack(Put("Bullet", new Vector3(2, 0.5f, -3)), 30);
+		Put("Bullet", new Vector3(2, 0.5f, -3), 30);
 	});
 
 	static partial void MainOfCombat()

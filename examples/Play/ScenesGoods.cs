@@ -37,12 +37,7 @@ public static partial class Scenes
 	}
 
 	// A world stack of the item, under another name when it is the second of its kind.
-	static void Pile(string item, Vector3 at, int stacks, string name = null)
-	{
-		GameObject g = Put(item, at);
-		g.GetComponent<OneObject>().fakeItem.stacks = stacks;
-		g.name = name ?? item;
-	}
+	static void Pile(string item, Vector3 at, int stacks, string name = null) => Put(item, at, stacks).name = name ?? item;
 
 	static partial void StartOfGoods()
 	{

@@ -24,7 +24,7 @@ public static partial class Scenes
 
 	static partial void MainOfSave()
 	{
-		Put("Rope", new Vector3(25, Ground + 0.25f, 45)).GetComponent<OneObject>().fakeItem.stacks = 4;
+		Put("Rope", new Vector3(25, Ground + 0.25f, 45), 4);
 		Put("Silver", new Vector3(27, Ground + 0.25f, 45)).GetComponent<OneObject>().fakeItem.money = 35;
 		Put("Cap", new Vector3(29, Ground + 0.25f, 45));
 		GameObject chest = Make.Obj("Save chest", new Vector3(30, Ground + 0.5f, 55), null, "Chest");
