@@ -449,12 +449,14 @@ namespace UnityEngine
 		internal static void Events()
 		{
 			List<Collider> all = All().ToList();
+			// Each collider's bounds once a frame, not once a pair.
+			Dictionary<Collider, Bounds> bounds = all.ToDictionary(c => c, c => c.bounds);
 			var now = new HashSet<(Collider, Collider)>();
 			var hitsNow = new HashSet<(Collider, Collider)>();
 			foreach (Collider a in all.Where(Mover))
 				foreach (Collider b in all)
 				{
-					if (a == b || b.transform.IsChildOf(a.transform.root) || (b.isTrigger && a.isTrigger) || !a.bounds.Intersects(b.bounds)) continue;
+					if (a == b || b.transform.IsChildOf(a.transform.root) || (b.isTrigger && a.isTrigger) || !bounds[a].Intersects(bounds[b])) continue;
 					if (a.isTrigger || b.isTrigger) now.Add(a.isTrigger ? (a, b) : (b, a));
 					// One collision a pair, though both bodies move.
 					else if (Body(a) != null && !Body(a).isKinematic && !(a is CharacterController) && !(b is CharacterController) && !hitsNow.Contains((b, a))) hitsNow.Add((a, b));
