@@ -45,7 +45,7 @@ namespace UnityEngine
 		internal static MonoBehaviour owner;
 		internal static List<GuiEntry> drawing = new List<GuiEntry>(), drawn = new List<GuiEntry>();
 		internal static string clickText, typeText, sliderLabel;
-		internal static int clickButton, typeField, fieldCount;
+		internal static int clickButton, clickIndex, clickCount, typeField, fieldCount;
 		internal static float sliderValue;
 		internal static bool clicked, typed, slid;
 		internal static Vector2 pointer = new Vector2(512, 384);
@@ -67,7 +67,7 @@ namespace UnityEngine
 			offsets.Clear();
 			offset = Vector2.zero;
 			window = lastLabel = null;
-			fieldCount = 0;
+			fieldCount = clickCount = 0;
 			Event.current.button = clickButton;
 			Event.current.mousePosition = pointer;
 		}
@@ -91,7 +91,7 @@ namespace UnityEngine
 		static bool Click(string kind, Rect r, string text)
 		{
 			Record(kind, r, text);
-			if (!enabled || clickText == null || clickText != text) return false;
+			if (!enabled || clickText == null || clickText != text || clickCount++ != clickIndex) return false;
 			clickText = null;
 			clicked = true;
 			return true;

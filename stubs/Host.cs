@@ -93,24 +93,26 @@ namespace UnityEngine
 		public static bool Shows(string text) =>
 			Gui.Any(e => e.text.Contains(text)) || Texts.Any(t => t.text != null && t.text.Contains(text)) || Textures.Any(t => t.texture != null && t.texture.name == text);
 
-		// Everything the GUI drew in the last frame, and the GUITexts and GUITextures that show.
+		// Everything the GUI drew in the last frame, the GUITexts and GUITextures that show, and the AudioSources that play.
 		public static string Show()
 		{
 			var lines = Gui.Where(e => e.text != "").Select(e => e.ToString()).ToList();
 			lines.AddRange(Texts.Where(t => t.text != "").Select(t => $"GUIText {t.name}: {t.text}"));
 			lines.AddRange(Textures.Select(t => $"GUITexture {t.name}: {(t.texture == null ? "" : t.texture.name)}"));
+			lines.AddRange(Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<AudioSource>()).Where(a => a.isPlaying).Select(a => $"AudioSource {a.name}: {a.clip?.name}"));
 			return string.Join(Environment.NewLine, lines);
 		}
 
-		// Clicks a GUI button, toggle or toolbar item by its text or texture name (button 1: right click), or else a
-		// GUITexture by its texture's or object's name; runs the frames it takes. False when nothing took it.
-		public static bool Click(string text, int button = 0)
+		// Clicks the index-th (from 0) enabled GUI button, toggle or toolbar item with the text or texture name (button 1:
+		// right click), or else a GUITexture by its texture's or object's name; runs the frames it takes. False when nothing took it.
+		public static bool Click(string text, int button = 0, int index = 0)
 		{
-			GuiEntry e = Gui.FirstOrDefault(g => g.text == text && (g.kind == "Button" || g.kind == "Toggle") && g.enabled);
+			GuiEntry e = Gui.Where(g => g.text == text && (g.kind == "Button" || g.kind == "Toggle") && g.enabled).Skip(index).FirstOrDefault();
 			if (e != null)
 			{
 				Pointer(e.rect.x + e.rect.width / 2, e.rect.y + e.rect.height / 2);
 				GUI.clickText = text;
+				GUI.clickIndex = index;
 				GUI.clickButton = button;
 				GUI.clicked = false;
 				Frames(1);

@@ -19,13 +19,10 @@ public class SampleTests : Game
 	[Fact]
 	public void TheMicrophoneRecordsFiveSecondsFromTheChosenDeviceAndPlaysThemBack()
 	{
-		Host.Devices(false, "Headset");
-		Load("Samples");
-		Host.Frames(2);
+		Play("microphones deny Headset\nload Samples\nframes 2");
 		Assert.False(Host.Shows("Headset"));
 		Assert.Contains("DERP!", Host.Log);
-		Host.Devices(true, "Built-in", "Headset");
-		Load("Samples");
+		Play("microphones allow Built-in Headset\nload Samples");
 		Mikrofon mic = Find<Mikrofon>();
 		// A second press while it records is ignored.
 		Assert.Equal("", Play("frames 2\nclick Headset\nclick Built-in"));
@@ -34,9 +31,9 @@ public class SampleTests : Game
 		Assert.False(mic.audio.isPlaying);
 		Play("wait 0.3");
 		Assert.True(mic.audio.isPlaying && mic.audio.clip == mic.mikkClip && mic.started);
-		Play("wait 5");
+		Assert.Contains("AudioSource Microphone: Headset", Play("show"));
+		Play("wait 5\nmicrophones deny");
 		Assert.False(mic.started);
-		Host.Devices(false);
 	}
 
 	static Color Mean(Color a, Color b) => new Color((a.r + b.r) / 2, (a.g + b.g) / 2, (a.b + b.b) / 2);

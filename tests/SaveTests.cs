@@ -104,9 +104,10 @@ public class SaveTests : Game
 		Assert.True(Host.Shows("Spend all your skill points!") && Host.Shows("Change your name!"));
 		Play("wait 2");
 		Assert.False(Host.Shows("Spend all your skill points!") || Host.Shows("Change your name!"));
-		Play("type Bob\n" + Clicks(">", 25) + "click Start game\nframes 3");
+		// Each skill row draws its own < and >: the N-th > raises the N-th row.
+		Play("type Bob\n" + Clicks(">", 19) + "click > 1\nclick > 2\nclick > 3\nclick > 4\nclick > 4\nclick Start game\nframes 3");
 		Assert.Equal("Start", Application.loadedLevelName);
-		Assert.Equal(new[] { 26f, 1, 1, 1, 1 }, new[] { PlayerLevels.healthLevel, PlayerLevels.runLevel, PlayerLevels.jumpLevel, PlayerLevels.hipFireLevel, PlayerLevels.rekylLevel });
+		Assert.Equal(new[] { 21f, 2, 2, 2, 3 }, new[] { PlayerLevels.healthLevel, PlayerLevels.runLevel, PlayerLevels.jumpLevel, PlayerLevels.hipFireLevel, PlayerLevels.rekylLevel });
 		Assert.False(PlayerPrefs.HasKey("Main"));
 	}
 

@@ -28,14 +28,15 @@ public static class Commands
 	public const string Help = @"press KEY | release KEY | tap KEY     hold, let go, or press for one frame (E, Fire1, W, 1, space, mouse 0...)
 axis NAME VALUE                        set an axis (Horizontal, Vertical, Mouse X, Mouse Y)
 pointer X Y                            move the pointer (GUI coordinates, from the top left)
-click TEXT | rclick TEXT               click a GUI button, toggle or GUI texture by its text or texture name
+click TEXT [N] | rclick TEXT [N]       click a GUI button or toggle by its text or texture name (the N-th from 0), or a GUI texture
 type TEXT [FIELD]                      type into the text field (the first, or the FIELD-th from 0)
 slide LABEL VALUE                      set the slider drawn after the label that starts with LABEL
 wait SECONDS | frames N                let time pass
 load SCENE                             load a scene (Menu, Start, Main, ..., Samples)
 face NAME                              place the player in front of the named object, facing it
 kongregate ID|NAME|TOKEN               the hosting page answers the portal's API call
-show                                   print what the GUI shows
+microphones allow NAME... | deny       the user answers the microphone permission request, naming the devices
+show                                   print what the GUI shows and the audio sources that play
 where                                  print the player's position and the level
 ";
 
@@ -46,6 +47,9 @@ where                                  print the player's position and the level
 	{
 		string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		if (w.Length == 0) return "";
+		// The last word of click, rclick and type may pick the N-th (from 0) of those with the text.
+		int index = 0;
+		bool indexed = w.Length > 2 && int.TryParse(w[^1], out index);
 		switch (w[0].ToLowerInvariant())
 		{
 			case "help": return Help;
@@ -56,18 +60,18 @@ where                                  print the player's position and the level
 			case "pointer": Host.Pointer(F(w[1]), F(w[2])); Host.Frames(1); break;
 			case "click":
 			case "rclick":
-				if (!Host.Click(Rest(w, 1), w[0] == "rclick" ? 1 : 0)) return "nothing to click: " + Rest(w, 1) + "\n";
+				if (!Host.Click(Rest(w, 1, indexed ? 1 : 0), w[0] == "rclick" ? 1 : 0, index)) return "nothing to click: " + Rest(w, 1) + "\n";
 				Host.Frames(2);
 				break;
 			case "type":
-				bool indexed = w.Length > 2 && int.TryParse(w[^1], out _);
-				if (!Host.Type(Rest(w, 1, indexed ? 1 : 0), indexed ? int.Parse(w[^1]) : 0)) return "no text field\n";
+				if (!Host.Type(Rest(w, 1, indexed ? 1 : 0), index)) return "no text field\n";
 				break;
 			case "slide": if (!Host.Slide(Rest(w, 1, 1), F(w[^1]))) return "no such slider\n"; break;
 			case "wait": Host.Run(F(w[1])); break;
 			case "frames": Host.Frames(int.Parse(w[1])); break;
 			case "load": Host.Load(w[1]); Host.Frames(1); break;
 			case "face": if (!Face(Rest(w, 1))) return "no such object\n"; break;
+			case "microphones": Host.Devices(w[1] == "allow", w.Skip(2).ToArray()); break;
 			case "kongregate": GameObject.Find("KongregateAPI").SendMessage("OnKongregateAPILoaded", Rest(w, 1)); Host.Frames(1); break;
 			case "show": return Host.Show() + "\n";
 			case "where":
