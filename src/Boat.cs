@@ -36,6 +36,10 @@ public class Boat : MonoBehaviour
 			animation.Play();
 			CameraFindObjects.tekst = string.Empty;
 			yield return new WaitForSeconds(29);
+			// The same teardown as the pause menu's Main Menu.
+			(player.GetComponent(typeof(Inventory)) as Inventory).Die();
+			Destroy(player.gameObject);
+			Destroy(GameObject.FindGameObjectWithTag("AllGUI"));
 			Application.LoadLevel("Menu");
 		}
 	}

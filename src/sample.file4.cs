@@ -24,6 +24,7 @@ public class CrossHair : MonoBehaviour
 	guiCrosshair.enabled = true;
 	guiCrosshair.transform.position = GuiPos;
 	guiSize = minguiSize;
+	minGui = minguiSize;
 	guiCrosshair.color = startColor;
 	}
 
@@ -40,13 +41,13 @@ public class CrossHair : MonoBehaviour
 		guiSize = Mathf.SmoothDamp (guiCrosshair.pixelInset.width , minGui, ref Speed, 0.1f);
 		guiCrosshair.texture = aim;
 		Rect inset = guiCrosshair.pixelInset;
-		// Make the width of the cross hair smaller than at the start
+		// Make the width of the cross hair grow to the aim's size
 		inset.width = guiSize;
-		// Make the height of the cross hair smaller than at the start
+		// Make the height of the cross hair grow to the aim's size
 		inset.height = guiSize;
-		// Make the x coordinate of the cross hair smaller than at the start
+		// Keep the cross hair centred on x
 		inset.x = -(guiSize /2);
-		// Make the y coordinate of the cross hair smaller than at the start 
+		// Keep the cross hair centred on y
 		inset.y = -(guiSize /2);
 		guiCrosshair.pixelInset = inset;
 	}

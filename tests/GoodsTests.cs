@@ -29,6 +29,11 @@ public class GoodsTests : Game
 		Assert.Null(GameObject.Find("Knife"));
 		Play("tap I\nclick Knife\ntap I\nframes 5");
 		Assert.Equal("Aim", aim.texture.name);
+		// The aim grows from the dot's width to 48 and stays; with empty hands it is the dot again.
+		Play("wait 2");
+		Assert.Equal(48, aim.pixelInset.width, 0);
+		Play("tap I\nclick Knife\ntap I\nframes 5");
+		Assert.Equal(("Dot", 1024 / 75), (aim.texture.name, (int)aim.pixelInset.width));
 	}
 
 	// With building material in hand, E on a book takes it rather than reading it.

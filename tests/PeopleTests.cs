@@ -83,6 +83,11 @@ public class PeopleTests : Game
 		Assert.Equal("Main", Application.loadedLevelName);
 		Play("wait 1");
 		Assert.Equal("Menu", Application.loadedLevelName);
+		// The game is left behind: no HUD over the Menu, and a new game has one HUD and an empty inventory.
+		Assert.False(Host.Shows("Health"));
+		NewGame();
+		Assert.Single(GameObject.FindGameObjectsWithTag("AllGUI"));
+		Assert.Empty(Inventory.InvItems);
 	}
 
 	[Fact]
