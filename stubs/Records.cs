@@ -1,11 +1,13 @@
-// Stands in for Unity's rendering, sound, animation and device classes (UnityEngine): they only record what the scripts set.
+// Stands in for Unity's rendering, sound, animation and device classes (UnityEngine): they only record what the scripts set,
+// but for an animation clip that keys a local pose, which playing it sets on its object.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
 {
-	public class AnimationClip : Object { public float length = 1; }
+	// The scene sets each clip's length, and the local pose that it keys on its object's transform, if any.
+	public class AnimationClip : Object { public float length = 1; public Quaternion? localRotation; public Vector3? localPosition; }
 
 	public class AnimationState { public string name; public float length = 1, speed = 1, time; public AnimationClip clip; }
 
@@ -28,6 +30,9 @@ namespace UnityEngine
 			if (name == null) return false;
 			playing = name;
 			playingUntil = Time.time + (this[name]?.length ?? 0);
+			AnimationClip c = this[name]?.clip;
+			if (c?.localRotation != null) transform.localRotation = c.localRotation.Value;
+			if (c?.localPosition != null) transform.localPosition = c.localPosition.Value;
 			Host.Print("animation " + gameObject.name + ": " + name);
 			return true;
 		}

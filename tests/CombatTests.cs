@@ -7,14 +7,13 @@ public class CombatTests : Game
 	static int Stacks(string name) => Inventory.InvItems.ToBuiltin(typeof(Item)).Cast<Item>().Where(i => i.name == name).Sum(i => i.stacks);
 	static OneWeapon Held => GameObject.FindWithTag("MainCam").GetComponentsInChildren<OneWeapon>().FirstOrDefault();
 	static string Fire(int times) => string.Concat(Enumerable.Repeat("tap Fire1\nwait 0.2\n", times));
-	// Takes an item up from due south of the spawn and holds it while looking north (at the knife), so it points where the player looks.
-	static string HoldFacingNorth(string item) => "face " + item + "\ntap E\nface Knife\ntap I\nclick " + item + "\ntap I\n";
 
 	[Fact]
 	public void WeaponsSwitchFireCountAndHurt()
 	{
 		NewGame();
-		Play(HoldFacingNorth("Sword") + Pick("Pistol", "Shotgun", "Bullet", "Shotgun Shell", "Grenade") + "tap I\nclick Pistol\nclick Shotgun\ntap I\nface Bear\nwait 1.5");
+		// Taken up facing away from the bear, the held weapons turn with the player to face it.
+		Play(Pick("Sword", "Pistol", "Shotgun", "Bullet", "Shotgun Shell", "Grenade") + "tap I\nclick Sword\nclick Pistol\nclick Shotgun\ntap I\nface Bear\nwait 1.5");
 		Enemy bear = Get<Enemy>("Bear");
 		Assert.Equal(364, bear.Health);
 		Assert.Equal("Shotgun", Held.gunName);
@@ -62,7 +61,7 @@ public class CombatTests : Game
 	public void RocketsTakenUpLoadTheLauncherAndItsRocketExplodesOnTheBear()
 	{
 		NewGame();
-		Play(HoldFacingNorth("Rocket Launcher") + "wait 1");
+		Play(Pick("Rocket Launcher") + "tap I\nclick Rocket Launcher\ntap I\nwait 1");
 		Assert.Equal((0, 0), (Held.ammo, Held.clipCount));
 		Play(Pick("Rocket") + "face Bear\nwait 1.5");
 		Assert.Equal((1, 1), (Held.ammo, Held.clipCount));

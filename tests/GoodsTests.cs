@@ -106,7 +106,8 @@ public class GoodsTests : Game
 	public void TheTraderSellsForGoldAndBuysBackAtTheValue()
 	{
 		NewGame();
-		Play(Pick("Gold coins") + "face Trader\ntap E\nclick Tonic");
+		// A trader who talks opens the shop through the chat's shop question.
+		Play(Pick("Gold coins") + "face Idler\ntap E\nclick What do you sell?\nclick Tonic");
 		Assert.True(Shopping.displayShop);
 		Assert.True(Host.Shows("Price: 5"));
 		Assert.True(Host.Shows("Potion effect: 25"));

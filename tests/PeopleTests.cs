@@ -164,6 +164,8 @@ public class PeopleTests : Game
 		ToMain();
 		DayNight day = Find<DayNight>();
 		Assert.True(day.dayCycleInSeconds == 1440 && day.sunRise == 360 && day.sunSet == 1080);
+		// A new game starts at midnight, with the sun dark.
+		Assert.Equal(0, day.Sun.GetComponent<Light>().intensity);
 		float t = day.timeOfDay;
 		var last = new Dictionary<GameObject, float>();
 		for (int s = 0; s < 30; s++)

@@ -87,14 +87,14 @@ public static partial class Scenes
 		StartOfGoods(); StartOfPeople(); StartOfCombat(); StartOfWorld(); StartOfHud(); StartOfSave();
 	}
 
-	// The island: terrain, time of day, sun, clouds and the enemy spawner.
+	// The island: terrain, time of day, the sun (dark: a new game starts at midnight), clouds and the enemy spawner.
 	static void Main()
 	{
 		GameObject t = Make.Obj("Terrain", new Vector3(-500, 0, -500));
 		Terrain terrain = t.Add<Terrain>();
 		terrain.terrainData.SetHeights(0, 0, Flat(terrain.terrainData.heightmapResolution, Ground / terrain.terrainData.size.y));
 		t.Add<TerrainCollider>();
-		Make.Obj("Sun", new Vector3(0, 100, 0), null, "Sun").Add<Light>(l => l.type = LightType.Directional);
+		Make.Obj("Sun", new Vector3(0, 100, 0), null, "Sun").Add<Light>(l => { l.type = LightType.Directional; l.intensity = 0; });
 		Make.Obj("CloudSpawn", new Vector3(0, 150, 0), null, "CloudSpawn");
 		GameObject time = GameTime(new Vector3(50, Ground + 1, 50));
 		time.Add<DayNight>(d => { d.cloud = Make.Load("Cloud"); d.realTimeMin = 24; d.sunRise = 0.25f; d.sunSet = 0.75f; d.skyboxBlendModifier = 36; d.maxIntensity = 0.5f; });

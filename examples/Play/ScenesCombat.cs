@@ -106,7 +106,6 @@ public static partial class Scenes
 
 	static partial void StartOfCombat()
 	{
-		// The sword and the rocket launcher lie due south of the spawn: taken up from there and held while facing the knife, they point where the player looks.
 		Put("Sword", new Vector3(0, 0.5f, -4));
 		Put("Rocket Launcher", new Vector3(0, 0.5f, -7));
 		string[] items = { "Pistol", "Shotgun", "Bullet", "Shotgun Shell", "Rocket", "Grenade" };

@@ -95,7 +95,10 @@ public static partial class Scenes
 	{
 		GameObject g = Item(name, type, tag: "Gun");
 		g.GetComponent<BoxCollider>().enabled = false;
-		g.Anim((name + "Stille", 0.5f), (name + "Reload", 1), (name + "Bytte", 0.5f), (name + "Attack", 0.3f), (name + "Pumpe", 0.5f));
+		AnimationClip idle = g.Anim((name + "Stille", 0.5f), (name + "Reload", 1), (name + "Bytte", 0.5f), (name + "Attack", 0.3f), (name + "Pumpe", 0.5f))[name + "Stille"].clip;
+		// The idle clip keys the held weapon's pose in front of the camera.
+		idle.localRotation = Quaternion.identity;
+		idle.localPosition = new Vector3(0.2f, -0.2f, 0.4f);
 		g.Add<AudioSource>();
 		GameObject shoot = Make.Obj("Shoot", new Vector3(0, 0, 0.5f), g.transform);
 		shoot.Add<ParticleEmitter>();

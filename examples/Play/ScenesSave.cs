@@ -1,7 +1,7 @@
 using UnityEngine;
 
 // Saving and loading: items, gold, a helmet and a chest whose state a save keeps; a ledge to fall from; a talking
-// NPC that LevelManager animates; objects that remove themselves after their seconds.
+// NPC that LevelManager animates and that trades through its shop question; objects that remove themselves after their seconds.
 // Start: x -3..3, z 10..20. Main: x 20..35, z 40..60.
 public static partial class Scenes
 {
@@ -19,7 +19,10 @@ public static partial class Scenes
 		GameObject npc = Make.Obj("Idler", new Vector3(3, 1, 20), null, "Talk");
 		npc.Box(new Vector3(1, 2, 1));
 		npc.Anim(("Idle", 60));
-		npc.Add<ObjectTalk>(t => { t.Tekst = new Question[0]; t.sendTekst = "Talk (E)"; });
+		Question trade = Ask("What do you sell?", "");
+		trade.shop = true;
+		npc.Add<ObjectTalk>(t => { t.Tekst = new[] { trade }; t.sendTekst = "Talk (E)"; });
+		npc.Add<ShopObject>(s => { s.Tekst = "Talk (E)"; s.fakeItems = new[] { Goods("Tonic", 4), Goods("Cellar key") }; });
 	}
 
 	static partial void MainOfSave()
