@@ -32,7 +32,7 @@ namespace UnityEngine
 		public static void Resource(string path, Func<Object> make) => resources[path] = make;
 		public static void Devices(bool authorize, params string[] names) { authorized = authorize; microphones = names; }
 
-		// Clears the world, time and input, and reads the PlayerPrefs file anew.
+		// Clears the world, time, input and the microphones, and reads the PlayerPrefs file anew.
 		public static void Reset()
 		{
 			foreach (GameObject g in Engine.objects.ToList()) Engine.DestroyNow(g);
@@ -47,6 +47,7 @@ namespace UnityEngine
 			QualitySettings.currentLevel = QualityLevel.Good;
 			AudioListener.volume = 1;
 			Random.seed = 1;
+			Devices(false);
 			Input.held.Clear();
 			Input.axes.Clear();
 			Input.EndFrame();

@@ -32,7 +32,7 @@ public class SampleTests : Game
 		Play("wait 0.3");
 		Assert.True(mic.audio.isPlaying && mic.audio.clip == mic.mikkClip && mic.started);
 		Assert.Contains("AudioSource Microphone: Headset", Play("show"));
-		Play("wait 5\nmicrophones deny");
+		Play("wait 5");
 		Assert.False(mic.started);
 	}
 
