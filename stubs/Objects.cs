@@ -218,7 +218,7 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-		internal bool started, awoken;
+		[NonSerialized] internal bool started, awoken;
 		internal int guiDepth;
 		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
 		public Coroutine StartCoroutine_Auto(IEnumerator routine) => Engine.StartCoroutine(this, routine);
@@ -232,6 +232,7 @@ namespace UnityEngine
 		public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, next = Time.time + time, rate = repeatRate });
 		public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.owner == this);
 		public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
+		public void StopAllCoroutines() { foreach (Coroutine c in Engine.coroutines.Where(c => c.owner == this)) { c.stack.Clear(); c.done = true; } }
 		public static void print(object message) => Debug.Log(message);
 	}
 
