@@ -35,7 +35,7 @@ public class Build : MonoBehaviour
 		fps = GameObject.FindGameObjectWithTag("Player").transform;
 		mainCam = GameObject.FindGameObjectWithTag("MainCam").transform;
 		if (transform.parent != mainCam)
-			enabled = true;
+			enabled = false;
 		transform.localPosition = pos;
 		transform.localEulerAngles = rot;
 		cubeSize = 1f;

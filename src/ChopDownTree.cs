@@ -127,8 +127,8 @@ public class ChopDownTree : MonoBehaviour
 			terrainPos = new Vector3();
 			Vector3 where = terrainPos;
 			where = new Vector3((pos.x - (terrain as Terrain).gameObject.transform.position.x) / terrainData.size.x, 0, (pos.z - (terrain as Terrain).gameObject.transform.position.z) / terrainData.size.z);
-			where.y = terrainData.GetInterpolatedHeight(where.x, where.z);
-			// x and z are normalised, so a point at x 300 on a terrain starting at 0 and 1000 wide
+			where.y = terrainData.GetInterpolatedHeight(where.x, where.z) / terrainData.size.y;
+			// x, y and z are normalised, so a point at x 300 on a terrain starting at 0 and 1000 wide
 			// gives 0.3.
 			tree.position = where;
 			tree.widthScale = 1;

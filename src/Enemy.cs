@@ -117,6 +117,7 @@ public class Enemy : MonoBehaviour
          direction1.y = ((Component)this).transform.position.y;
          Quaternion q = Quaternion.LookRotation(direction1 - ((Component)this).transform.position);
          ((Component)this).transform.rotation = Quaternion.Slerp(((Component)this).transform.rotation, q, Rotation * Time.deltaTime);
+         distance = Vector3.Distance(target.transform.position, ((Component)this).transform.position);
          if (!(distance <= maxDistance - 0.2f))
          {
             float num = Speed * Time.deltaTime;
@@ -147,7 +148,7 @@ public class Enemy : MonoBehaviour
          playerDistance *= 3;
       }
       Health -= damage;
-      if (!(Health > 0f))
+      if (!(Health > 0f) && !dead)
       {
          ((Component)this).rigidbody.isKinematic = false;
          StartCoroutine(Die());

@@ -68,6 +68,9 @@ public class FPSWalker : MonoBehaviour
 
     public bool playerControl = false;
 
+    // Whether Jump was held at the last grounded physics step, so a press is not lost on a frame that runs no physics step
+    private bool jumpHeld;
+
     public IEnumerator Start()
     {
         jumpSpeed = 6 + PlayerLevels.jumpLevel / 20;
@@ -147,19 +150,20 @@ public class FPSWalker : MonoBehaviour
                 else
                 {
                     moveDirection = new Vector3(moveDirectionX * fac, -antiBumpFactor, moveDirectionZ * fac);
-                    moveDirection = myTransform.TransformDirection(moveDirection) * speed;
+                    moveDirection = myTransform.TransformDirection(moveDirection) * (crouch ? speed / 3 : speed);
                     if (Input.GetAxis("Horizontal") != 0 || Input.GetAxis("Vertical") != 0)
                         PlayerLevels.runProgress += Time.deltaTime;
                     playerControl = true;
                 }
 
                 // Jump!
-                if (Input.GetButtonDown("Jump"))
+                if (Input.GetButton("Jump") && !jumpHeld)
                 {
                     moveDirection.y = jumpSpeed;
                     PlayerLevels levels = GetComponent<PlayerLevels>();
                     levels.Jump();
                 }
+                jumpHeld = Input.GetButton("Jump");
             }
             else
             {

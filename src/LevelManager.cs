@@ -184,6 +184,7 @@ public class LevelManager : MonoBehaviour {
 		        Debug.Log("Can't save enemy types!");
 		    if (!PlayerPrefsX.SetQuaternionArray("CarRot" + Application.loadedLevelName, vehiRot))
 		        Debug.Log("Can't save enemy types!");
+			PlayerPrefs.DeleteKey("NoCars" + Application.loadedLevelName);
 		}
 		else PlayerPrefs.SetString("NoCars" + Application.loadedLevelName, "Yes");
 		GameObject[] itemsObj = GameObject.FindGameObjectsWithTag("Item");
@@ -232,6 +233,7 @@ public class LevelManager : MonoBehaviour {
 			if(treePos.Length != 0) {
 				if (!PlayerPrefsX.SetVector3Array("TreePos" + Application.loadedLevelName, treePos))
 			        Debug.Log("Can't save enemy positions!");
+				PlayerPrefs.DeleteKey("NoTrees" + Application.loadedLevelName);
 			}
 			else PlayerPrefs.SetString("NoTrees" + Application.loadedLevelName, "Yes");
 		}

@@ -67,6 +67,11 @@ public class MyOwnCar : MonoBehaviour
     /// </summary>
     public float killEngine;
     public float killEngineSoundTimeout = 3f;
+    /// <summary>
+    /// Whether space was held at the last physics step, so neither its press nor its release is lost
+    /// on a frame that runs no physics step.
+    /// </summary>
+    private bool handbrake;
 
     public virtual void Start()
     {
@@ -356,15 +361,17 @@ public class MyOwnCar : MonoBehaviour
         }
         // The handbrake grips the rear wheels ten times harder than the front; releasing space
         // clears only the rear, and the front 700 stays until a throttle branch resets it.
-        if (Input.GetKeyDown("space"))
+        if (Input.GetKey("space") && !this.handbrake)
         {
+            this.handbrake = true;
             ((WheelCollider) ((Component) this.backLeftWheel).GetComponent(typeof (WheelCollider))).brakeTorque = 7000f;
             ((WheelCollider) ((Component) this.backRightWheel).GetComponent(typeof (WheelCollider))).brakeTorque = 7000f;
             ((WheelCollider) ((Component) this.frontLeftWheel).GetComponent(typeof (WheelCollider))).brakeTorque = 700f;
             ((WheelCollider) ((Component) this.frontRightWheel).GetComponent(typeof (WheelCollider))).brakeTorque = 700f;
         }
-        if (!Input.GetKeyUp("space"))
+        if (Input.GetKey("space") || !this.handbrake)
             return;
+        this.handbrake = false;
         ((WheelCollider) ((Component) this.backLeftWheel).GetComponent(typeof (WheelCollider))).brakeTorque = 0.0f;
         ((WheelCollider) ((Component) this.backRightWheel).GetComponent(typeof (WheelCollider))).brakeTorque = 0.0f;
     }

@@ -104,6 +104,8 @@ public class OneObject : MonoBehaviour
 		yield return new WaitForSeconds(180);
 		Transform blockTransform = ((Component)this).transform.parent;
 		Transform parentTransform = blockTransform.parent;
+		// Taken out at once, the block that goes at the end of the frame is not counted below.
+		blockTransform.parent = null;
 		UnityEngine.Object.Destroy(blockTransform.gameObject);
 		if (parentTransform.GetComponentsInChildren(typeof(BuildingCube), true).Length != 0)
 		{
@@ -111,7 +113,9 @@ public class OneObject : MonoBehaviour
 		}
 		if (parentTransform.GetComponentInChildren(typeof(Building)) != null)
 		{
-			yield return new WaitForSeconds(30);
+			// This cube goes with its block, and this coroutine with it, so the destroy waits the 30 s itself.
+			UnityEngine.Object.Destroy(parentTransform.gameObject, 30);
+			yield break;
 		}
 		UnityEngine.Object.Destroy(parentTransform.gameObject);
 	}

@@ -161,9 +161,9 @@ public class Pausee : MonoBehaviour {
 		}
 	}
 	public virtual void Update() {
-		// P is ignored while the inventory is open or while the Talk, Quests or PlayerBooks
-		// component on this object is enabled.
-		if (UnityEngine.Input.GetButtonDown("P") && !(Inventory.InventoryOn) && ((Talk)(((Component)(this)).GetComponent(typeof(Talk))) as Talk).enabled == false && ((Quests)(((Component)(this)).GetComponent(typeof(Quests))) as Quests).enabled == false && ((PlayerBooks)(((Component)(this)).GetComponent(typeof(PlayerBooks))) as PlayerBooks).enabled == false) {
+		// P is ignored while the player is dead, while the inventory is open or while the Talk,
+		// Quests or PlayerBooks component on this object is enabled.
+		if (UnityEngine.Input.GetButtonDown("P") && !(PlayerHealth.dead) && !(Inventory.InventoryOn) && ((Talk)(((Component)(this)).GetComponent(typeof(Talk))) as Talk).enabled == false && ((Quests)(((Component)(this)).GetComponent(typeof(Quests))) as Quests).enabled == false && ((PlayerBooks)(((Component)(this)).GetComponent(typeof(PlayerBooks))) as PlayerBooks).enabled == false) {
 			var page = this.currentPage;
 			// From gameplay, P pauses. While a page is showing, P only returns to the main page
 			// and never unpauses.
@@ -454,8 +454,6 @@ public class Pausee : MonoBehaviour {
 		if (!((UnityEngine.Object)(boat) == (UnityEngine.Object)(null)) && ((Boat)(boat.GetComponent(typeof(Boat))) as Boat).boatOn == active) {
 			this.showSave = false;
 		}
-		// While the player is dead, PauseInGa leaves time running, so IsGamePaused stays false and
-		// OnGUI draws no page even though currentPage is Main.
 		this.PauseInGa();
 		Pausee.PauseOn = true;
 		UnityEngine.AudioListener.pause = true;

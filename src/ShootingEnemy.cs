@@ -119,7 +119,7 @@ public class ShootingEnemy : MonoBehaviour
 			playerDistance *= 3;
 		}
 		Health -= damage;
-		if ( Health <= 0 )
+		if ( Health <= 0 && !dead )
 		{
 			((Rigidbody)GetComponent(typeof(Rigidbody))).isKinematic = false;
 			StartCoroutine(Die());

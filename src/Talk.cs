@@ -146,6 +146,7 @@ public class Talk : MonoBehaviour
 											}
 											Player.StartCoroutine_Auto(Player.QuestFinish(entry.quest.questName));
 											StartCoroutine_Auto(Ready());
+											return;
 										}
 									}
 								}

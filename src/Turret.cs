@@ -147,7 +147,7 @@ public class Turret : MonoBehaviour
 				} 
 			} 
 		
-			if(distance < maxDistance && closest != null)
+			if(distance < maxDistance * maxDistance && closest != null)
 			{
 				inRange = true;
 			

@@ -14,8 +14,11 @@ public class PiCalculator : MonoBehaviour {
 	public void OnGUI () {
 
 		//Call the main function
-		if (GUI.Button (new Rect (10, 50, 200, 20), "Start!"))
+		if (GUI.Button (new Rect (10, 50, 200, 20), "Start!")) {
+		//A press while it still counts starts it again
+		this.StopAllCoroutines();
 		this.StartCoroutine(FindPi());
+		}
 		
 		//Show the result on screen
 		GUI.Label (new Rect (10, 100, 200, 200), "Result: " + showResult);

@@ -36,6 +36,12 @@ public class CombatTests : Game
 		Play("wait 0.3");
 		Assert.InRange(bear.Health, 150, 200);
 		Assert.InRange(PlayerHealth.Health, 100, 125);
+		// Shot dead, the bear dies once: the second grenade's blast on its body counts no second kill.
+		bear.Health = 10;
+		Play("tap 2\nwait 2\nface Bear\ntap Fire1\nwait 0.3");
+		Assert.Equal(("EnemyChest", 1), (bear.tag, Inventory.enemyKills));
+		Play("tap 4\nwait 1\nface Bear\ntap Fire1\ntap Grenade\nwait 3.2");
+		Assert.Equal((0, 1), (Stacks("Grenade"), Inventory.enemyKills));
 	}
 
 	[Fact]
@@ -104,6 +110,11 @@ public class CombatTests : Game
 		Play("face Troll\nwait 2.5");
 		Assert.True(troll.enabled);
 		Assert.True(PlayerHealth.Health < 126);
+		// Stepped aside right after a blow, the troll follows at once, not at its next blow.
+		int health = PlayerHealth.Health;
+		for (int i = 0; i < 60 && PlayerHealth.Health == health; i++) Host.Frames(1);
+		Play("axis Horizontal 1\nframes 25\naxis Horizontal 0\nframes 20");
+		Assert.InRange(Vector3.Distance(troll.transform.position, Player.transform.position), 0, 2.6f);
 		Play("face Troll\ntap Fire1\nwait 0.6\nface Troll\ntap Fire1\nwait 0.6\nface Troll\ntap Fire1\nwait 0.6");
 		Assert.Equal(("EnemyChest", 1), (troll.tag, Inventory.enemyKills));
 		Assert.Single(Object.FindObjectsOfType(typeof(Enemy)).Cast<Enemy>(), e => e.boss && !e.dead && e != troll);
@@ -167,6 +178,8 @@ public class CombatTests : Game
 		Play("face Iron ore(Clone)\ntap E\ntap V");
 		Assert.Equal((3, 3, 1), (Stacks("Log"), Stacks("Iron ore"), Stacks("Sapling")));
 		Assert.Equal(3, data.treeInstances.Length);
+		// The planted tree stands on the ground: its height is a share of the terrain's.
+		Assert.Equal(Scenes.Ground / data.size.y, data.treeInstances[2].position.y, 4);
 	}
 
 	[Fact]

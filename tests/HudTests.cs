@@ -90,6 +90,10 @@ public class HudTests : Game
 		Play("wait 1\npress Crouch\nframes 10");
 		Assert.Equal(1.3f, Player.GetComponent<CharacterController>().height);
 		Assert.Equal(ground - 0.25f, Player.transform.position.y, 2);
+		// Crouched, the player walks at a third of the walking speed.
+		at = Player.transform.position;
+		Play("axis Vertical 1\nframes 15\naxis Vertical 0");
+		Assert.InRange(Player.transform.position.x - at.x, 0.3f * 4 / 3 * 0.9f, 0.3f * 4.2f / 3 * 1.1f);
 		Play("release Crouch\nframes 10");
 		Assert.Equal(1.8f, Player.GetComponent<CharacterController>().height);
 		Assert.Equal(ground, Player.transform.position.y, 2);
@@ -168,6 +172,9 @@ public class HudTests : Game
 		Play("wait 10\nframes 2");
 		Assert.True(PlayerHealth.dead);
 		Assert.Equal("Start", Application.loadedLevelName);
+		// P on the dead body pauses nothing that no menu could resume.
+		Play("tap P");
+		Assert.False(Pausee.PauseOn || AudioListener.pause);
 		Play("wait 5\nframes 2");
 		Assert.Equal("Menu", Application.loadedLevelName);
 

@@ -45,12 +45,13 @@ public class PeopleTests : Game
 		// At the last link one mushroom of the two is not enough.
 		Play("click Your brother sends his regards.");
 		Assert.Equal(new[] { "Who are you?" }, Asked());
-		Play("tap E\nface Second mushroom\ntap E\nface Old Key\ntap E\nface Hermit\ntap E");
+		Scenes.Put("Old Key", new Vector3(-12, 0.5f, 1)).name = "Spare key";
+		Play("tap E\nface Second mushroom\ntap E\nface Old Key\ntap E\nface Wood\ntap E\nface Spare key\ntap E\nface Hermit\ntap E");
 		Assert.Equal(new[] { "Who are you?", "Here are your mushrooms.", "Is this your key?" }, Asked());
-		// An item reward goes into the inventory and a completed quest offers nothing more.
+		// An item reward goes into the inventory and a completed quest offers nothing more; of two keys it takes one.
 		Play("click Is this your key?");
 		Assert.Equal(new[] { "Who are you?", "Here are your mushrooms." }, Asked());
-		Assert.Equal(new[] { "Mushroom:3", "Letter:1" }, Items());
+		Assert.Equal(new[] { "Mushroom:3", "Letter:1", "Wood:3", "Old Key:1" }, Items());
 		Assert.Equal(0, Inventory.money);
 	}
 

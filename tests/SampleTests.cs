@@ -9,10 +9,10 @@ public class SampleTests : Game
 	public void PiCalculatorShowsPiToItsTerms()
 	{
 		Load("Samples");
-		Assert.True(Host.Click("Start!"));
-		Host.Frames(2);
+		// A second press while it still counts starts it again.
+		Play("click Start!\nclick Start!\nframes 5");
 		double shown = Find<PiCalculator>().showResult;
-		Assert.InRange(Math.Abs(shown - Math.PI), 0, 2.0 / 1000000);
+		Assert.InRange(Math.Abs(shown - Math.PI), 0, 2.0 / 5000000);
 		Assert.True(Host.Shows("Result: " + shown));
 	}
 

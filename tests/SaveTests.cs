@@ -90,6 +90,13 @@ public class SaveTests : Game
 		Assert.Null(Lying("Rope"));
 		Assert.Equal(35, Lying("Silver").money);
 		Assert.Empty(GameObject.Find("Save chest").GetComponent<ObjectOpen>().Items);
+		// A save with no car marks none; a later save with the car brings it back.
+		Play("tap P");
+		Object.Destroy(GameObject.FindWithTag("Car"));
+		Play("frames 1\nclick Save\nframes 2\nclick Continue");
+		Object.Instantiate(Resources.Load("Prefabs/Car/Jeep"), carAt, Quaternion.identity);
+		Play("tap P\nclick Save\nframes 2\nclick Load\nframes 3");
+		Assert.NotNull(GameObject.FindWithTag("Car"));
 	}
 
 	static string Clicks(string button, int n) => string.Concat(Enumerable.Repeat("click " + button + "\n", n));

@@ -55,13 +55,23 @@ public class WorldTests : Game
 		Lapse(2);
 		Assert.Null(GameObject.Find("Hut block 2"));
 		Assert.NotNull(GameObject.Find("Hut block 0"));
+		// With its last block gone the hut goes 30 s later.
+		Play("face Hut cube 0\ntap E\nface Hut cube 1\ntap E");
+		Lapse(181);
+		Assert.Null(GameObject.Find("Hut block 1"));
+		Assert.NotNull(GameObject.Find("Hut"));
+		Lapse(30);
+		Assert.Null(GameObject.Find("Hut"));
 	}
 
 	[Fact]
 	public void BuildSpendsMaterialOnlyOnPlacedCubesAndDropsTheEmptyStack()
 	{
 		NewGame();
-		Play(HoldMaterial + "axis Mouse Y 1\nframes 20\naxis Mouse Y 0\ntap Fire1\nframes 3");
+		Play(HoldMaterial);
+		// A copy of the held stack lying in the world switches its Build off.
+		((GameObject)Object.Instantiate(GameObject.FindWithTag("BuildingMaterial"), new Vector3(4, 0, 10), Quaternion.identity)).tag = "Item";
+		Play("axis Mouse Y 1\nframes 20\naxis Mouse Y 0\ntap Fire1\nframes 3");
 		Assert.Empty(Cubes);
 		Assert.Equal(5, Inventory.buildingMaterial.stacks);
 		Play("face Build mark\n" + string.Concat(Enumerable.Repeat("tap Fire1\nframes 3\n", 5)));
@@ -127,6 +137,9 @@ public class WorldTests : Game
 		Assert.Equal((7000, 700), (back.brakeTorque, front.brakeTorque));
 		Play("release space");
 		Assert.Equal((0, 700), (back.brakeTorque, front.brakeTorque));
+		// Let go while the game is paused, the handbrake is off once it goes on.
+		Play("press space\ntap P\nrelease space\nclick Continue\nframes 2");
+		Assert.Equal(0, back.brakeTorque);
 	}
 
 	[Fact]

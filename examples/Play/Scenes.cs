@@ -127,7 +127,7 @@ public static partial class Scenes
 	// The three sample scripts sit in a scene of their own.
 	static void Samples()
 	{
-		Make.Obj("Pi").Add<PiCalculator>(p => p.numVal = 1000000);
+		Make.Obj("Pi").Add<PiCalculator>(p => p.numVal = 5000000);
 		GameObject low = Make.Obj("Low image");
 		Texture2D image = new Texture2D(4, 4) { name = "Low image" };
 		for (int i = 0; i < 16; i++) image.SetPixel(i % 4, i / 4, new Color(i / 16f, 1 - i / 16f, 0.5f));

@@ -141,7 +141,7 @@ public static partial class Scenes
 		turret.Add<AudioSource>();
 		Make.Obj("Shoot", new Vector3(0, 0.5f, 0.7f), turret.transform).Add<ParticleEmitter>();
 		Make.Obj("Launch", new Vector3(0, 0.5f, 0.7f), turret.transform);
-		turret.Add<Turret>(t => { t.fakeBullet = Make.Load("Prefabs/FakeBullet").transform; t.bulletHole = Make.Load("Bullet hole"); t.damage = 20; t.maxDistance = 100; });
+		turret.Add<Turret>(t => { t.fakeBullet = Make.Load("Prefabs/FakeBullet").transform; t.bulletHole = Make.Load("Bullet hole"); t.damage = 20; t.maxDistance = 10; });
 		turret.transform.position = new Vector3(42, g + 1, 70);
 		Spawn("Scarecrow", new Vector3(42, g + 1, 78)).name = "Scarecrow";
 		// Terrain trees, each with a named empty at its foot to face; the axe, the pickaxe, saplings and iron ore.

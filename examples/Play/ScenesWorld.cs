@@ -142,7 +142,7 @@ public static partial class Scenes
 		turret.Add<AudioSource>();
 		Make.Obj("Shoot", new Vector3(0, 0.5f, 13.4f), turret.transform).Add<ParticleEmitter>();
 		Make.Obj("Launch", new Vector3(0, 0.5f, 13.4f), turret.transform);
-		turret.Add<Turret>(t => { t.enabled = false; t.arenaTurret = true; t.fakeBullet = Make.Load("Prefabs/FakeBullet").transform; t.bulletHole = Make.Load("Bullet hole"); t.damage = 5; t.maxDistance = 900; });
+		turret.Add<Turret>(t => { t.enabled = false; t.arenaTurret = true; t.fakeBullet = Make.Load("Prefabs/FakeBullet").transform; t.bulletHole = Make.Load("Bullet hole"); t.damage = 5; t.maxDistance = 30; });
 		GameObject ring = Make.Obj("CollosseumTrigger", new Vector3(0, 1, 0));
 		ring.Box(new Vector3(16, 4, 16), true);
 		GameObject way = Make.Obj("Arena exit", new Vector3(0, 1, -26));
