@@ -457,10 +457,10 @@ public class OneWeapon : UnityEngine.MonoBehaviour {
             audio.Play();
             shootEffect.Emit();
             nextFire = UnityEngine.Time.time + fireRate;
+            UnityEngine.Vector3 direction = SprayDirection();
             UnityEngine.Transform createdFakeBullet = (UnityEngine.Transform)UnityEngine.Object.Instantiate(fakeBullet, launch.position, launch.rotation);
             createdFakeBullet.transform.Rotate(vx * 70, vy * 70, vz * 70);
             createdFakeBullet.rigidbody.AddForce(createdFakeBullet.transform.forward * 12000);
-            UnityEngine.Vector3 direction = SprayDirection();
             UnityEngine.RaycastHit objectHit = new UnityEngine.RaycastHit();
             if (UnityEngine.Physics.Raycast(mainCam.position, direction, out objectHit, 1000)) {
                 if ((bool)objectHit.rigidbody) objectHit.rigidbody.AddForceAtPosition(force * direction, objectHit.point);

@@ -413,11 +413,11 @@ public class Pausee : MonoBehaviour {
 	public virtual void GetObjectStats(object @object) {
 		UnityEngine.Component[] meshFilters = null;
 		var target = @object;
-		var methodName = "GetComponentsInChildren";
+		var methodName = "GetComponents";
 		var arguments = new object[] {
 			typeof(MeshFilter)};
 		var scope = typeof(UnityEngine.MonoBehaviour);
-		// GetComponentsInChildren is invoked late-bound on the untyped object, and the result is
+		// GetComponents is invoked late-bound on the untyped object, and the result is
 		// coerced to Component[] before the typed loop.
 		var components = UnityScript.Lang.UnityRuntimeServices.Invoke(target, methodName, arguments, scope);
 		if (!(components is UnityEngine.Component[])) {

@@ -35,6 +35,7 @@ public class PlayerBooks : MonoBehaviour
 
     public IEnumerator Avslutt()
     {
+        canQuit = false;
         if (!Inventory.reading)
         {
             SendMessage("UnPauseInGa");

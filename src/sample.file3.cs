@@ -54,7 +54,8 @@ public class HighQualityImage : MonoBehaviour {
 				// Reset the function
 				yCounter = 0;
 				
-				// Create a new highImage-texture
+				// Create a new highImage-texture in place of the old one
+				Destroy(highImage);
 				highImage = new Texture2D(lowImage.width * multiplier, lowImage.height * multiplier);
 				
 				// Add the new texture as a material to the object
