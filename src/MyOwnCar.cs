@@ -90,14 +90,14 @@ public class MyOwnCar : MonoBehaviour
             Transform child = (Transform) current;
             if (child.name == "Light")
             {
-                this.lights.Add((object) child);
-                UnityRuntimeServices.Update(enumerator, (object) child);
+                this.lights.Add(child);
+                UnityRuntimeServices.Update(enumerator, child);
                 continue;
             }
             if (child.name == "Ratt")
             {
                 this.ratt = child;
-                UnityRuntimeServices.Update(enumerator, (object) child);
+                UnityRuntimeServices.Update(enumerator, child);
             }
         }
         this.audioSource = (AudioSource) this.GetComponent(typeof (AudioSource));
@@ -113,7 +113,7 @@ public class MyOwnCar : MonoBehaviour
         // Converts metres per second to km/h; for example, 20 m/s gives 72.
         this.speed = this.rigidbody.velocity.magnitude * 3.6f;
         // Steering narrows with speed: at 60 km/h, 30 - 60/5 gives 18 degrees.
-        this.turnSpeed = (float) this.maxSteerAngle - this.speed / 5f;
+        this.turnSpeed = this.maxSteerAngle - this.speed / 5f;
         Vector3 rattAngles = this.ratt.localEulerAngles;
         rattAngles.x = 0f;
         this.ratt.localEulerAngles = rattAngles;
@@ -127,10 +127,10 @@ public class MyOwnCar : MonoBehaviour
         rattAngles = this.ratt.localEulerAngles;
         rattAngles.y = steerRotation;
         this.ratt.localEulerAngles = rattAngles;
-        if ((double) this.turnSpeed < 3.0)
+        if (this.turnSpeed < 3f)
             this.turnSpeed = 3f;
-        ((WheelCollider) ((Component) this.frontLeftWheel).GetComponent(typeof (WheelCollider))).steerAngle = Input.GetAxis("Horizontal") * this.turnSpeed;
-        ((WheelCollider) ((Component) this.frontRightWheel).GetComponent(typeof (WheelCollider))).steerAngle = Input.GetAxis("Horizontal") * this.turnSpeed;
+        ((WheelCollider) this.frontLeftWheel.GetComponent(typeof (WheelCollider))).steerAngle = Input.GetAxis("Horizontal") * this.turnSpeed;
+        ((WheelCollider) this.frontRightWheel.GetComponent(typeof (WheelCollider))).steerAngle = Input.GetAxis("Horizontal") * this.turnSpeed;
         // A manual upshift works only from gears 1 to 4 and restarts the throttle at 0.3;
         // checkGear can change the gear again in the next physics step.
         if (Input.GetButtonDown("T") && this.gearIndex >= 1 && this.gearIndex < 5)
@@ -148,7 +148,7 @@ public class MyOwnCar : MonoBehaviour
             int index = 0;
             while (index < this.lights.length)
             {
-                ((Component) this.llights[index]).active = !((Component) this.llights[index]).active;
+                this.llights[index].active = !this.llights[index].active;
                 ++index;
             }
         }
@@ -157,35 +157,34 @@ public class MyOwnCar : MonoBehaviour
     public virtual void FixedUpdate()
     {
         // Engine RPM is based on the mean RPM of all four wheels.
-        this.wheelRPM = (float) (double) ((((WheelCollider) ((Component) this.backRightWheel).GetComponent(typeof (WheelCollider))).rpm + ((WheelCollider) ((Component) this.backLeftWheel).GetComponent(typeof (WheelCollider))).rpm + ((WheelCollider) ((Component) this.frontRightWheel).GetComponent(typeof (WheelCollider))).rpm + ((WheelCollider) ((Component) this.frontLeftWheel).GetComponent(typeof (WheelCollider))).rpm) / 4);
+        this.wheelRPM = (((WheelCollider) this.backRightWheel.GetComponent(typeof (WheelCollider))).rpm + ((WheelCollider) this.backLeftWheel.GetComponent(typeof (WheelCollider))).rpm + ((WheelCollider) this.frontRightWheel.GetComponent(typeof (WheelCollider))).rpm + ((WheelCollider) this.frontLeftWheel.GetComponent(typeof (WheelCollider))).rpm) / 4;
         // For a mean wheel RPM of 300 and a gear ratio of 1, motorRPM is 700 + 300 * 4 * 1 = 1900.
-        this.motorRPM = (float) this.minRPM + this.wheelRPM * this.finalDriveRatio * this.gearRatios.Evaluate((float) this.gearIndex);
-        this.totalMotorTorque = this.torqueCurve.Evaluate(this.motorRPM) * this.gearRatios.Evaluate((float) this.gearIndex) * this.finalDriveRatio * this.accel;
+        this.motorRPM = this.minRPM + this.wheelRPM * this.finalDriveRatio * this.gearRatios.Evaluate(this.gearIndex);
+        this.totalMotorTorque = this.torqueCurve.Evaluate(this.motorRPM) * this.gearRatios.Evaluate(this.gearIndex) * this.finalDriveRatio * this.accel;
         // Only grounded wheels receive new torque; a wheel in the air keeps the motorTorque it was
         // last given.
-        if (((WheelCollider) ((Component) this.backLeftWheel).GetComponent(typeof (WheelCollider))).isGrounded)
-            ((WheelCollider) ((Component) this.backLeftWheel).GetComponent(typeof (WheelCollider))).motorTorque = this.totalMotorTorque / 4f;
-        if (((WheelCollider) ((Component) this.backRightWheel).GetComponent(typeof (WheelCollider))).isGrounded)
-            ((WheelCollider) ((Component) this.backRightWheel).GetComponent(typeof (WheelCollider))).motorTorque = this.totalMotorTorque / 4f;
-        if (((WheelCollider) ((Component) this.frontLeftWheel).GetComponent(typeof (WheelCollider))).isGrounded)
-            ((WheelCollider) ((Component) this.frontLeftWheel).GetComponent(typeof (WheelCollider))).motorTorque = this.totalMotorTorque / 4f;
-        if (((WheelCollider) ((Component) this.frontRightWheel).GetComponent(typeof (WheelCollider))).isGrounded)
-            ((WheelCollider) ((Component) this.frontRightWheel).GetComponent(typeof (WheelCollider))).motorTorque = this.totalMotorTorque / 4f;
+        if (((WheelCollider) this.backLeftWheel.GetComponent(typeof (WheelCollider))).isGrounded)
+            ((WheelCollider) this.backLeftWheel.GetComponent(typeof (WheelCollider))).motorTorque = this.totalMotorTorque / 4f;
+        if (((WheelCollider) this.backRightWheel.GetComponent(typeof (WheelCollider))).isGrounded)
+            ((WheelCollider) this.backRightWheel.GetComponent(typeof (WheelCollider))).motorTorque = this.totalMotorTorque / 4f;
+        if (((WheelCollider) this.frontLeftWheel.GetComponent(typeof (WheelCollider))).isGrounded)
+            ((WheelCollider) this.frontLeftWheel.GetComponent(typeof (WheelCollider))).motorTorque = this.totalMotorTorque / 4f;
+        if (((WheelCollider) this.frontRightWheel.GetComponent(typeof (WheelCollider))).isGrounded)
+            ((WheelCollider) this.frontRightWheel.GetComponent(typeof (WheelCollider))).motorTorque = this.totalMotorTorque / 4f;
         // Below 20 km/h any forward gear above 1 drops straight to 1, while reverse (-1) is left
         // alone.
-        if ((double) this.speed < 20.0 && this.gearIndex > 1)
+        if (this.speed < 20f && this.gearIndex > 1)
             this.gearIndex = 1;
         this.checkGear();
         this.getMoveSpeed();
         this.Check_If_Car_Is_Stuck();
         this.Check_If_Car_Is_Flipped();
-        if (!((UnityEngine.Object) this.audioSource != (UnityEngine.Object) null))
+        if (!(this.audioSource != null))
             return;
         // Pitch rises 1.5 for every 1800 RPM above idle; at 1900 RPM it is 1 + 1200/1800 * 1.5 =
         // 2, and it is clamped between 1 and 10.
-        float num1 = Mathf.Clamp((float) (1.0 + (double) (this.motorRPM - (float) this.minRPM) / (double) (2500 - this.minRPM) * 1.5), 1f, 10f);
-        this.audioSource.pitch = num1;
-        if ((double) Mathf.Abs(this.totalMotorTorque) > 100.0)
+        this.audioSource.pitch = Mathf.Clamp((float) (1.0 + (double) (this.motorRPM - (float) this.minRPM) / (double) (2500 - this.minRPM) * 1.5), 1f, 10f);
+        if (Mathf.Abs(this.totalMotorTorque) > 100f)
         {
             if (!this.audioSource.isPlaying)
                 this.audioSource.Play();
@@ -195,7 +194,7 @@ public class MyOwnCar : MonoBehaviour
         }
         else
         {
-            if (!this.audioSource.isPlaying || (double) Time.time <= (double) this.killEngine)
+            if (!this.audioSource.isPlaying || Time.time <= this.killEngine)
                 return;
             this.audioSource.Stop();
         }
@@ -205,7 +204,7 @@ public class MyOwnCar : MonoBehaviour
     {
         // The car counts as standing when its forward speed is within 0.05 m/s of zero; any faster
         // movement clears both counters.
-        if ((double) this.veloZ > -0.05000000074505806 && (double) this.veloZ < 0.05000000074505806)
+        if (this.veloZ > -0.05f && this.veloZ < 0.05f)
         {
             this.stuckTimer += Time.deltaTime;
             if (Input.GetButtonDown("W") || Input.GetButtonDown("S"))
@@ -213,10 +212,10 @@ public class MyOwnCar : MonoBehaviour
             else if (Input.GetKeyDown(KeyCode.X))
             {
                 // X shifts the car one unit along world x while it is standing.
-                Debug.Log((object) "!");
-                float leftX = this.transform.position.x + 1f;
+                Debug.Log("!");
+                float shiftedX = this.transform.position.x + 1f;
                 Vector3 position = this.transform.position;
-                position.x = leftX;
+                position.x = shiftedX;
                 this.transform.position = position;
             }
         }
@@ -227,7 +226,7 @@ public class MyOwnCar : MonoBehaviour
         }
         // A reset needs both more than stuckTime seconds standing and at least three W or S
         // presses in that time.
-        if ((double) this.stuckTimer <= (double) this.stuckTime || this.stuckTouched < 3)
+        if (this.stuckTimer <= this.stuckTime || this.stuckTouched < 3)
             return;
         this.stuckTimer = 0.0f;
         this.stuckTouched = 0;
@@ -243,27 +242,27 @@ public class MyOwnCar : MonoBehaviour
     public virtual void checkGear()
     {
         // Only the rear wheels decide the gear; gears -1 and 0 are never changed here.
-        float num = (float) (double) (((WheelCollider) ((Component) this.backRightWheel).GetComponent(typeof (WheelCollider))).rpm + ((WheelCollider) ((Component) this.backLeftWheel).GetComponent(typeof (WheelCollider))).rpm) / 2f;
+        float rearRPM = (((WheelCollider) this.backRightWheel.GetComponent(typeof (WheelCollider))).rpm + ((WheelCollider) this.backLeftWheel.GetComponent(typeof (WheelCollider))).rpm) / 2f;
         // The upshift checks run in rising order, so one call can climb several gears; from gear 1
         // at 500 RPM it reaches 5.
-        if ((double) num > 250.0 && this.gearIndex == 1)
+        if (rearRPM > 250f && this.gearIndex == 1)
             ++this.gearIndex;
-        if ((double) num > 315.0 && this.gearIndex == 2)
+        if (rearRPM > 315f && this.gearIndex == 2)
             ++this.gearIndex;
-        if ((double) num > 405.0 && this.gearIndex == 3)
+        if (rearRPM > 405f && this.gearIndex == 3)
             ++this.gearIndex;
-        if ((double) num > 470.0 && this.gearIndex == 4)
+        if (rearRPM > 470f && this.gearIndex == 4)
             ++this.gearIndex;
         // Each downshift threshold is 10 RPM below the matching upshift, which stops the gear from
         // hunting. Because the checks run in rising gear order, at most one downshift happens per
         // call; for example, gear 4 at 200 RPM drops only to 3.
-        if ((double) num < 240.0 && this.gearIndex == 2)
+        if (rearRPM < 240f && this.gearIndex == 2)
             --this.gearIndex;
-        if ((double) num < 305.0 && this.gearIndex == 3)
+        if (rearRPM < 305f && this.gearIndex == 3)
             --this.gearIndex;
-        if ((double) num < 395.0 && this.gearIndex == 4)
+        if (rearRPM < 395f && this.gearIndex == 4)
             --this.gearIndex;
-        if ((double) num >= 460.0 || this.gearIndex != 5)
+        if (rearRPM >= 460f || this.gearIndex != 5)
             return;
         --this.gearIndex;
     }
@@ -272,7 +271,7 @@ public class MyOwnCar : MonoBehaviour
     {
         // A roll angle between 60 and 280 degrees counts as tipped over, and the timer builds only
         // while that holds.
-        if ((double) this.transform.localEulerAngles.z > 60.0 && (double) this.transform.localEulerAngles.z < 280.0)
+        if (this.transform.localEulerAngles.z > 60f && this.transform.localEulerAngles.z < 280f)
         {
             this.resetTimer += Time.deltaTime;
         }
@@ -280,7 +279,7 @@ public class MyOwnCar : MonoBehaviour
         {
             this.resetTimer = 0.0f;
         }
-        if ((double) this.resetTimer <= (double) this.resetTime)
+        if (this.resetTimer <= this.resetTime)
             return;
         this.FlipCar();
     }
@@ -301,60 +300,60 @@ public class MyOwnCar : MonoBehaviour
     {
         // Holding W raises the throttle to full over one second and releases all brakes unless
         // space is held.
-        if (Input.GetButton("W") && (double) this.accel < 1.0)
+        if (Input.GetButton("W") && this.accel < 1f)
         {
             this.accel += 1f * Time.deltaTime;
-            if ((double) this.accel > 1.0)
+            if (this.accel > 1f)
                 this.accel = 1f;
             if (!Input.GetKey("space"))
             {
-                ((WheelCollider) ((Component) this.frontLeftWheel).GetComponent(typeof (WheelCollider))).brakeTorque = 0.0f;
-                ((WheelCollider) ((Component) this.frontRightWheel).GetComponent(typeof (WheelCollider))).brakeTorque = 0.0f;
-                ((WheelCollider) ((Component) this.backLeftWheel).GetComponent(typeof (WheelCollider))).brakeTorque = 0.0f;
-                ((WheelCollider) ((Component) this.backRightWheel).GetComponent(typeof (WheelCollider))).brakeTorque = 0.0f;
+                ((WheelCollider) this.frontLeftWheel.GetComponent(typeof (WheelCollider))).brakeTorque = 0.0f;
+                ((WheelCollider) this.frontRightWheel.GetComponent(typeof (WheelCollider))).brakeTorque = 0.0f;
+                ((WheelCollider) this.backLeftWheel.GetComponent(typeof (WheelCollider))).brakeTorque = 0.0f;
+                ((WheelCollider) this.backRightWheel.GetComponent(typeof (WheelCollider))).brakeTorque = 0.0f;
             }
         }
         // With neither W nor S held, the throttle decays at the same rate down to zero.
-        if (!Input.GetButton("W") && (double) this.accel > 0.0 && !Input.GetButton("S"))
+        if (!Input.GetButton("W") && this.accel > 0f && !Input.GetButton("S"))
         {
             this.accel -= 1f * Time.deltaTime;
-            if ((double) this.accel < 0.0)
+            if (this.accel < 0f)
                 this.accel = 0.0f;
         }
         // Pressing W in reverse while slower than limit selects gear 1; only the front brakes are
         // released, and the rear ones are cleared by the throttle branch above.
-        if (Input.GetButton("W") && this.gearIndex == -1 && (double) this.veloZ < (double) this.limit)
+        if (Input.GetButton("W") && this.gearIndex == -1 && this.veloZ < this.limit)
         {
-            ((WheelCollider) ((Component) this.frontLeftWheel).GetComponent(typeof (WheelCollider))).brakeTorque = 0.0f;
-            ((WheelCollider) ((Component) this.frontRightWheel).GetComponent(typeof (WheelCollider))).brakeTorque = 0.0f;
+            ((WheelCollider) this.frontLeftWheel.GetComponent(typeof (WheelCollider))).brakeTorque = 0.0f;
+            ((WheelCollider) this.frontRightWheel.GetComponent(typeof (WheelCollider))).brakeTorque = 0.0f;
             this.gearIndex = 1;
             this.accel = 0.0f;
         }
         // Pressing S while nearly stopped selects reverse, so holding S first brakes through the
         // check below and then reverses once veloZ falls under limit.
-        if (Input.GetButton("S") && this.gearIndex != -1 && (double) this.veloZ < (double) this.limit)
+        if (Input.GetButton("S") && this.gearIndex != -1 && this.veloZ < this.limit)
         {
-            ((WheelCollider) ((Component) this.frontLeftWheel).GetComponent(typeof (WheelCollider))).brakeTorque = 0.0f;
-            ((WheelCollider) ((Component) this.frontRightWheel).GetComponent(typeof (WheelCollider))).brakeTorque = 0.0f;
+            ((WheelCollider) this.frontLeftWheel.GetComponent(typeof (WheelCollider))).brakeTorque = 0.0f;
+            ((WheelCollider) this.frontRightWheel.GetComponent(typeof (WheelCollider))).brakeTorque = 0.0f;
             this.gearIndex = -1;
             this.accel = 0.0f;
         }
         if (Input.GetButton("S") && this.gearIndex == -1)
         {
             this.accel += 1f * Time.deltaTime;
-            if ((double) this.accel > 1.0)
+            if (this.accel > 1f)
                 this.accel = 1f;
             if (!Input.GetKey("space"))
             {
-                ((WheelCollider) ((Component) this.frontLeftWheel).GetComponent(typeof (WheelCollider))).brakeTorque = 0.0f;
-                ((WheelCollider) ((Component) this.frontRightWheel).GetComponent(typeof (WheelCollider))).brakeTorque = 0.0f;
-                ((WheelCollider) ((Component) this.backLeftWheel).GetComponent(typeof (WheelCollider))).brakeTorque = 0.0f;
-                ((WheelCollider) ((Component) this.backRightWheel).GetComponent(typeof (WheelCollider))).brakeTorque = 0.0f;
+                ((WheelCollider) this.frontLeftWheel.GetComponent(typeof (WheelCollider))).brakeTorque = 0.0f;
+                ((WheelCollider) this.frontRightWheel.GetComponent(typeof (WheelCollider))).brakeTorque = 0.0f;
+                ((WheelCollider) this.backLeftWheel.GetComponent(typeof (WheelCollider))).brakeTorque = 0.0f;
+                ((WheelCollider) this.backRightWheel.GetComponent(typeof (WheelCollider))).brakeTorque = 0.0f;
             }
         }
         // The service brake applies when pressing against the current direction of travel at or
         // above limit, or when W is held while torque is negative.
-        if (Input.GetButton("S") && (double) this.veloZ >= (double) this.limit && this.gearIndex >= 0 || Input.GetButton("W") && (double) this.veloZ >= (double) this.limit && this.gearIndex == -1 || Input.GetButton("W") && (double) this.totalMotorTorque < 0.0)
+        if (Input.GetButton("S") && this.veloZ >= this.limit && this.gearIndex >= 0 || Input.GetButton("W") && this.veloZ >= this.limit && this.gearIndex == -1 || Input.GetButton("W") && this.totalMotorTorque < 0f)
         {
             this.accel = 0.0f;
             this.Brake();
@@ -364,16 +363,16 @@ public class MyOwnCar : MonoBehaviour
         if (Input.GetKey("space") && !this.handbrake)
         {
             this.handbrake = true;
-            ((WheelCollider) ((Component) this.backLeftWheel).GetComponent(typeof (WheelCollider))).brakeTorque = 7000f;
-            ((WheelCollider) ((Component) this.backRightWheel).GetComponent(typeof (WheelCollider))).brakeTorque = 7000f;
-            ((WheelCollider) ((Component) this.frontLeftWheel).GetComponent(typeof (WheelCollider))).brakeTorque = 700f;
-            ((WheelCollider) ((Component) this.frontRightWheel).GetComponent(typeof (WheelCollider))).brakeTorque = 700f;
+            ((WheelCollider) this.backLeftWheel.GetComponent(typeof (WheelCollider))).brakeTorque = 7000f;
+            ((WheelCollider) this.backRightWheel.GetComponent(typeof (WheelCollider))).brakeTorque = 7000f;
+            ((WheelCollider) this.frontLeftWheel.GetComponent(typeof (WheelCollider))).brakeTorque = 700f;
+            ((WheelCollider) this.frontRightWheel.GetComponent(typeof (WheelCollider))).brakeTorque = 700f;
         }
         if (Input.GetKey("space") || !this.handbrake)
             return;
         this.handbrake = false;
-        ((WheelCollider) ((Component) this.backLeftWheel).GetComponent(typeof (WheelCollider))).brakeTorque = 0.0f;
-        ((WheelCollider) ((Component) this.backRightWheel).GetComponent(typeof (WheelCollider))).brakeTorque = 0.0f;
+        ((WheelCollider) this.backLeftWheel.GetComponent(typeof (WheelCollider))).brakeTorque = 0.0f;
+        ((WheelCollider) this.backRightWheel.GetComponent(typeof (WheelCollider))).brakeTorque = 0.0f;
     }
 
     /// <summary>
@@ -381,10 +380,10 @@ public class MyOwnCar : MonoBehaviour
     /// </summary>
     public virtual void Brake()
     {
-        ((WheelCollider) ((Component) this.backLeftWheel).GetComponent(typeof (WheelCollider))).brakeTorque = 5000f;
-        ((WheelCollider) ((Component) this.backRightWheel).GetComponent(typeof (WheelCollider))).brakeTorque = 5000f;
-        ((WheelCollider) ((Component) this.frontLeftWheel).GetComponent(typeof (WheelCollider))).brakeTorque = 500f;
-        ((WheelCollider) ((Component) this.frontRightWheel).GetComponent(typeof (WheelCollider))).brakeTorque = 500f;
+        ((WheelCollider) this.backLeftWheel.GetComponent(typeof (WheelCollider))).brakeTorque = 5000f;
+        ((WheelCollider) this.backRightWheel.GetComponent(typeof (WheelCollider))).brakeTorque = 5000f;
+        ((WheelCollider) this.frontLeftWheel.GetComponent(typeof (WheelCollider))).brakeTorque = 500f;
+        ((WheelCollider) this.frontRightWheel.GetComponent(typeof (WheelCollider))).brakeTorque = 500f;
     }
 
     public virtual void OnCollisionEnter(Collision other)
@@ -393,19 +392,19 @@ public class MyOwnCar : MonoBehaviour
             return;
         // Damage scales with impact speed, so a hit at 10 m/s sends 70; BroadcastMessage also
         // reaches children, and objects without a handler are ignored.
-        other.gameObject.BroadcastMessage("ApplyDamage", (object) (7f * other.relativeVelocity.magnitude), SendMessageOptions.DontRequireReceiver);
+        other.gameObject.BroadcastMessage("ApplyDamage", 7f * other.relativeVelocity.magnitude, SendMessageOptions.DontRequireReceiver);
     }
 
     public virtual void OnGUI()
     {
         // The displayed speed is recomputed from the rigidbody here rather than read from the
         // speed field.
-        int num = (int) Mathf.Round(this.rigidbody.velocity.magnitude * 3.6f);
-        string text = "Speed " + (object) num + "Km/H";
+        int shownSpeed = (int) Mathf.Round(this.rigidbody.velocity.magnitude * 3.6f);
+        string speedText = "Speed " + shownSpeed + "Km/H";
         // The box sits at four fifths of the width and fourteen fifteenths of the height, so on
         // 1920x1080 it starts at 1536,1008.
-        GUILayout.BeginArea(new Rect((float) (Screen.width - Screen.width / 5), (float) (Screen.height - Screen.height / 15), 150f, 40f), GUI.skin.window);
-        GUILayout.Label(text);
+        GUILayout.BeginArea(new Rect(Screen.width - Screen.width / 5, Screen.height - Screen.height / 15, 150f, 40f), GUI.skin.window);
+        GUILayout.Label(speedText);
         GUILayout.EndArea();
     }
 
