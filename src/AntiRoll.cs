@@ -23,34 +23,34 @@ public class AntiRoll : MonoBehaviour
     {
         WheelHit wheelHit = default;
         // Here 1 means fully extended, and a wheel that is off the ground keeps this value.
-        var num = 1f;
-        var num2 = 1f;
+        var leftTravel = 1f;
+        var rightTravel = 1f;
         bool groundHitL = WheelL.GetGroundHit(out wheelHit);
         if (groundHitL)
         {
             // With radius 0.4, suspensionDistance 0.3 and contact at local y -0.55, this gives
             // (0.55 - 0.4) / 0.3 = 0.5.
-            num = (0f - ((Component)WheelL).transform.InverseTransformPoint(wheelHit.point).y - WheelL.radius) / WheelL.suspensionDistance;
+            leftTravel = (0f - WheelL.transform.InverseTransformPoint(wheelHit.point).y - WheelL.radius) / WheelL.suspensionDistance;
         }
 
         bool groundHitR = WheelR.GetGroundHit(out wheelHit);
         if (groundHitR)
         {
-            num2 = (0f - ((Component)WheelR).transform.InverseTransformPoint(wheelHit.point).y - WheelR.radius) / WheelR.suspensionDistance;
+            rightTravel = (0f - WheelR.transform.InverseTransformPoint(wheelHit.point).y - WheelR.radius) / WheelR.suspensionDistance;
         }
 
         // With left 0.5, right 1 and Stiffness 5000, this is -2500, so the left wheel is pushed up
         // by 2500 and the right down.
-        var num3 = (num - num2) * Stiffness;
+        var antiRollForce = (leftTravel - rightTravel) * Stiffness;
 
         if (groundHitL)
         {
-            GetComponent<Rigidbody>().AddForceAtPosition(((Component)WheelL).transform.up * (0f - num3), ((Component)WheelL).transform.position);
+            GetComponent<Rigidbody>().AddForceAtPosition(WheelL.transform.up * (0f - antiRollForce), WheelL.transform.position);
         }
 
         if (groundHitR)
         {
-            GetComponent<Rigidbody>().AddForceAtPosition(((Component)WheelR).transform.up * num3, ((Component)WheelR).transform.position);
+            GetComponent<Rigidbody>().AddForceAtPosition(WheelR.transform.up * antiRollForce, WheelR.transform.position);
         }
     }
 

@@ -54,9 +54,8 @@ public class CarEntrance : MonoBehaviour
         ((AudioSource)GetComponent(typeof(AudioSource))).Stop();
         GameObject.FindGameObjectWithTag("Player").transform.parent = null;
         // If the ground is at 40, the player is set to y 52.5 with x and z unchanged.
-        var num = Terrain.activeTerrain.SampleHeight(GameObject.FindGameObjectWithTag("Player").transform.position) + 12.5f;
-        Vector3 position;
-        GameObject.FindGameObjectWithTag("Player").transform.position = position = new Vector3(GameObject.FindGameObjectWithTag("Player").transform.position.x, num, GameObject.FindGameObjectWithTag("Player").transform.position.z);
+        var playerY = Terrain.activeTerrain.SampleHeight(GameObject.FindGameObjectWithTag("Player").transform.position) + 12.5f;
+        GameObject.FindGameObjectWithTag("Player").transform.position = new Vector3(GameObject.FindGameObjectWithTag("Player").transform.position.x, playerY, GameObject.FindGameObjectWithTag("Player").transform.position.z);
         EnterCar.inCar = false;
     }
 
