@@ -35,13 +35,11 @@ public class FramesPerSecond : MonoBehaviour
 		{
 			// Offsets of 75 and 10 pull the label left and down from the centre; on a 1024x768
 			// screen it sits at (437, 374).
-			int num = Screen.width / 2 - 75;
 			Vector2 pixelOffset = guiText.pixelOffset;
-			pixelOffset.x = (float)num;
+			pixelOffset.x = Screen.width / 2 - 75;
 			guiText.pixelOffset = pixelOffset;
-			int num3 = Screen.height / 2 - 10;
 			Vector2 pixelOffset2 = guiText.pixelOffset;
-			pixelOffset2.y = (float)num3;
+			pixelOffset2.y = Screen.height / 2 - 10;
 			guiText.pixelOffset = pixelOffset2;
 			timeleft = updateInterval;
 			screenWidth = Screen.width;
@@ -54,13 +52,11 @@ public class FramesPerSecond : MonoBehaviour
 		// the old vertical offset.
 		if (screenWidth != Screen.width)
 		{
-			int num = Screen.width / 2 - 75;
 			Vector2 pixelOffset = guiText.pixelOffset;
-			pixelOffset.x = (float)num;
+			pixelOffset.x = Screen.width / 2 - 75;
 			guiText.pixelOffset = pixelOffset;
-			int num3 = Screen.height / 2 - 10;
 			Vector2 pixelOffset2 = guiText.pixelOffset;
-			pixelOffset2.y = (float)num3;
+			pixelOffset2.y = Screen.height / 2 - 10;
 			guiText.pixelOffset = pixelOffset2;
 			screenWidth = Screen.width;
 		}
@@ -74,7 +70,7 @@ public class FramesPerSecond : MonoBehaviour
 			frames++;
 			if (!(timeleft > 0f))
 			{
-				guiText.text = RuntimeServices.op_Addition("FPS: ", (accum / (float)frames).ToString("f2"));
+				guiText.text = RuntimeServices.op_Addition("FPS: ", (accum / frames).ToString("f2"));
 				timeleft = updateInterval;
 				accum = 0f;
 				frames = 0;

@@ -117,14 +117,14 @@ public class Pausee : MonoBehaviour {
 		UnityEngine.Time.timeScale = 1.0f;
 		this.gui = GameObject.FindGameObjectWithTag("AllGUI");
 		this.gameCharacter = GameObject.FindGameObjectWithTag("Player");
-		((MouseLook)(((Component)(this.mouseLook)).GetComponent(typeof(MouseLook))) as MouseLook).enabled = true;
-		((MouseLook)(((Component)(this.mouseLook2)).GetComponent(typeof(MouseLook))) as MouseLook).enabled = true;
+		((MouseLook)(this.mouseLook.GetComponent(typeof(MouseLook))) as MouseLook).enabled = true;
+		((MouseLook)(this.mouseLook2.GetComponent(typeof(MouseLook))) as MouseLook).enabled = true;
 		this.compass = GameObject.FindGameObjectWithTag("Camera2");
 	}
 	public virtual void OnPostRender() {
 		// The graph is drawn only when it is switched on and a material is set, and each material
 		// pass redraws every sample.
-		if (this.showfpsgraph && !((UnityEngine.Object)(this.mat) == (UnityEngine.Object)(null))) {
+		if (this.showfpsgraph && !(this.mat == null)) {
 			UnityEngine.GL.PushMatrix();
 			// With the pixel matrix, x is the sample index and y is the FPS value in pixels, so 60
 			// FPS plots 60 pixels up.
@@ -163,7 +163,7 @@ public class Pausee : MonoBehaviour {
 	public virtual void Update() {
 		// P is ignored while the player is dead, while the inventory is open or while the Talk,
 		// Quests or PlayerBooks component on this object is enabled.
-		if (UnityEngine.Input.GetButtonDown("P") && !(PlayerHealth.dead) && !(Inventory.InventoryOn) && ((Talk)(((Component)(this)).GetComponent(typeof(Talk))) as Talk).enabled == false && ((Quests)(((Component)(this)).GetComponent(typeof(Quests))) as Quests).enabled == false && ((PlayerBooks)(((Component)(this)).GetComponent(typeof(PlayerBooks))) as PlayerBooks).enabled == false) {
+		if (UnityEngine.Input.GetButtonDown("P") && !(PlayerHealth.dead) && !(Inventory.InventoryOn) && ((Talk)(this.GetComponent(typeof(Talk))) as Talk).enabled == false && ((Quests)(this.GetComponent(typeof(Quests))) as Quests).enabled == false && ((PlayerBooks)(this.GetComponent(typeof(PlayerBooks))) as PlayerBooks).enabled == false) {
 			var page = this.currentPage;
 			// From gameplay, P pauses. While a page is showing, P only returns to the main page
 			// and never unpauses.
@@ -177,7 +177,7 @@ public class Pausee : MonoBehaviour {
 	}
 	public virtual void OnGUI() {
 		UnityEngine.GUI.depth = 0;
-		if (!((UnityEngine.Object)(this.skin) == (UnityEngine.Object)(null))) {
+		if (!(this.skin == null)) {
 			UnityEngine.GUI.skin = this.skin;
 		}
 		// Pages draw only while timeScale is zero, so a currentPage set without stopping time
@@ -288,7 +288,7 @@ public class Pausee : MonoBehaviour {
 		UnityEngine.GUILayout.Space(3);
 		// Terrain sliders appear only when an active terrain exists, and each writes straight back
 		// to it on every GUI pass.
-		if (!((UnityEngine.Object)(UnityEngine.Terrain.activeTerrain) == (UnityEngine.Object)(null))) {
+		if (!(UnityEngine.Terrain.activeTerrain == null)) {
 			// Labels truncate to an int, so 87.6 displays as 87.
 			var grassDistance = ((int)UnityEngine.Terrain.activeTerrain.detailObjectDistance);
 			UnityEngine.GUILayout.Label(("Grass draw distance: " + grassDistance));
@@ -379,7 +379,7 @@ public class Pausee : MonoBehaviour {
 				// The save coroutine writes one frame later, and the confirmation text is shown
 				// through PlayerLevels.SomeText.
 				this.StartCoroutine_Auto(this.SaveThis());
-				((PlayerLevels)(((Component)(this)).GetComponent(typeof(PlayerLevels))) as PlayerLevels).StartCoroutine_Auto(((PlayerLevels)(((Component)(this)).GetComponent(typeof(PlayerLevels))) as PlayerLevels).SomeText("\t\t\tYour game have been saved!"));
+				((PlayerLevels)(this.GetComponent(typeof(PlayerLevels))) as PlayerLevels).StartCoroutine_Auto(((PlayerLevels)(this.GetComponent(typeof(PlayerLevels))) as PlayerLevels).SomeText("\t\t\tYour game have been saved!"));
 			}
 			if (UnityEngine.GUILayout.Button("Load")) {
 				this.DoLoad();
@@ -447,11 +447,11 @@ public class Pausee : MonoBehaviour {
 		}
 		var playerT = UnityEngine.GameObject.Find("CollosseumTrigger");
 		// The static gameOn flag is checked only when a CollosseumTrigger object exists.
-		if (!((UnityEngine.Object)(playerT) == (UnityEngine.Object)(null)) && CollosseumTrigger.gameOn == active) {
+		if (!(playerT == null) && CollosseumTrigger.gameOn == active) {
 			this.showSave = false;
 		}
 		var boat = UnityEngine.GameObject.FindGameObjectWithTag("Boat");
-		if (!((UnityEngine.Object)(boat) == (UnityEngine.Object)(null)) && ((Boat)(boat.GetComponent(typeof(Boat))) as Boat).boatOn == active) {
+		if (!(boat == null) && ((Boat)(boat.GetComponent(typeof(Boat))) as Boat).boatOn == active) {
 			this.showSave = false;
 		}
 		this.PauseInGa();
@@ -474,7 +474,7 @@ public class Pausee : MonoBehaviour {
 		}
 		this.currentPage = Page.None;
 		// start is activated only when resuming before startTime has elapsed.
-		if (this.IsBeginning() && !((UnityEngine.Object)(this.start) == (UnityEngine.Object)(null))) {
+		if (this.IsBeginning() && !(this.start == null)) {
 			this.start.active = true;
 		}
 		if (!(RuntimeServices.ToBool(UnityScript.Lang.UnityRuntimeServices.GetProperty(typeof(Talk), "showChat")))) {
@@ -504,8 +504,8 @@ public class Pausee : MonoBehaviour {
 		if (!(PlayerHealth.dead)) {
 			this.savedTimeScale = UnityEngine.Time.timeScale;
 			UnityEngine.Time.timeScale = 0.0f;
-			((MouseLook)(((Component)(this.mouseLook)).GetComponent(typeof(MouseLook))) as MouseLook).enabled = false;
-			((MouseLook)(((Component)(this.mouseLook2)).GetComponent(typeof(MouseLook))) as MouseLook).enabled = false;
+			((MouseLook)(this.mouseLook.GetComponent(typeof(MouseLook))) as MouseLook).enabled = false;
+			((MouseLook)(this.mouseLook2.GetComponent(typeof(MouseLook))) as MouseLook).enabled = false;
 			UnityEngine.Screen.lockCursor = false;
 		}
 	}
@@ -522,8 +522,8 @@ public class Pausee : MonoBehaviour {
 				this.showSave = false;
 			}
 		}
-		((MouseLook)(((Component)(this.mouseLook)).GetComponent(typeof(MouseLook))) as MouseLook).enabled = true;
-		((MouseLook)(((Component)(this.mouseLook2)).GetComponent(typeof(MouseLook))) as MouseLook).enabled = true;
+		((MouseLook)(this.mouseLook.GetComponent(typeof(MouseLook))) as MouseLook).enabled = true;
+		((MouseLook)(this.mouseLook2.GetComponent(typeof(MouseLook))) as MouseLook).enabled = true;
 		// Controls-tab values are applied here: X goes to the first MouseLook and Y to the second.
 		this.mouseLook.normalSX = this.sensitivityX;
 		this.mouseLook2.normalSY = this.sensitivityY;
@@ -545,7 +545,7 @@ public class Pausee : MonoBehaviour {
 		PlayerPrefs.SetFloat("PlayerPosY", this.gameObject.transform.position.y);
 		PlayerPrefs.SetFloat("PlayerPosZ", this.gameObject.transform.position.z);
 		var GameManager = UnityEngine.GameObject.Find("_GameTime");
-		if (!((UnityEngine.Object)(GameManager) == (UnityEngine.Object)(null))) {
+		if (!(GameManager == null)) {
 			GameManager.BroadcastMessage("Save");
 		}
 		this.BroadcastMessage("Save");

@@ -87,7 +87,7 @@ public class Shopping : MonoBehaviour
 		{
 			for (int j = 0; j < this.shopRader; ++j)
 			{
-				Rect rect = new Rect((float)((float)(5 + (j * this.buttonWidth))), (float)((float)(65 + (i * this.buttonHeight))), (float)((float)this.buttonWidth), (float)((float)this.buttonHeight));
+				Rect rect = new Rect((float)(5 + (j * this.buttonWidth)), (float)(65 + (i * this.buttonHeight)), (float)this.buttonWidth, (float)this.buttonHeight);
 				if (cnt < ShopItems.length)
 				{
 					if (RuntimeServices.ToBool(RuntimeServices.Invoke(typeof(GUI), "Button", new object[] {rect, UnityRuntimeServices.GetProperty(ShopItems[cnt], "texture")})))
@@ -96,7 +96,7 @@ public class Shopping : MonoBehaviour
 					}
 					if (RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(ShopItems[cnt], "stackAble")))
 					{
-						GUI.Label(new Rect((float)((float)(5 + (j * this.buttonWidth))), (float)((float)(63 + (i * this.buttonHeight))), (float)((float)this.buttonWidth), (float)((float)this.buttonHeight)), ((object)UnityRuntimeServices.GetProperty(ShopItems[cnt], "stacks")).ToString());
+						GUI.Label(new Rect((float)(5 + (j * this.buttonWidth)), (float)(63 + (i * this.buttonHeight)), (float)this.buttonWidth, (float)this.buttonHeight), UnityRuntimeServices.GetProperty(ShopItems[cnt], "stacks").ToString());
 					}
 				}
 				++cnt;
@@ -225,12 +225,12 @@ public class Shopping : MonoBehaviour
 		UnityEngine.GameObject tmpItem;
 		tmpItem = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(item.prefab, self_.transform.position, Quaternion.identity);
 		yield return null;
-		UnityEngine.Component tmp;
-		tmp = tmpItem.GetComponent("OneObject");
+		UnityEngine.Component oneObject;
+		oneObject = tmpItem.GetComponent("OneObject");
 		object fakeItemValue;
-		fakeItemValue = UnityRuntimeServices.GetProperty(tmp, "fakeItem");
+		fakeItemValue = UnityRuntimeServices.GetProperty(oneObject, "fakeItem");
 		RuntimeServices.SetProperty(fakeItemValue, "stacks", number);
-		UnityRuntimeServices.PropagateValueTypeChanges(new UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[] {new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(tmp, "fakeItem", fakeItemValue)});
+		UnityRuntimeServices.PropagateValueTypeChanges(new UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[] {new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(oneObject, "fakeItem", fakeItemValue)});
 		UnityRuntimeServices.Invoke(tmpItem.GetComponent("OneObject"), "AddShop", new object[] {}, typeof(MonoBehaviour));
 		UnityEngine.Object.Destroy(tmpItem);
 		yield return null;
