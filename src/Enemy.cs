@@ -67,9 +67,9 @@ public class Enemy : MonoBehaviour
       if (!CollosseumTrigger.gameOn)
       {
          PlayerLevels playerLevels = (PlayerLevels)GameObject.FindGameObjectWithTag("Player").GetComponent(typeof(PlayerLevels));
-         float num = (PlayerLevels.runLevel + PlayerLevels.jumpLevel + PlayerLevels.rekylLevel + PlayerLevels.hipFireLevel + PlayerLevels.healthLevel) / 5;
-         float num2 = Health * ((num + 85f) / 100f);
-         Health = Mathf.RoundToInt(num2);
+         float levels = (PlayerLevels.runLevel + PlayerLevels.jumpLevel + PlayerLevels.rekylLevel + PlayerLevels.hipFireLevel + PlayerLevels.healthLevel) / 5;
+         float levelHealth = Health * ((levels + 85f) / 100f);
+         Health = Mathf.RoundToInt(levelHealth);
       }
       enabled = false;
    }
@@ -77,11 +77,11 @@ public class Enemy : MonoBehaviour
    public virtual void OnMouseEnter()
    {
       target = GameObject.FindGameObjectWithTag("Player");
-      if (((Component)((Component)this).transform).gameObject.tag == "Enemy" && target.GetComponent(typeof(CrossHair)) != null)
+      if (transform.gameObject.tag == "Enemy" && target.GetComponent(typeof(CrossHair)) != null)
       {
          ((CrossHair)target.GetComponent(typeof(CrossHair))).ChangeColor("Enemy");
       }
-      else if (((Component)((Component)this).transform).gameObject.tag == "EnemyChest" && target.GetComponent(typeof(CrossHair)) != null)
+      else if (transform.gameObject.tag == "EnemyChest" && target.GetComponent(typeof(CrossHair)) != null)
       {
          ((CrossHair)target.GetComponent(typeof(CrossHair))).ChangeColor("Nothing");
       }
@@ -98,7 +98,7 @@ public class Enemy : MonoBehaviour
 
    public virtual void FixedUpdate()
    {
-      if (!dead && ((Component)((Component)this).transform).gameObject.tag != "EnemyChest")
+      if (!dead && transform.gameObject.tag != "EnemyChest")
       {
          if (!(coolTime <= 0f))
          {
@@ -113,26 +113,25 @@ public class Enemy : MonoBehaviour
             Attack();
             coolTime = attackTimer;
          }
-         Vector3 direction1 = target.transform.position;
-         direction1.y = ((Component)this).transform.position.y;
-         Quaternion q = Quaternion.LookRotation(direction1 - ((Component)this).transform.position);
-         ((Component)this).transform.rotation = Quaternion.Slerp(((Component)this).transform.rotation, q, Rotation * Time.deltaTime);
-         distance = Vector3.Distance(target.transform.position, ((Component)this).transform.position);
+         Vector3 targetPosition = target.transform.position;
+         targetPosition.y = transform.position.y;
+         Quaternion rotation = Quaternion.LookRotation(targetPosition - transform.position);
+         transform.rotation = Quaternion.Slerp(transform.rotation, rotation, Rotation * Time.deltaTime);
+         distance = Vector3.Distance(target.transform.position, transform.position);
          if (!(distance <= maxDistance - 0.2f))
          {
-            float num = Speed * Time.deltaTime;
-            myTransform.Translate(Vector3.forward * num);
+            myTransform.Translate(Vector3.forward * (Speed * Time.deltaTime));
          }
       }
    }
 
    public virtual void Attack()
    {
-      distance = Vector3.Distance(target.transform.position, ((Component)this).transform.position);
+      distance = Vector3.Distance(target.transform.position, transform.position);
       if (!(distance >= maxDistance))
       {
-         dir = (target.transform.position - ((Component)this).transform.position).normalized;
-         direction = Vector3.Dot(dir, ((Component)this).transform.forward);
+         dir = (target.transform.position - transform.position).normalized;
+         direction = Vector3.Dot(dir, transform.forward);
          if (!(direction <= 0.5f))
          {
             PlayerHealth playerHealth = (PlayerHealth)target.GetComponent(typeof(PlayerHealth));
@@ -150,7 +149,7 @@ public class Enemy : MonoBehaviour
       Health -= damage;
       if (!(Health > 0f) && !dead)
       {
-         ((Component)this).rigidbody.isKinematic = false;
+         rigidbody.isKinematic = false;
          StartCoroutine(Die());
       }
    }
@@ -158,8 +157,8 @@ public class Enemy : MonoBehaviour
    public virtual IEnumerator Die()
    {
       CancelInvoke();
-      ((Component)((Component)this).transform.GetChild(0)).renderer.material = deadMat;
-      ((Component)((Component)this).transform).gameObject.tag = "EnemyChest";
+      transform.GetChild(0).renderer.material = deadMat;
+      transform.gameObject.tag = "EnemyChest";
       ((CrossHair)target.GetComponent(typeof(CrossHair))).ChangeColor("Nothing");
       Inventory.enemyKills++;
       dead = true;
@@ -167,10 +166,10 @@ public class Enemy : MonoBehaviour
       {
          GameObject.Find("EnemySpawn").BroadcastMessage("SpawnBoss");
       }
-      ((Component)this).rigidbody.constraints = RigidbodyConstraints.None;
-      ((RandomObjects)((Component)this).GetComponent(typeof(RandomObjects))).enabled = true;
-      yield return new WaitForSeconds((float)deadTime);
-      Destroy(((Component)this).gameObject);
+      rigidbody.constraints = RigidbodyConstraints.None;
+      ((RandomObjects)GetComponent(typeof(RandomObjects))).enabled = true;
+      yield return new WaitForSeconds(deadTime);
+      Destroy(gameObject);
    }
 
    public virtual void Main()

@@ -13,28 +13,25 @@ public class EnemyActivator : MonoBehaviour
 
    public virtual void FindEnemies()
    {
-      GameObject[] array = GameObject.FindGameObjectsWithTag("Enemy");
-      float num = default(float);
-      float num2 = default(float);
-      GameObject[] array2 = array;
-      for (int i = 0; i < array2.Length; i++)
+      GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
+      for (int i = 0; i < enemies.Length; i++)
       {
-         GameObject gameObject = array2[i];
-         num = Vector3.Distance(gameObject.transform.position, player.transform.position);
-         num2 = default(float);
+         GameObject gameObject = enemies[i];
+         float distance = Vector3.Distance(gameObject.transform.position, player.transform.position);
+         float activeDistance;
          if (gameObject.GetComponent(typeof(Enemy)) != null)
          {
-            num2 = ((Enemy)gameObject.GetComponent(typeof(Enemy))).playerDistance;
+            activeDistance = ((Enemy)gameObject.GetComponent(typeof(Enemy))).playerDistance;
          }
          else if (gameObject.GetComponent(typeof(ShootingEnemy)) != null)
          {
-            num2 = ((ShootingEnemy)gameObject.GetComponent(typeof(ShootingEnemy))).playerDistance;
+            activeDistance = ((ShootingEnemy)gameObject.GetComponent(typeof(ShootingEnemy))).playerDistance;
          }
          else
          {
-            num2 = ((NPCEnemy)gameObject.GetComponent(typeof(NPCEnemy))).maximumDistance;
+            activeDistance = ((NPCEnemy)gameObject.GetComponent(typeof(NPCEnemy))).maximumDistance;
          }
-         if (num < num2)
+         if (distance < activeDistance)
          {
             if (gameObject.GetComponent(typeof(Enemy)) != null)
             {

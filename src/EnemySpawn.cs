@@ -45,22 +45,20 @@ public class EnemySpawn : MonoBehaviour
       enemies = GameObject.FindGameObjectsWithTag("Enemy");
       if (enemies.Length < maxEnemies || enemies[0] == null)
       {
-         for (int num = enemies.Length; num < maxEnemies; num++)
+         for (int i = enemies.Length; i < maxEnemies; i++)
          {
             SpawnEnemy();
          }
       }
       if (GameObject.FindGameObjectWithTag("Player") != null)
       {
-         float num2 = default(float);
-         GameObject[] array = enemies;
-         for (int i = 0; i < array.Length; i++)
+         for (int i = 0; i < enemies.Length; i++)
          {
-            GameObject gameObject = array[i];
-            num2 = Vector3.Distance(gameObject.transform.position, player.transform.position);
-            if (num2 > 350f)
+            GameObject enemy = enemies[i];
+            float distance = Vector3.Distance(enemy.transform.position, player.transform.position);
+            if (distance > 350f)
             {
-               Destroy(gameObject);
+               Destroy(enemy);
             }
          }
       }
@@ -68,14 +66,12 @@ public class EnemySpawn : MonoBehaviour
 
    public virtual void SpawnEnemy()
    {
-      Transform transform = GameObject.FindGameObjectWithTag("Player").transform;
-      float x = default(float);
-      x = UnityEngine.Random.Range(transform.position.x - 150f, transform.position.x + 150f);
-      float z = default(float);
-      z = UnityEngine.Random.Range(transform.position.z - 150f, transform.position.z + 150f);
-      Vector3 vector2 = new Vector3(x, 0f, z);
-      vector2.y = Terrain.activeTerrain.SampleHeight(vector2) + 12f;
-      if (vector2.y == 12f)
+      Transform playerTransform = GameObject.FindGameObjectWithTag("Player").transform;
+      float x = UnityEngine.Random.Range(playerTransform.position.x - 150f, playerTransform.position.x + 150f);
+      float z = UnityEngine.Random.Range(playerTransform.position.z - 150f, playerTransform.position.z + 150f);
+      Vector3 spawnPosition = new Vector3(x, 0f, z);
+      spawnPosition.y = Terrain.activeTerrain.SampleHeight(spawnPosition) + 12f;
+      if (spawnPosition.y == 12f)
       {
          SpawnEnemy();
       }
@@ -83,42 +79,42 @@ public class EnemySpawn : MonoBehaviour
       {
          if (!(DayNight.inGameHours <= 6f) && !(DayNight.inGameHours >= 18f))
          {
-            int num = UnityEngine.Random.Range(1, 4);
-            if (num == 1)
+            int enemyType = UnityEngine.Random.Range(1, 4);
+            if (enemyType == 1)
             {
-               spawn = (Transform)UnityEngine.Object.Instantiate(ShootingEnemy, vector2, Quaternion.identity);
+               spawn = (Transform)UnityEngine.Object.Instantiate(ShootingEnemy, spawnPosition, Quaternion.identity);
             }
-            else if (num == 2)
+            else if (enemyType == 2)
             {
-               spawn = (Transform)UnityEngine.Object.Instantiate(NPCEnemy, vector2, Quaternion.identity);
+               spawn = (Transform)UnityEngine.Object.Instantiate(NPCEnemy, spawnPosition, Quaternion.identity);
             }
             else
             {
-               spawn = (Transform)UnityEngine.Object.Instantiate(Enemy1, vector2, Quaternion.identity);
+               spawn = (Transform)UnityEngine.Object.Instantiate(Enemy1, spawnPosition, Quaternion.identity);
             }
          }
          if (DayNight.inGameHours < 6f || !(DayNight.inGameHours <= 18f))
          {
-            int num2 = UnityEngine.Random.Range(1, 4);
-            if (num2 == 1)
+            int enemyType = UnityEngine.Random.Range(1, 4);
+            if (enemyType == 1)
             {
-               spawn = (Transform)UnityEngine.Object.Instantiate(ShootingEnemy, vector2, Quaternion.identity);
+               spawn = (Transform)UnityEngine.Object.Instantiate(ShootingEnemy, spawnPosition, Quaternion.identity);
             }
-            else if (num2 == 2)
+            else if (enemyType == 2)
             {
-               spawn = (Transform)UnityEngine.Object.Instantiate(NPCEnemy, vector2, Quaternion.identity);
+               spawn = (Transform)UnityEngine.Object.Instantiate(NPCEnemy, spawnPosition, Quaternion.identity);
             }
             else
             {
-               spawn = (Transform)UnityEngine.Object.Instantiate(Enemy2, vector2, Quaternion.identity);
+               spawn = (Transform)UnityEngine.Object.Instantiate(Enemy2, spawnPosition, Quaternion.identity);
             }
          }
          for (int i = 0; i < spawns.Length; i++)
          {
-            float num3 = Vector3.Distance(spawns[i].transform.position, ((Component)spawn).transform.position);
-            if (!(num3 >= (float)maxDistance))
+            float distance = Vector3.Distance(spawns[i].transform.position, spawn.transform.position);
+            if (!(distance >= maxDistance))
             {
-               Destroy(((Component)spawn).gameObject);
+               Destroy(spawn.gameObject);
             }
          }
       }
@@ -126,26 +122,24 @@ public class EnemySpawn : MonoBehaviour
 
    public virtual void SpawnBoss()
    {
-      Transform transform = GameObject.FindGameObjectWithTag("Player").transform;
-      float x = default(float);
-      x = UnityEngine.Random.Range(transform.position.x - 250f, transform.position.x + 250f);
-      float z = default(float);
-      z = UnityEngine.Random.Range(transform.position.z - 250f, transform.position.z + 250f);
-      Vector3 vector2 = new Vector3(x, 0f, z);
-      vector2.y = Terrain.activeTerrain.SampleHeight(vector2) + 12f;
-      if (vector2.y == 12f)
+      Transform playerTransform = GameObject.FindGameObjectWithTag("Player").transform;
+      float x = UnityEngine.Random.Range(playerTransform.position.x - 250f, playerTransform.position.x + 250f);
+      float z = UnityEngine.Random.Range(playerTransform.position.z - 250f, playerTransform.position.z + 250f);
+      Vector3 spawnPosition = new Vector3(x, 0f, z);
+      spawnPosition.y = Terrain.activeTerrain.SampleHeight(spawnPosition) + 12f;
+      if (spawnPosition.y == 12f)
       {
          SpawnBoss();
       }
       else
       {
-         spawn = (Transform)UnityEngine.Object.Instantiate(bossEnemy, vector2, Quaternion.identity);
+         spawn = (Transform)UnityEngine.Object.Instantiate(bossEnemy, spawnPosition, Quaternion.identity);
          for (int i = 0; i < spawns.Length; i++)
          {
-            float num = Vector3.Distance(spawns[i].transform.position, ((Component)spawn).transform.position);
-            if (!(num >= (float)maxDistance))
+            float distance = Vector3.Distance(spawns[i].transform.position, spawn.transform.position);
+            if (!(distance >= maxDistance))
             {
-               Destroy(((Component)spawn).gameObject);
+               Destroy(spawn.gameObject);
                SpawnBoss();
                break;
             }

@@ -34,37 +34,35 @@ public class NPCEnemy : MonoBehaviour
 
    public NPCEnemy()
    {
-      float num = 5f;
       speed = 5f;
       rotation = 5f;
-      maxDistance = (int)num;
+      maxDistance = 5;
       maximumDistance = 25;
    }
 
    public virtual void Start()
    {
-      ((Component)this).rigidbody.isKinematic = true;
+      rigidbody.isKinematic = true;
       player = GameObject.FindGameObjectWithTag("Player");
       nextFire = Time.time + fireRate;
-      RaycastHit out0 = default(RaycastHit);
-      if (Physics.Raycast(((Component)this).transform.position, -Vector3.up, out out0, 100f))
+      RaycastHit hit = default(RaycastHit);
+      if (Physics.Raycast(transform.position, -Vector3.up, out hit, 100f))
       {
-         float num = out0.point.y + 1f;
-         Vector3 position = ((Component)this).transform.position;
-         position.y = num;
-         ((Component)this).transform.position = position;
+         Vector3 position = transform.position;
+         position.y = hit.point.y + 1f;
+         transform.position = position;
       }
       enabled = false;
    }
 
    public virtual void DoWalkAnimation()
    {
-      ((Animation)((Component)this).GetComponent(typeof(Animation))).CrossFade("Walk", 1f);
+      ((Animation)GetComponent(typeof(Animation))).CrossFade("Walk", 1f);
    }
 
    public virtual void DoIdleAnimation()
    {
-      ((Animation)((Component)this).GetComponent(typeof(Animation))).CrossFade("Idle", 1f);
+      ((Animation)GetComponent(typeof(Animation))).CrossFade("Idle", 1f);
    }
 
    public virtual void GotShot()
@@ -74,24 +72,23 @@ public class NPCEnemy : MonoBehaviour
 
    public virtual void Update()
    {
-      dist = Vector3.Distance(((Component)this).transform.position, player.transform.position);
-      if (dist > (float)maximumDistance)
+      dist = Vector3.Distance(transform.position, player.transform.position);
+      if (dist > maximumDistance)
       {
          enabled = false;
-         ((Animation)((Component)this).GetComponent(typeof(Animation))).CrossFade("Idle", 1f);
+         ((Animation)GetComponent(typeof(Animation))).CrossFade("Idle", 1f);
       }
       else
       {
          Vector3 direction = player.transform.position;
-         direction.y = ((Component)this).transform.position.y;
-         Quaternion q = Quaternion.LookRotation(direction - ((Component)this).transform.position);
-         ((Component)this).transform.rotation = Quaternion.Slerp(((Component)this).transform.rotation, q, rotation * Time.deltaTime);
+         direction.y = transform.position.y;
+         Quaternion q = Quaternion.LookRotation(direction - transform.position);
+         transform.rotation = Quaternion.Slerp(transform.rotation, q, rotation * Time.deltaTime);
          gun.transform.LookAt(player.transform);
          gun.transform.localEulerAngles += gunFixRot;
-         if (!(dist <= (float)maxDistance - 0.2f))
+         if (!(dist <= maxDistance - 0.2f))
          {
-            float num = speed * Time.deltaTime;
-            ((Component)this).transform.Translate(Vector3.forward * num);
+            transform.Translate(Vector3.forward * (speed * Time.deltaTime));
          }
          if (!(Time.time <= nextFire))
          {

@@ -59,7 +59,7 @@ public class ShootingEnemy : MonoBehaviour
 	public virtual IEnumerator OnMouseEnter()
 	{
 		target = GameObject.FindGameObjectWithTag("Player");
-		if ( enter == false && ((GameObject)((Component)transform).gameObject).tag == "Enemy" )
+		if ( enter == false && transform.gameObject.tag == "Enemy" )
 		{
 			yield return null;
 			((CrossHair)target.GetComponent(typeof(CrossHair))).ChangeColor("Enemy");
@@ -67,7 +67,7 @@ public class ShootingEnemy : MonoBehaviour
 		}
 		else
 		{
-			if ( ((GameObject)((Component)transform).gameObject).tag == "EnemyChest" )
+			if ( transform.gameObject.tag == "EnemyChest" )
 			{
 				yield return null;
 				((CrossHair)target.GetComponent(typeof(CrossHair))).ChangeColor("Nothing");
@@ -87,7 +87,7 @@ public class ShootingEnemy : MonoBehaviour
 
 	public virtual void  FixedUpdate()
 	{
-		if ( dead == false && ((GameObject)((Component)transform).gameObject).tag != "EnemyChest" )
+		if ( dead == false && transform.gameObject.tag != "EnemyChest" )
 		{
 			Vector3 targetPosition = target.transform.position;
 			targetPosition.y = transform.position.y;
@@ -129,8 +129,8 @@ public class ShootingEnemy : MonoBehaviour
 	public virtual IEnumerator Die()
 	{
 		CancelInvoke();
-		((GameObject)((Component)transform.GetChild(0)).gameObject).renderer.material = deadMat;
-		((GameObject)((Component)transform).gameObject).tag = "EnemyChest";
+		transform.GetChild(0).gameObject.renderer.material = deadMat;
+		transform.gameObject.tag = "EnemyChest";
 		if ( enter )
 		{
 			((CrossHair)target.GetComponent(typeof(CrossHair))).ChangeColor("Nothing");
@@ -141,7 +141,7 @@ public class ShootingEnemy : MonoBehaviour
 		{
 			GameObject.Find("EnemySpawn").BroadcastMessage("SpawnBoss");
 		}
-		((GameObject)((Component)transform).gameObject).rigidbody.constraints = RigidbodyConstraints.None;
+		transform.gameObject.rigidbody.constraints = RigidbodyConstraints.None;
 		((RandomObjects)GetComponent(typeof(RandomObjects))).enabled = true;
 		if ( ifOnlyHeadLeft != null )
 		{
