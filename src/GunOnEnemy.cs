@@ -32,17 +32,15 @@ public class GunOnEnemy : MonoBehaviour
 
    public virtual void Start()
    {
-      Transform transform = default(Transform);
-      foreach (object item in ((Component)this).transform)
+      foreach (Transform child in transform)
       {
-         transform = (Transform)item;
-         if (transform.name == "Shoot")
+         if (child.name == "Shoot")
          {
-            shootEffect = (ParticleEmitter)((Component)transform).GetComponent(typeof(ParticleEmitter));
+            shootEffect = (ParticleEmitter)child.GetComponent(typeof(ParticleEmitter));
          }
-         else if (transform.name == "Launch")
+         else if (child.name == "Launch")
          {
-            launch = ((Component)transform).transform;
+            launch = child.transform;
          }
       }
    }
@@ -52,41 +50,41 @@ public class GunOnEnemy : MonoBehaviour
       vx = (1f - 2f * UnityEngine.Random.value) * shotSpread;
       vy = (1f - 2f * UnityEngine.Random.value) * shotSpread;
       vz = 1f;
-      return ((Component)this).transform.TransformDirection(new Vector3(vx, vy, vz));
+      return transform.TransformDirection(new Vector3(vx, vy, vz));
    }
 
    public virtual void Shoot()
    {
-      RaycastHit out0 = default(RaycastHit);
+      RaycastHit hit = default(RaycastHit);
       Vector3 dir = SprayDirection();
-      ((Component)this).audio.Play();
+      audio.Play();
       shootEffect.Emit();
-      Transform transform = (Transform)UnityEngine.Object.Instantiate(fakeBullet, launch.position, launch.rotation);
-      ((Component)transform).transform.Rotate(vx * 70f, vy * 70f, vz * 70f);
-      ((Component)transform).rigidbody.AddForce(((Component)transform).transform.forward * 12000f);
-      if (Physics.Raycast(((Component)launch).transform.position, dir, out out0, 1000f))
+      Transform bullet = (Transform)UnityEngine.Object.Instantiate(fakeBullet, launch.position, launch.rotation);
+      bullet.transform.Rotate(vx * 70f, vy * 70f, vz * 70f);
+      bullet.rigidbody.AddForce(bullet.transform.forward * 12000f);
+      if (Physics.Raycast(launch.transform.position, dir, out hit, 1000f))
       {
-         if ((bool)out0.rigidbody)
+         if ((bool)hit.rigidbody)
          {
-            out0.rigidbody.AddForceAtPosition((float)force * dir, out0.point);
+            hit.rigidbody.AddForceAtPosition(force * dir, hit.point);
          }
-         else if (((Component)out0.transform).tag == "Geometry")
+         else if (hit.transform.tag == "Geometry")
          {
-            Quaternion rotation = Quaternion.FromToRotation(Vector3.up, out0.normal);
-            GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(bulletHole, out0.point, rotation);
+            Quaternion rotation = Quaternion.FromToRotation(Vector3.up, hit.normal);
+            GameObject hole = (GameObject)UnityEngine.Object.Instantiate(bulletHole, hit.point, rotation);
          }
-         if (((Component)out0.collider).gameObject.tag == "Player")
+         if (hit.collider.gameObject.tag == "Player")
          {
-            ((Component)out0.transform).BroadcastMessage("RemoveHealth", damage);
+            hit.transform.BroadcastMessage("RemoveHealth", damage);
          }
-         else if (((Component)out0.collider).gameObject.tag == "Enemy")
+         else if (hit.collider.gameObject.tag == "Enemy")
          {
-            ((Component)out0.transform).BroadcastMessage("ApplyDamage", damage);
+            hit.transform.BroadcastMessage("ApplyDamage", damage);
          }
          else
          {
-            GameObject gameObject2 = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/GunParticles/NormalSpark"), out0.point, Quaternion.FromToRotation(Vector3.up, out0.normal));
-            ((ParticleEmitter)gameObject2.GetComponent(typeof(ParticleEmitter))).Emit();
+            GameObject spark = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/GunParticles/NormalSpark"), hit.point, Quaternion.FromToRotation(Vector3.up, hit.normal));
+            ((ParticleEmitter)spark.GetComponent(typeof(ParticleEmitter))).Emit();
          }
       }
    }

@@ -16,14 +16,12 @@ public class NPCGun : MonoBehaviour
 
    public virtual void Start()
    {
-      Transform transform = default(Transform);
-      foreach (object item in ((Component)this).transform)
+      foreach (Transform child in transform)
       {
-         transform = (Transform)item;
-         if (transform.name == "Shoot")
+         if (child.name == "Shoot")
          {
-            launch = transform;
-            shootEffect = (ParticleEmitter)((Component)transform).GetComponent(typeof(ParticleEmitter));
+            launch = child;
+            shootEffect = (ParticleEmitter)child.GetComponent(typeof(ParticleEmitter));
          }
       }
       shootEffect.emit = false;
@@ -40,21 +38,21 @@ public class NPCGun : MonoBehaviour
    public virtual void Shoot(int damage, float spread)
    {
       Vector3 dir = SprayDirection(spread);
-      GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/FakeBullet"), launch.position, launch.rotation);
-      gameObject.transform.Rotate(vx * 70f, vy * 70f, vz * 70f);
-      gameObject.rigidbody.AddForce(gameObject.transform.forward * 12000f);
-      ((Component)this).audio.Play();
+      GameObject bullet = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/FakeBullet"), launch.position, launch.rotation);
+      bullet.transform.Rotate(vx * 70f, vy * 70f, vz * 70f);
+      bullet.rigidbody.AddForce(bullet.transform.forward * 12000f);
+      audio.Play();
       shootEffect.Emit();
-      RaycastHit out0 = default(RaycastHit);
-      if (Physics.Raycast(launch.position, dir, out out0, 200f))
+      RaycastHit hit = default(RaycastHit);
+      if (Physics.Raycast(launch.position, dir, out hit, 200f))
       {
-         if (((Component)out0.collider).gameObject.tag == "Player")
+         if (hit.collider.gameObject.tag == "Player")
          {
-            ((Component)out0.transform).BroadcastMessage("RemoveHealth", damage, SendMessageOptions.DontRequireReceiver);
+            hit.transform.BroadcastMessage("RemoveHealth", damage, SendMessageOptions.DontRequireReceiver);
          }
          else
          {
-            GameObject spark = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/GunParticles/NormalSpark"), out0.point, Quaternion.FromToRotation(Vector3.up, out0.normal));
+            GameObject spark = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/GunParticles/NormalSpark"), hit.point, Quaternion.FromToRotation(Vector3.up, hit.normal));
             ((ParticleEmitter)spark.GetComponent(typeof(ParticleEmitter))).Emit();
          }
       }

@@ -23,7 +23,7 @@ public class NPCHealth : MonoBehaviour
       {
          if (badGuy)
          {
-            ((NPCEnemy)((Component)this).GetComponent(typeof(NPCEnemy))).GotShot();
+            ((NPCEnemy)GetComponent(typeof(NPCEnemy))).GotShot();
          }
          health -= damage;
          if (!(health > 0f))
@@ -38,19 +38,18 @@ public class NPCHealth : MonoBehaviour
       ((CrossHair)GameObject.FindGameObjectWithTag("Player").GetComponent(typeof(CrossHair))).ChangeColor("Nothing");
       if (alert)
       {
-         GameObject[] array = GameObject.FindGameObjectsWithTag("Turret");
-         GameObject[] array2 = array;
-         for (int i = 0; i < array2.Length; i++)
+         GameObject[] turrets = GameObject.FindGameObjectsWithTag("Turret");
+         for (int i = 0; i < turrets.Length; i++)
          {
-            GameObject gameObject = array2[i];
-            ((Turret)gameObject.GetComponent(typeof(Turret))).threat = true;
+            GameObject turret = turrets[i];
+            ((Turret)turret.GetComponent(typeof(Turret))).threat = true;
          }
       }
-      Destroy(((Component)this).gameObject);
+      Destroy(gameObject);
       if ((bool)deadReplacement)
       {
-         Transform transform = (Transform)UnityEngine.Object.Instantiate(deadReplacement, ((Component)this).transform.position, ((Component)this).transform.rotation);
-         CopyTransformsRecurse(((Component)this).transform, transform);
+         Transform dead = (Transform)UnityEngine.Object.Instantiate(deadReplacement, transform.position, transform.rotation);
+         CopyTransformsRecurse(transform, dead);
       }
    }
 
@@ -60,11 +59,11 @@ public class NPCHealth : MonoBehaviour
       dead.rotation = live.rotation;
       foreach (object item in dead)
       {
-         Transform transform = (Transform)item;
-         Transform transform2 = live.Find(((UnityEngine.Object)transform).name);
-         if ((bool)transform2)
+         Transform deadChild = (Transform)item;
+         Transform liveChild = live.Find(deadChild.name);
+         if ((bool)liveChild)
          {
-            CopyTransformsRecurse(transform2, transform);
+            CopyTransformsRecurse(liveChild, deadChild);
          }
       }
    }
