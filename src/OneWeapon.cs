@@ -284,25 +284,24 @@ public class OneWeapon : UnityEngine.MonoBehaviour {
         staticSpread = Spread;
         shotSpread = Spread;
         if (GunType != GunTyper.Melee) {
-            UnityEngine.Transform a;
-            System.Collections.IEnumerator b = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(transform);
-            while (b.MoveNext()) {
-                object d = b.Current;
-                if (!(d is UnityEngine.Transform)) d = Boo.Lang.Runtime.RuntimeServices.Coerce(d, typeof(UnityEngine.Transform));
-                a = (UnityEngine.Transform)d;
-                if (a.name == "Shoot") {
-                    launch = a;
-                    UnityScript.Lang.UnityRuntimeServices.Update(b, a);
-                    shootEffect = (UnityEngine.ParticleEmitter)a.GetComponent(typeof(UnityEngine.ParticleEmitter));
-                    UnityScript.Lang.UnityRuntimeServices.Update(b, a);
+            UnityEngine.Transform child;
+            System.Collections.IEnumerator children = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(transform);
+            while (children.MoveNext()) {
+                object current = children.Current;
+                if (!(current is UnityEngine.Transform)) current = Boo.Lang.Runtime.RuntimeServices.Coerce(current, typeof(UnityEngine.Transform));
+                child = (UnityEngine.Transform)current;
+                if (child.name == "Shoot") {
+                    launch = child;
+                    UnityScript.Lang.UnityRuntimeServices.Update(children, child);
+                    shootEffect = (UnityEngine.ParticleEmitter)child.GetComponent(typeof(UnityEngine.ParticleEmitter));
+                    UnityScript.Lang.UnityRuntimeServices.Update(children, child);
                 }
             }
             shootEffect.emit = false;
         }
     }
     public virtual void OnGUI() {
-        bool a = true;
-        if (gameObject.active == a && Inventory.InventoryOn == false) {
+        if (gameObject.active == true && Inventory.InventoryOn == false) {
             UnityEngine.GUI.depth = 10;
             UnityEngine.GUILayout.BeginArea(new UnityEngine.Rect(10, UnityEngine.Screen.height - UnityEngine.Screen.height / 15, 200, 38), UnityEngine.GUI.skin.window);
             UnityEngine.GUILayout.BeginHorizontal();

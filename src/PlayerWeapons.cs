@@ -164,8 +164,8 @@ public class PlayerWeapons : MonoBehaviour
 		else if (Input.GetButtonDown("Fire2") && WeaponType == WeaponTyper.BuildingMaterial)
 		{
 			RaycastHit hit = default(RaycastHit);
-			Ray ray2 = new Ray(transform.position, transform.forward);
-			if (Physics.Raycast(ray2, out hit, (float)7) && hit.transform.tag == "Item" && (((OneObject)hit.transform.GetComponent(typeof(OneObject))).fakeItem.type == "Building Material" || ((OneObject)hit.transform.GetComponent(typeof(OneObject))).fakeItem.type == "Building Cube"))
+			Ray ray = new Ray(transform.position, transform.forward);
+			if (Physics.Raycast(ray, out hit, 7f) && hit.transform.tag == "Item" && (((OneObject)hit.transform.GetComponent(typeof(OneObject))).fakeItem.type == "Building Material" || ((OneObject)hit.transform.GetComponent(typeof(OneObject))).fakeItem.type == "Building Cube"))
 			{
 				hit.transform.BroadcastMessage("DoSomething");
 			}
