@@ -45,10 +45,10 @@ public class Bed : MonoBehaviour
 			player.transform.position = transform.position;
 			// Moves the player onto the bed and then 0.3 lower, so a bed at y 2.0 leaves the
 			// player at y 1.7.
-			float temp = player.transform.position.y - 0.3f;
-			Vector3 temp2 = player.transform.position;
-			temp2.y = temp;
-			player.transform.position = temp2;
+			float loweredY = player.transform.position.y - 0.3f;
+			Vector3 position = player.transform.position;
+			position.y = loweredY;
+			player.transform.position = position;
 			(player.GetComponent(typeof(FPSWalker)) as FPSWalker).enabled = false;
 			(player.GetComponent(typeof(CameraFindObjects)) as CameraFindObjects).enabled = false;
 			if (GameObject.Find("infoName") != null)

@@ -32,7 +32,6 @@ public class CameraFindObjects : MonoBehaviour
 	public virtual void Update ()
 	{
 		RaycastHit hit;
-		hit = default(RaycastHit);
 		Ray ray = new Ray(mainCam.position, mainCam.forward);
 		// The label is cleared here only when pause and inventory are both on.
 		if (Pausee.PauseOn && Inventory.InventoryOn && GameObject.Find("infoName") != null)

@@ -31,7 +31,7 @@ public class ChopDownTree : MonoBehaviour
 	{
 		// Terrain.activeTerrain can be null, so terrainData is read only when a terrain exists.
 		terrain = Terrain.activeTerrain;
-		if (! ((object) terrain == null))
+		if (! (terrain == null))
 			terrainData = Terrain.activeTerrain.terrainData;
 		mainCam = GameObject.FindGameObjectWithTag("MainCam").transform;
 	}
@@ -39,16 +39,15 @@ public class ChopDownTree : MonoBehaviour
 	public virtual void DoCut (Vector3 hitPoint)
 	{
 		terrain = Terrain.activeTerrain;
-		if (! ((object) terrain == null))
+		if (! (terrain == null))
 			terrainData = Terrain.activeTerrain.terrainData;
 		if (Explosion != null)
 			UnityEngine.Object.Instantiate(Explosion, transform.position, Quaternion.identity);
 		bool done = false;
-		UnityScript.Lang.Array temp;
-		temp = new UnityScript.Lang.Array();
+		UnityScript.Lang.Array trees = new UnityScript.Lang.Array();
 		float minDistance = float.MaxValue;
 		int index = 0;
-		TreeInstance temp2 = default(TreeInstance);
+		TreeInstance nearestTree = default(TreeInstance);
 		int i;
 		TreeInstance tree;
 		Vector3 treePosition;
@@ -67,15 +66,15 @@ public class ChopDownTree : MonoBehaviour
 			{
 				minDistance = currentDistance;
 				index = i;
-				temp2 = terrainData.treeInstances[i];
+				nearestTree = terrainData.treeInstances[i];
 			}
 		}
 		// The list passes through a UnityScript Array to drop one entry and is then written back
 		// as a new TreeInstance array.
-		temp = (UnityScript.Lang.Array)(System.Array)terrainData.treeInstances;
-		(temp as UnityScript.Lang.Array).RemoveAt(index);
-		terrainData.treeInstances = temp.ToBuiltin(typeof(TreeInstance)) as TreeInstance[];
-		GameObject go = ((GameObject) UnityEngine.Object.Instantiate(DeadReplace, Vector3.Scale(temp2.position, terrainData.size) + Terrain.activeTerrain.transform.position, Quaternion.identity) as GameObject);
+		trees = (UnityScript.Lang.Array)(System.Array)terrainData.treeInstances;
+		trees.RemoveAt(index);
+		terrainData.treeInstances = trees.ToBuiltin(typeof(TreeInstance)) as TreeInstance[];
+		GameObject go = ((GameObject) UnityEngine.Object.Instantiate(DeadReplace, Vector3.Scale(nearestTree.position, terrainData.size) + Terrain.activeTerrain.transform.position, Quaternion.identity) as GameObject);
 		if (go.rigidbody == null)
 			go.AddComponent(typeof(Rigidbody));
 		// Spin is capped at 1 before the blast. The blast is centred on this object with radius
@@ -84,8 +83,8 @@ public class ChopDownTree : MonoBehaviour
 		go.rigidbody.AddExplosionForce(BlastForce, transform.position, range * 5, 0);
 		done = true;
 		(go.GetComponent(typeof(OneObject)) as OneObject).fakeItem.stacks = 3;
-		terrainData.treeInstances = new TreeInstance[(temp as UnityScript.Lang.Array).Count];
-		terrainData.treeInstances = temp.ToBuiltin(typeof(TreeInstance)) as TreeInstance[];
+		terrainData.treeInstances = new TreeInstance[trees.Count];
+		terrainData.treeInstances = trees.ToBuiltin(typeof(TreeInstance)) as TreeInstance[];
 		// Writes a 0 by 0 height block at the origin, so no height values change.
 		if (done)
 			terrainData.SetHeights(0, 0, (System.Array.CreateInstance(typeof(float), new int[] {0, 0})) as float[,]);
@@ -114,19 +113,14 @@ public class ChopDownTree : MonoBehaviour
 	public virtual void AddTree ()
 	{
 		terrain = Terrain.activeTerrain;
-		if (! ((object) terrain == null))
+		if (! (terrain == null))
 		{
 			terrainData = Terrain.activeTerrain.terrainData;
-			TreeInstance temp;
-			temp = new TreeInstance();
-			TreeInstance tree = temp;
+			TreeInstance tree = new TreeInstance();
 			tree.prototypeIndex = 0;
 			// The new tree goes two units along this object's forward axis.
 			Vector3 pos = transform.TransformPoint(Vector3.forward * 2);
-			Vector3 terrainPos;
-			terrainPos = new Vector3();
-			Vector3 where = terrainPos;
-			where = new Vector3((pos.x - (terrain as Terrain).gameObject.transform.position.x) / terrainData.size.x, 0, (pos.z - (terrain as Terrain).gameObject.transform.position.z) / terrainData.size.z);
+			Vector3 where = new Vector3((pos.x - (terrain as Terrain).gameObject.transform.position.x) / terrainData.size.x, 0, (pos.z - (terrain as Terrain).gameObject.transform.position.z) / terrainData.size.z);
 			where.y = terrainData.GetInterpolatedHeight(where.x, where.z) / terrainData.size.y;
 			// x, y and z are normalised, so a point at x 300 on a terrain starting at 0 and 1000 wide
 			// gives 0.3.
@@ -135,12 +129,10 @@ public class ChopDownTree : MonoBehaviour
 			tree.heightScale = 1;
 			tree.color = Color.white;
 			tree.lightmapColor = Color.white;
-			UnityScript.Lang.Array treesArray;
-			treesArray = new UnityScript.Lang.Array();
-			treesArray = (UnityScript.Lang.Array)(System.Array)terrainData.treeInstances;
-			(treesArray as UnityScript.Lang.Array).Add(tree);
+			UnityScript.Lang.Array treesArray = (UnityScript.Lang.Array)(System.Array)terrainData.treeInstances;
+			treesArray.Add(tree);
 			// The same array round trip as in DoCut, here adding the tree.
-			terrainData.treeInstances = new TreeInstance[(treesArray as UnityScript.Lang.Array).Count];
+			terrainData.treeInstances = new TreeInstance[treesArray.Count];
 			terrainData.treeInstances = treesArray.ToBuiltin(typeof(TreeInstance)) as TreeInstance[];
 			print(terrainData.treeInstances.Length);
 			terrainData.SetHeights(0, 0, (System.Array.CreateInstance(typeof(float), new int[] {0, 0})) as float[,]);
