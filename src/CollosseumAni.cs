@@ -52,8 +52,8 @@ public class CollosseumAni : MonoBehaviour
 			{
 				aniObj.animation.Play(downAnim);
 				transform.GetChild(0).animation.Play(childDownAni);
-				CollosseumAni collosseumAni = (CollosseumAni)motsattSpak.GetComponent(typeof(CollosseumAni));
-				collosseumAni.up = false;
+				CollosseumAni otherLever = (CollosseumAni)motsattSpak.GetComponent(typeof(CollosseumAni));
+				otherLever.up = false;
 				motsattSpak.transform.GetChild(0).animation.Play(childDownAni);
 				up = false;
 			}
@@ -61,8 +61,8 @@ public class CollosseumAni : MonoBehaviour
 			{
 				aniObj.animation.Play(upAnim);
 				transform.GetChild(0).animation.Play(childUpAni);
-				CollosseumAni collosseumAni2 = (CollosseumAni)motsattSpak.GetComponent(typeof(CollosseumAni));
-				collosseumAni2.up = true;
+				CollosseumAni otherLever = (CollosseumAni)motsattSpak.GetComponent(typeof(CollosseumAni));
+				otherLever.up = true;
 				motsattSpak.transform.GetChild(0).animation.Play(childUpAni);
 				up = true;
 			}

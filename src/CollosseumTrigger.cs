@@ -39,7 +39,7 @@ public partial class CollosseumTrigger : MonoBehaviour
 		{
 			GUI.depth = 10;
 			// A centred 330-pixel bar at the top, one fifteenth of the screen high.
-			GUILayout.BeginArea(new Rect((float)(Screen.width / 2 - 165), 2f, 330f, (float)(Screen.height / 15)), GUI.skin.window);
+			GUILayout.BeginArea(new Rect(Screen.width / 2 - 165, 2f, 330f, Screen.height / 15), GUI.skin.window);
 			GUILayout.BeginHorizontal();
 			GUILayout.Label("Enemies killed: " + enemiesKilled);
 			GUILayout.Space(5f);
@@ -69,9 +69,9 @@ public partial class CollosseumTrigger : MonoBehaviour
 
 	public virtual void SearchEnemies()
 	{
-		GameObject[] array = GameObject.FindGameObjectsWithTag("Enemy");
+		GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
 		// Counts every object tagged Enemy in the scene and adds at most one enemy per call.
-		if (array.Length < maxEnemies)
+		if (enemies.Length < maxEnemies)
 		{
 			StartCoroutine(SpawnEnemy());
 		}

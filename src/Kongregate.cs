@@ -27,10 +27,10 @@ public class Kongregate : MonoBehaviour
 		isKongregate = true;
 		// Expects "id|name|token"; fewer than three fields throws after isKongregate has already
 		// been set true.
-		string[] array = userInfoString.Split("|"[0]);
-		userId = UnityBuiltins.parseInt(array[0]);
-		userName = array[1];
-		gameAuthToken = array[2];
+		string[] userInfo = userInfoString.Split("|"[0]);
+		userId = UnityBuiltins.parseInt(userInfo[0]);
+		userName = userInfo[1];
+		gameAuthToken = userInfo[2];
 	}
 
 	public virtual void Awake()

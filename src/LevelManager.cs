@@ -26,8 +26,7 @@ public class LevelManager : MonoBehaviour {
 	public virtual void NPCAnimation() {
 		GameObject[] talks = GameObject.FindGameObjectsWithTag("Talk").Concat(GameObject.FindGameObjectsWithTag("Shop")).ToArray();
 		float dist;
-		GameObject[] gameObject = talks;
-		foreach(GameObject current in gameObject) {
+		foreach(GameObject current in talks) {
 			  dist = Vector3.Distance(current.transform.position, player.transform.position);
 			  if(dist <= 50) {
 			  	  if(!((Animation)current.GetComponent(typeof(Animation))).isPlaying)
@@ -218,8 +217,7 @@ public class LevelManager : MonoBehaviour {
 		}
 		else PlayerPrefs.SetString("NoItems" + Application.loadedLevelName, "Yes");
         GameObject[] chests = GameObject.FindGameObjectsWithTag("Chest");
-        GameObject[] gameObjects64 = chests;
-        foreach(GameObject g in gameObjects64)
+        foreach(GameObject g in chests)
 			g.BroadcastMessage("Save");
 		if(GameObject.FindGameObjectWithTag("Turret") != null)
 			((Turret)GameObject.FindGameObjectWithTag("Turret").GetComponent(typeof(Turret))).Save();

@@ -120,7 +120,7 @@ public class Talk : MonoBehaviour
 							{
 								if (Player.quests[k].mainQuest)
 								{
-									Object mesh = Object.Instantiate(Resources.Load("Prefabs/Boat"), GameObject.Find("BoatSpawn").transform.position, GameObject.Find("BoatSpawn").transform.rotation);
+									Object.Instantiate(Resources.Load("Prefabs/Boat"), GameObject.Find("BoatSpawn").transform.position, GameObject.Find("BoatSpawn").transform.rotation);
 									Player.StartCoroutine_Auto(Player.QuestFinish(entry.quest.questName));
 									StartCoroutine_Auto(Ready());
 								}
