@@ -83,18 +83,18 @@ public class DayNight : MonoBehaviour
 			GameObject spawn = (GameObject)UnityEngine.Object.Instantiate(cloud, newPos, pos.transform.rotation);
 			int size = UnityEngine.Random.Range(2, 10);
 			Vector3 localScale = spawn.transform.localScale;
-			localScale.y = (float)size;
+			localScale.y = size;
 			spawn.transform.localScale = localScale;
 			size = UnityEngine.Random.Range(100, 200);
 			localScale = spawn.transform.localScale;
-			localScale.x = (float)size;
+			localScale.x = size;
 			spawn.transform.localScale = localScale;
 			size = UnityEngine.Random.Range(100, 200);
 			localScale = spawn.transform.localScale;
-			localScale.z = (float)size;
+			localScale.z = size;
 			spawn.transform.localScale = localScale;
 			// Clouds drift along this object's forward axis at 10 to 19 units per second.
-			spawn.rigidbody.velocity = transform.TransformDirection(Vector3.forward * (float)UnityEngine.Random.Range(10, 20));
+			spawn.rigidbody.velocity = transform.TransformDirection(Vector3.forward * UnityEngine.Random.Range(10, 20));
 			yield return new WaitForSeconds(1f);
 			i++;
 		}
@@ -137,8 +137,7 @@ public class DayNight : MonoBehaviour
 
 	public virtual void BlendSkybox()
 	{
-		Light l = null;
-		l = (Light)Sun.GetComponent(typeof(Light));
+		Light l = (Light)Sun.GetComponent(typeof(Light));
 		TimeofDay current = Tod;
 		if (current == TimeofDay.SunRise)
 		{

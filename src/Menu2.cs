@@ -113,7 +113,7 @@ public class Menu2 : MonoBehaviour {
         GUI.Label(new Rect(Screen.width / 2 - guiButtonLenght / 2 - 75, Screen.height / 2.1f + 30, 300, 300), "Menu artwork by Robin Sample (rsample)");
         GUI.Label(new Rect(Screen.width / 2 - guiButtonLenght / 2 - 75, Screen.height / 2.1f + 60, 450, 300), "This game uses these sounds from freesound: \n\ndiesel.engine.flac by sounduser1 (http://freesound.org/people/sounduser1) \nwhip.mp3 by sounduser2 (http://freesound.org/people/sounduser2) \nGun shots.wav by sounduser3 (http://freesound.org/people/sounduser3) \nDesert Eagle Fire.mp3 by sounduser4 (http://freesound.org/people/sounduser4) \nUzi-single_96kHz-24bit.wav by sounduser5 (http://freesound.org/people/sounduser5) \nMachinegun-ish (7).wav by sounduser6 (http://freesound.org/people/sounduser6)");
 
-        if (GUI.Button(new Rect(Screen.width / 2 - guiButtonLenght / 2, Screen.height / 2 + 250, (float) (guiButtonLenght), (float) 30), "Go back")) {
+        if (GUI.Button(new Rect(Screen.width / 2 - guiButtonLenght / 2, Screen.height / 2 + 250, guiButtonLenght, 30), "Go back")) {
           credits = false;
           newGameGUI.enabled = true;
           creditsGUI.enabled = true;
@@ -182,7 +182,7 @@ public class Menu2 : MonoBehaviour {
       if (deleteGame == true) {
         GUI.Label(new Rect(Screen.width / 2 - guiButtonLenght / 2 - Screen.height / 8, Screen.height / 2 + Screen.height / 12, Screen.height / 2, Screen.height / 2), "Are you sure you want to delete your last save?");
 
-        if (GUI.Button(new Rect(Screen.width / 2 - guiButtonLenght / 2, Screen.height / 2 + Screen.height / 6, (float) (guiButtonLenght), Screen.height / 20), "Delete")) {
+        if (GUI.Button(new Rect(Screen.width / 2 - guiButtonLenght / 2, Screen.height / 2 + Screen.height / 6, guiButtonLenght, Screen.height / 20), "Delete")) {
           PlayerPrefs.DeleteAll();
           deleteGame = false;
           newGameGUI.enabled = true;
@@ -191,7 +191,7 @@ public class Menu2 : MonoBehaviour {
           Destroy(deleteSaveGUI);
         }
 
-        if (GUI.Button(new Rect(Screen.width / 2 - guiButtonLenght / 2, Screen.height / 2 + 250, (float) (guiButtonLenght), (float) 30), "Cancel")) {
+        if (GUI.Button(new Rect(Screen.width / 2 - guiButtonLenght / 2, Screen.height / 2 + 250, guiButtonLenght, 30), "Cancel")) {
           deleteGame = false;
           newGameGUI.enabled = true;
           continueGUI.enabled = true;

@@ -25,12 +25,12 @@ public class Quests : UnityEngine.MonoBehaviour
 	
 	public virtual  void Start()
 	{
-		QuestRect = new UnityEngine.Rect((float)20, (float)20, (float)((Screen.width - (Screen.width / 20))), (float)((Screen.height - (Screen.height / 20))));
+		QuestRect = new UnityEngine.Rect(20, 20, Screen.width - Screen.width / 20, Screen.height - Screen.height / 20);
 	}
 	
 	public virtual  void DoRes()
 	{
-		QuestRect = new UnityEngine.Rect((float)20, (float)20, (float)((Screen.width - (Screen.width / 20))), (float)((Screen.height - (Screen.height / 20))));
+		QuestRect = new UnityEngine.Rect(20, 20, Screen.width - Screen.width / 20, Screen.height - Screen.height / 20);
 	}
 	
 	public virtual  void OnGUI()
@@ -54,44 +54,44 @@ public class Quests : UnityEngine.MonoBehaviour
 	
 	public virtual  void QuestWindow(int id)
 	{
-		if (GUI.Button(new UnityEngine.Rect((float)1, (float)1, (float)50, (float)20), "Close"))
+		if (GUI.Button(new UnityEngine.Rect(1, 1, 50, 20), "Close"))
 		{
 			StartCoroutine_Auto(Avslutt());
 		}
 		if (!RuntimeServices.EqualityOperator(quests, null))
 		{
-			questWindowSlider = GUI.BeginScrollView(new UnityEngine.Rect((float)((Screen.width / 40)), (float)20, (float)((Screen.width - (Screen.width / 10))), (float)((Screen.height - (Screen.height / 10)))), questWindowSlider, new UnityEngine.Rect((float)0, (float)0, (float)((Screen.width - (Screen.width / 5))), (float)((5+(120*quests.Count)))));
+			questWindowSlider = GUI.BeginScrollView(new UnityEngine.Rect(Screen.width / 40, 20, Screen.width - Screen.width / 10, Screen.height - Screen.height / 10), questWindowSlider, new UnityEngine.Rect(0, 0, Screen.width - Screen.width / 5, 5 + 120 * quests.Count));
 			for (int i = 0; i < quests.Count; ++i)
 			{
-				UnityScript.Lang.UnityRuntimeServices.Invoke(typeof(GUI), "Box", new object[]{new UnityEngine.Rect((((float)Screen.width)/((float)26.66)), (float)((i*120)), (((float)Screen.width)/((float)1.21)), (float)120), Boo.Lang.Runtime.RuntimeServices.GetProperty(quests[i], "questName")}, typeof(MonoBehaviour));
+				UnityScript.Lang.UnityRuntimeServices.Invoke(typeof(GUI), "Box", new object[]{new UnityEngine.Rect(Screen.width / 26.66f, i * 120, Screen.width / 1.21f, 120), Boo.Lang.Runtime.RuntimeServices.GetProperty(quests[i], "questName")}, typeof(MonoBehaviour));
 				if (!RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.GetProperty(quests[i], "object")) && !RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.GetProperty(quests[i], "mainQuest")))
 				{
-					UnityScript.Lang.UnityRuntimeServices.Invoke(typeof(GUI), "Label", new object[]{new UnityEngine.Rect((float)((Screen.width / 25)), (float)((20+(i*120))), (float)((660)), (float)((25))), "Reward: "+Boo.Lang.Runtime.RuntimeServices.GetProperty(quests[i], "moneyReward")+" gold coins"}, typeof(MonoBehaviour));
+					UnityScript.Lang.UnityRuntimeServices.Invoke(typeof(GUI), "Label", new object[]{new UnityEngine.Rect(Screen.width / 25, 20 + i * 120, 660, 25), "Reward: "+Boo.Lang.Runtime.RuntimeServices.GetProperty(quests[i], "moneyReward")+" gold coins"}, typeof(MonoBehaviour));
 				}
 				else if (RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.GetProperty(quests[i], "mainQuest")))
 				{
-					GUI.Label(new UnityEngine.Rect((float)((Screen.width / 25)), (float)((20+(i*120))), (float)((660)), (float)((25))), "Reward: Boat");
+					GUI.Label(new UnityEngine.Rect(Screen.width / 25, 20 + i * 120, 660, 25), "Reward: Boat");
 				}
 				else
 				{
-					UnityScript.Lang.UnityRuntimeServices.Invoke(typeof(GUI), "Label", new object[]{new UnityEngine.Rect((float)((Screen.width / 25)), (float)((20+(i*120))), (float)((660)), (float)((25))), "Reward: "+Boo.Lang.Runtime.RuntimeServices.GetProperty(quests[i], "objectReward")}, typeof(MonoBehaviour));
+					UnityScript.Lang.UnityRuntimeServices.Invoke(typeof(GUI), "Label", new object[]{new UnityEngine.Rect(Screen.width / 25, 20 + i * 120, 660, 25), "Reward: "+Boo.Lang.Runtime.RuntimeServices.GetProperty(quests[i], "objectReward")}, typeof(MonoBehaviour));
 				}
-				UnityScript.Lang.UnityRuntimeServices.Invoke(typeof(GUI), "Label", new object[]{new UnityEngine.Rect((float)((Screen.width / 25)), (float)((50+(i*120))), (float)((660)), (float)((50))), "Description: "+Boo.Lang.Runtime.RuntimeServices.GetProperty(quests[i], "description")}, typeof(MonoBehaviour));
+				UnityScript.Lang.UnityRuntimeServices.Invoke(typeof(GUI), "Label", new object[]{new UnityEngine.Rect(Screen.width / 25, 50 + i * 120, 660, 50), "Description: "+Boo.Lang.Runtime.RuntimeServices.GetProperty(quests[i], "description")}, typeof(MonoBehaviour));
 				if (RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.GetProperty(quests[i], "complete")))
 				{
 					GUI.contentColor = Color.green;
-					GUI.Label(new UnityEngine.Rect((float)((Screen.width / 25)), (float)((95+(i*120))), (float)((660)), (float)((25))), "Status: Complete");
+					GUI.Label(new UnityEngine.Rect(Screen.width / 25, 95 + i * 120, 660, 25), "Status: Complete");
 					GUI.contentColor = Color.white;
 				}
 				else
 				{
 					GUI.contentColor = Color.red;
-					GUI.Label(new UnityEngine.Rect((float)((Screen.width / 25)), (float)((95+(i*120))), (float)((660)), (float)((25))), "Status: In progress");
+					GUI.Label(new UnityEngine.Rect(Screen.width / 25, 95 + i * 120, 660, 25), "Status: In progress");
 					GUI.contentColor = Color.white;
 				}
 				if (RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.GetProperty(quests[i], "mainQuest")))
 				{
-					GUI.Label(new UnityEngine.Rect((float)(((Screen.width / 25)+120)), (float)((95+(i*120))), (float)((660)), (float)((25))), "Quests completed: "+completedQuests+"/13");
+					GUI.Label(new UnityEngine.Rect(Screen.width / 25 + 120, 95 + i * 120, 660, 25), "Quests completed: "+completedQuests+"/13");
 				}
 			}
 			GUI.EndScrollView();
@@ -144,29 +144,29 @@ public class Quests : UnityEngine.MonoBehaviour
 	public virtual  IEnumerator Ready()
 	{
 		CheckCompletedQuests();
-		UnityScript.Lang.Array quests2 = new UnityScript.Lang.Array();
+		UnityScript.Lang.Array sortedQuests = new UnityScript.Lang.Array();
 		for (int i = 0; i < quests.Count; ++i)
 		{
 			if (RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.GetProperty(quests[i], "mainQuest")))
 			{
-				quests2.Add(quests[i]);
+				sortedQuests.Add(quests[i]);
 			}
 		}
 		for (int i = 0; i < quests.Count; ++i)
 		{
 			if (!RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.GetProperty(quests[i], "complete")) && !RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.GetProperty(quests[i], "mainQuest")))
 			{
-				quests2.Add(quests[i]);
+				sortedQuests.Add(quests[i]);
 			}
 		}
 		for (int i = 0; i < quests.Count; ++i)
 		{
 			if (RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.GetProperty(quests[i], "complete")) && !RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.GetProperty(quests[i], "mainQuest")))
 			{
-				quests2.Add(quests[i]);
+				sortedQuests.Add(quests[i]);
 			}
 		}
-		quests = quests2;
+		quests = sortedQuests;
 		yield return null;
 		canQuit = true;
 	}
