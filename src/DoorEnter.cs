@@ -74,12 +74,12 @@ public class DoorEnter : MonoBehaviour
 				GameManager.BroadcastMessage("Save");
 			}
 			GameObject loading = GameObject.FindGameObjectWithTag("Loading");
-			((Loading)(object)loading.GetComponent(typeof(Loading))).StartCoroutine_Auto(((Loading)(object)loading.GetComponent(typeof(Loading))).Load());
+			((Loading)loading.GetComponent(typeof(Loading))).StartCoroutine_Auto(((Loading)loading.GetComponent(typeof(Loading))).Load());
 			CameraFindObjects.tekstTrue = false;
 			yield return new WaitForSeconds(0.5f);
 			Application.LoadLevel(levelOpen);
-			((Component)gameCharacter).transform.position = spawn;
-			((Pausee)(object)((Component)gameCharacter).GetComponent(typeof(Pausee))).StartCoroutine_Auto(((Pausee)(object)((Component)gameCharacter).GetComponent(typeof(Pausee))).SaveThis());
+			gameCharacter.transform.position = spawn;
+			((Pausee)gameCharacter.GetComponent(typeof(Pausee))).StartCoroutine_Auto(((Pausee)gameCharacter.GetComponent(typeof(Pausee))).SaveThis());
 		}
 	}
 

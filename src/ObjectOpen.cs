@@ -18,8 +18,8 @@ public class ObjectOpen : MonoBehaviour
 	{
 		Items = new UnityScript.Lang.Array((IEnumerable)fakeItems);
 		gameCharacter = GameObject.FindGameObjectWithTag("Player").transform;
-		inventory = (Inventory)(object)((Component)gameCharacter).GetComponent(typeof(Inventory));
-		looting = (Looting)(object)((Component)gameCharacter).GetComponent(typeof(Looting));
+		inventory = (Inventory)gameCharacter.GetComponent(typeof(Inventory));
+		looting = (Looting)gameCharacter.GetComponent(typeof(Looting));
 		for (int i = 0; i < Items.length; i++)
 		{
 			if (!RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(Items[i], "type"), "Money"))
@@ -37,7 +37,7 @@ public class ObjectOpen : MonoBehaviour
 
 	public virtual void DoSomething()
 	{
-		((Looting)(object)((Component)gameCharacter).GetComponent(typeof(Looting))).enabled = true;
+		((Looting)gameCharacter.GetComponent(typeof(Looting))).enabled = true;
 		Looting.Items = Items;
 		inventory.ToggleInventory();
 		Looting.displayLoot = true;
@@ -48,7 +48,7 @@ public class ObjectOpen : MonoBehaviour
 		yield return null;
 		string[] names = new string[Items.length];
 		int[] stackss = new int[Items.length];
-		PlayerPrefs.DeleteKey(RuntimeServices.op_Addition(RuntimeServices.op_Addition("NoChests", ((UnityEngine.Object)((Component)this).gameObject).name), Application.loadedLevelName));
+		PlayerPrefs.DeleteKey(RuntimeServices.op_Addition(RuntimeServices.op_Addition("NoChests", gameObject.name), Application.loadedLevelName));
 		for (int i = 0; i < Items.length; i++)
 		{
 			names[i] = (string)RuntimeServices.Coerce(UnityRuntimeServices.GetProperty(Items[i], "name"), typeof(string));
@@ -63,50 +63,50 @@ public class ObjectOpen : MonoBehaviour
 		}
 		if (names.Length != 0)
 		{
-			if (!PlayerPrefsX.SetIntArray(RuntimeServices.op_Addition(RuntimeServices.op_Addition("SaveBoxStacks", ((UnityEngine.Object)((Component)this).gameObject).name), Application.loadedLevelName), stackss))
+			if (!PlayerPrefsX.SetIntArray(RuntimeServices.op_Addition(RuntimeServices.op_Addition("SaveBoxStacks", gameObject.name), Application.loadedLevelName), stackss))
 			{
 				Debug.Log("Can't save stacks!");
 			}
-			if (!PlayerPrefsX.SetStringArray(RuntimeServices.op_Addition(RuntimeServices.op_Addition("SaveBox", ((UnityEngine.Object)((Component)this).gameObject).name), Application.loadedLevelName), names))
+			if (!PlayerPrefsX.SetStringArray(RuntimeServices.op_Addition(RuntimeServices.op_Addition("SaveBox", gameObject.name), Application.loadedLevelName), names))
 			{
 				print("Can't save names");
 			}
 		}
 		else
 		{
-			PlayerPrefs.SetString(RuntimeServices.op_Addition(RuntimeServices.op_Addition("NoChests", ((UnityEngine.Object)((Component)this).gameObject).name), Application.loadedLevelName), "Yes");
+			PlayerPrefs.SetString(RuntimeServices.op_Addition(RuntimeServices.op_Addition("NoChests", gameObject.name), Application.loadedLevelName), "Yes");
 		}
 	}
 
 	public virtual IEnumerator Load()
 	{
 		yield return null;
-		string[] names = PlayerPrefsX.GetStringArray(RuntimeServices.op_Addition(RuntimeServices.op_Addition("SaveBox", ((UnityEngine.Object)((Component)this).gameObject).name), Application.loadedLevelName));
-		int[] stackss = PlayerPrefsX.GetIntArray(RuntimeServices.op_Addition(RuntimeServices.op_Addition("SaveBoxStacks", ((UnityEngine.Object)((Component)this).gameObject).name), Application.loadedLevelName));
-		if (!PlayerPrefs.HasKey(RuntimeServices.op_Addition(RuntimeServices.op_Addition("NoChests", ((UnityEngine.Object)((Component)this).gameObject).name), Application.loadedLevelName)))
+		string[] names = PlayerPrefsX.GetStringArray(RuntimeServices.op_Addition(RuntimeServices.op_Addition("SaveBox", gameObject.name), Application.loadedLevelName));
+		int[] stackss = PlayerPrefsX.GetIntArray(RuntimeServices.op_Addition(RuntimeServices.op_Addition("SaveBoxStacks", gameObject.name), Application.loadedLevelName));
+		if (!PlayerPrefs.HasKey(RuntimeServices.op_Addition(RuntimeServices.op_Addition("NoChests", gameObject.name), Application.loadedLevelName)))
 		{
 			Items.Clear();
-			if (((global::System.Array)names).Length != 0)
+			if (names.Length != 0)
 			{
-				for (int i = 0; i < ((global::System.Array)names).Length; i++)
+				for (int i = 0; i < names.Length; i++)
 				{
-					UnityEngine.Object temp = UnityEngine.Object.Instantiate(Resources.Load(RuntimeServices.op_Addition("Prefabs/", names[i])), ((Component)this).transform.position, Quaternion.identity);
+					UnityEngine.Object temp = UnityEngine.Object.Instantiate(Resources.Load(RuntimeServices.op_Addition("Prefabs/", names[i])), transform.position, Quaternion.identity);
 					yield return null;
 					if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(RuntimeServices.Invoke(temp, "GetComponent", new object[1] { typeof(OneObject) }), "fakeItem"), "type"), "Money"))
 					{
-						int value = stackss[i];
+						int money = stackss[i];
 						object moneyComponent = UnityRuntimeServices.Invoke(temp, "GetComponent", new object[1] { typeof(OneObject) }, typeof(MonoBehaviour));
-						object lvalue = UnityRuntimeServices.GetProperty(moneyComponent, "fakeItem");
-						RuntimeServices.SetProperty(lvalue, "money", value);
-						UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[1] { new UnityRuntimeServices.MemberValueTypeChange(moneyComponent, "fakeItem", lvalue) });
+						object moneyItem = UnityRuntimeServices.GetProperty(moneyComponent, "fakeItem");
+						RuntimeServices.SetProperty(moneyItem, "money", money);
+						UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[1] { new UnityRuntimeServices.MemberValueTypeChange(moneyComponent, "fakeItem", moneyItem) });
 					}
 					else
 					{
-						int value2 = stackss[i];
+						int stacks = stackss[i];
 						object stackComponent = UnityRuntimeServices.Invoke(temp, "GetComponent", new object[1] { typeof(OneObject) }, typeof(MonoBehaviour));
-						object lvalue2 = UnityRuntimeServices.GetProperty(stackComponent, "fakeItem");
-						RuntimeServices.SetProperty(lvalue2, "stacks", value2);
-						UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[1] { new UnityRuntimeServices.MemberValueTypeChange(stackComponent, "fakeItem", lvalue2) });
+						object stackItem = UnityRuntimeServices.GetProperty(stackComponent, "fakeItem");
+						RuntimeServices.SetProperty(stackItem, "stacks", stacks);
+						UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[1] { new UnityRuntimeServices.MemberValueTypeChange(stackComponent, "fakeItem", stackItem) });
 					}
 					Items.Add(UnityRuntimeServices.GetProperty(RuntimeServices.Invoke(temp, "GetComponent", new object[1] { typeof(OneObject) }), "fakeItem"));
 					UnityEngine.Object.Destroy(temp);

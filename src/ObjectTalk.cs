@@ -41,11 +41,11 @@ public class ObjectTalk : MonoBehaviour
 	public virtual void DoSomething()
 	{
 		player.BroadcastMessage("PauseInGa");
-		((Talk)(object)player.GetComponent(typeof(Talk))).enabled = true;
-		((Talk)(object)player.GetComponent(typeof(Talk))).StartCoroutine_Auto(((Talk)(object)player.GetComponent(typeof(Talk))).Ready());
+		((Talk)player.GetComponent(typeof(Talk))).enabled = true;
+		((Talk)player.GetComponent(typeof(Talk))).StartCoroutine_Auto(((Talk)player.GetComponent(typeof(Talk))).Ready());
 		Talk.startTekst = startTekst;
 		Talk.tekst = tekst;
-		((Talk)(object)player.GetComponent(typeof(Talk))).origin = ((Component)this).gameObject;
+		((Talk)player.GetComponent(typeof(Talk))).origin = gameObject;
 	}
 
 	public virtual void Main()

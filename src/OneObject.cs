@@ -34,14 +34,14 @@ public class OneObject : MonoBehaviour
 
 	public virtual void Start()
 	{
-		fakeItem.gameObject = ((Component)this).gameObject;
+		fakeItem.gameObject = gameObject;
 		if (fakeItem.type == "Primary" || fakeItem.type == "Secondary")
 		{
-			object damage = UnityRuntimeServices.GetProperty(((Component)this).GetComponent("OneWeapon"), "damage");
+			object damage = UnityRuntimeServices.GetProperty(GetComponent("OneWeapon"), "damage");
 			fakeItem.effect = (int)RuntimeServices.Coerce(damage, typeof(int));
 		}
 		gameCharacter = GameObject.FindGameObjectWithTag("Player").transform;
-		inventory = (Inventory)(object)((Component)gameCharacter).GetComponent(typeof(Inventory));
+		inventory = (Inventory)gameCharacter.GetComponent(typeof(Inventory));
 		if (fakeItem.type != "Money")
 		{
 			fakeItem.prefab = (GameObject)Resources.Load(RuntimeServices.op_Addition("Prefabs/", fakeItem.name));
@@ -50,14 +50,14 @@ public class OneObject : MonoBehaviour
 		{
 			fakeItem.tekst = RuntimeServices.op_Addition("Gold: ", (object)fakeItem.money);
 		}
-		inventory = (Inventory)(object)((Component)gameCharacter).GetComponent(typeof(Inventory));
+		inventory = (Inventory)gameCharacter.GetComponent(typeof(Inventory));
 	}
 
 	public virtual void FindInfo()
 	{
 		if (!sleeping)
 		{
-			if (fakeItem.type == "Building Material" && (UnityEngine.Object)((Component)this).rigidbody == (UnityEngine.Object)null)
+			if (fakeItem.type == "Building Material" && rigidbody == null)
 			{
 				CameraFindObjects.tekst = string.Empty;
 			}
@@ -88,7 +88,7 @@ public class OneObject : MonoBehaviour
 			{
 				inventory.AddItem(fakeItem);
 			}
-			if (fakeItem.type == "Building Cube" && (UnityEngine.Object)((Rigidbody)((Component)this).GetComponent(typeof(Rigidbody))) == (UnityEngine.Object)null && (UnityEngine.Object)((Component)this).transform.parent != (UnityEngine.Object)null)
+			if (fakeItem.type == "Building Cube" && (Rigidbody)GetComponent(typeof(Rigidbody)) == null && transform.parent != null)
 			{
 				StartCoroutine_Auto(BlockRedo());
 			}
@@ -102,7 +102,7 @@ public class OneObject : MonoBehaviour
 	public virtual IEnumerator BlockRedo()
 	{
 		yield return new WaitForSeconds(180);
-		Transform blockTransform = ((Component)this).transform.parent;
+		Transform blockTransform = transform.parent;
 		Transform parentTransform = blockTransform.parent;
 		// Taken out at once, the block that goes at the end of the frame is not counted below.
 		blockTransform.parent = null;
@@ -140,7 +140,7 @@ public class OneObject : MonoBehaviour
 
 	public virtual void AddShop()
 	{
-		UnityRuntimeServices.Invoke(((Component)gameCharacter).GetComponent("Shopping"), "AddItem", new object[1] { fakeItem }, typeof(MonoBehaviour));
+		UnityRuntimeServices.Invoke(gameCharacter.GetComponent("Shopping"), "AddItem", new object[1] { fakeItem }, typeof(MonoBehaviour));
 		UnityEngine.Object.Destroy(fakeItem.gameObject);
 	}
 

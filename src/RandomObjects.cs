@@ -20,8 +20,8 @@ public class RandomObjects : MonoBehaviour
 	{
 		Items = new UnityScript.Lang.Array();
 		gameCharacter = GameObject.FindGameObjectWithTag("Player").transform;
-		inventory = (Inventory)(object)((Component)gameCharacter).GetComponent(typeof(Inventory));
-		looting = (Looting)(object)((Component)gameCharacter).GetComponent(typeof(Looting));
+		inventory = (Inventory)gameCharacter.GetComponent(typeof(Inventory));
+		looting = (Looting)gameCharacter.GetComponent(typeof(Looting));
 		for (int i = 0; i < allItems.Length; i++)
 		{
 			int number = UnityEngine.Random.Range(0, 10);
@@ -38,7 +38,7 @@ public class RandomObjects : MonoBehaviour
 				Items.Add(allItems[i]);
 			}
 		}
-		((Behaviour)this).enabled = false;
+		enabled = false;
 	}
 
 	public virtual void FindInfo()
@@ -56,7 +56,7 @@ public class RandomObjects : MonoBehaviour
 				RuntimeServices.SetProperty(Items[i], "prefab", Resources.Load((string)RuntimeServices.Coerce(RuntimeServices.InvokeBinaryOperator("op_Addition", "Prefabs/", UnityRuntimeServices.GetProperty(Items[i], "name")), typeof(string))));
 			}
 		}
-		((Looting)(object)((Component)gameCharacter).GetComponent(typeof(Looting))).enabled = true;
+		((Looting)gameCharacter.GetComponent(typeof(Looting))).enabled = true;
 		Looting.Items = Items;
 		inventory.ToggleInventory();
 		Looting.displayLoot = true;

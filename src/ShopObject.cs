@@ -20,8 +20,8 @@ public class ShopObject : MonoBehaviour
 	{
 		Items = new UnityScript.Lang.Array((System.Collections.IEnumerable)fakeItems);
 		gameCharacter = GameObject.FindGameObjectWithTag("Player").transform;
-		inventory = (Inventory)(object)((Component)gameCharacter).GetComponent(typeof(Inventory));
-		ObjectTalk componentTalk = (ObjectTalk)(object)((Component)this).GetComponent(typeof(ObjectTalk));
+		inventory = (Inventory)gameCharacter.GetComponent(typeof(Inventory));
+		ObjectTalk componentTalk = (ObjectTalk)GetComponent(typeof(ObjectTalk));
 		if (componentTalk == null)
 		{
 			talk = false;
@@ -29,7 +29,7 @@ public class ShopObject : MonoBehaviour
 		else
 		{
 			talk = true;
-			((Behaviour)this).enabled = false;
+			enabled = false;
 		}
 	}
 
@@ -59,7 +59,7 @@ public class ShopObject : MonoBehaviour
 	{
 		if (!enter)
 		{
-			((CrossHair)(object)GameObject.FindGameObjectWithTag("Player").GetComponent(typeof(CrossHair))).ChangeColor("Friend");
+			((CrossHair)GameObject.FindGameObjectWithTag("Player").GetComponent(typeof(CrossHair))).ChangeColor("Friend");
 			enter = true;
 		}
 	}
@@ -67,7 +67,7 @@ public class ShopObject : MonoBehaviour
 	public virtual void OnMouseExit()
 	{
 		enter = false;
-		((CrossHair)(object)GameObject.FindGameObjectWithTag("Player").GetComponent(typeof(CrossHair))).ChangeColor("Nothing");
+		((CrossHair)GameObject.FindGameObjectWithTag("Player").GetComponent(typeof(CrossHair))).ChangeColor("Nothing");
 	}
 
 	public virtual void Main()
