@@ -27,7 +27,7 @@ public class Looting : UnityEngine.MonoBehaviour
 	
 	private  int LootWindowId = 4;
 	
-	private  UnityEngine.Rect lootRect = new UnityEngine.Rect((float)0, (float)0, (float)0, (float)0);
+	private  UnityEngine.Rect lootRect = new UnityEngine.Rect(0, 0, 0, 0);
 	
 	private  UnityEngine.Vector2 lootWindowSlider = Vector2.zero;
 	
@@ -42,7 +42,7 @@ public class Looting : UnityEngine.MonoBehaviour
 		offset = (Screen.width / 80);
 		buttonWidth = (Screen.width / 20);
 		buttonHeight = (Screen.width / 20);
-		lootWindowHeight = (int)(((float)buttonHeight)*((float)1.8));
+		lootWindowHeight = (int)(buttonHeight*1.8f);
 	}
 	
 	public virtual  void DoRes()
@@ -50,21 +50,21 @@ public class Looting : UnityEngine.MonoBehaviour
 		offset = (Screen.width / 80);
 		buttonWidth = (Screen.width / 20);
 		buttonHeight = (Screen.width / 20);
-		lootWindowHeight = (int)(((float)buttonHeight)*((float)1.8));
+		lootWindowHeight = (int)(buttonHeight*1.8f);
 	}
 	
 	public virtual  void OnGUI()
 	{
 		if (displayLoot)
 		{
-			lootRect = GUI.Window(LootWindowId, new UnityEngine.Rect((float)offset, (float)((Screen.height - (offset + lootWindowHeight))), (float)((Screen.width - (offset * 2))), (float)lootWindowHeight), new GUI.WindowFunction(LootWindow), "Loot");
+			lootRect = GUI.Window(LootWindowId, new UnityEngine.Rect(offset, Screen.height - (offset + lootWindowHeight), Screen.width - (offset * 2), lootWindowHeight), new GUI.WindowFunction(LootWindow), "Loot");
 		}
 	}
 	
 	public virtual  void TakeAllClose()
 	{
 		int originalLength = Items.Count;
-		for (int i = originalLength - (1); i >= 0; --i)
+		for (int i = originalLength - 1; i >= 0; --i)
 		{
 			inventory.AddItem(((Item)(RuntimeServices.Coerce(Items[i], typeof(Item)))));
 			Items.RemoveAt(i);
@@ -74,17 +74,17 @@ public class Looting : UnityEngine.MonoBehaviour
 	
 	public virtual  void LootWindow(int id)
 	{
-		if (GUI.Button(new UnityEngine.Rect((float)5, (float)3, (float)(((float)closeButtonWidth)*((float)1.5)), (float)closeButtonHeight), "Loot all"))
+		if (GUI.Button(new UnityEngine.Rect(5, 3, closeButtonWidth*1.5f, closeButtonHeight), "Loot all"))
 		{
 			TakeAllClose();
 		}
-		if (GUI.Button(new UnityEngine.Rect((float)((closeButtonWidth*2)), (float)3, (float)closeButtonWidth, (float)closeButtonHeight), "Close"))
+		if (GUI.Button(new UnityEngine.Rect(closeButtonWidth*2, 3, closeButtonWidth, closeButtonHeight), "Close"))
 		{
 			gameObject.SendMessage("ClearWindow");
 		}
 		for (int i = 0; i < Items.Count; ++i)
 		{
-			UnityEngine.Rect itemRect = new UnityEngine.Rect((float)(((Screen.height / 120))+(buttonWidth*i)), (float)(((float)buttonHeight)/((float)1.6)), (float)buttonWidth, (float)buttonHeight);
+			UnityEngine.Rect itemRect = new UnityEngine.Rect((Screen.height / 120)+(buttonWidth*i), buttonHeight/1.6f, buttonWidth, buttonHeight);
 			if (RuntimeServices.ToBool(RuntimeServices.Invoke(typeof(GUI), "Button", new object[]{itemRect, Boo.Lang.Runtime.RuntimeServices.GetProperty(Items[i], "texture")})))
 			{
 				inventory.AddItem(((Item)(RuntimeServices.Coerce(Items[i], typeof(Item)))));
@@ -93,11 +93,11 @@ public class Looting : UnityEngine.MonoBehaviour
 			}
 			if (RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.GetProperty(Items[i], "stackAble")))
 			{
-				GUI.Label(new UnityEngine.Rect((float)((5+(buttonWidth*i))), (float)((((float)buttonHeight)/((float)1.6))-2), (float)buttonWidth, (float)buttonHeight), RuntimeServices.Invoke(Boo.Lang.Runtime.RuntimeServices.GetProperty(Items[i], "stacks"), "ToString", new object[]{}).ToString());
+				GUI.Label(new UnityEngine.Rect(5+(buttonWidth*i), (buttonHeight/1.6f)-2, buttonWidth, buttonHeight), RuntimeServices.Invoke(Boo.Lang.Runtime.RuntimeServices.GetProperty(Items[i], "stacks"), "ToString", new object[]{}).ToString());
 			}
 			if (RuntimeServices.EqualityOperator(Boo.Lang.Runtime.RuntimeServices.GetProperty(Items[i], "type"), "Money"))
 			{
-				GUI.Label(new UnityEngine.Rect((float)((5+(buttonWidth*i))), (float)((((float)buttonHeight)/((float)1.6))-2), (float)buttonWidth, (float)buttonHeight), RuntimeServices.Invoke(Boo.Lang.Runtime.RuntimeServices.GetProperty(Items[i], "money"), "ToString", new object[]{}).ToString());
+				GUI.Label(new UnityEngine.Rect(5+(buttonWidth*i), (buttonHeight/1.6f)-2, buttonWidth, buttonHeight), RuntimeServices.Invoke(Boo.Lang.Runtime.RuntimeServices.GetProperty(Items[i], "money"), "ToString", new object[]{}).ToString());
 			}
 		}
 	}
