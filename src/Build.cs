@@ -93,8 +93,7 @@ public class Build : MonoBehaviour
 			cubePlace.transform.localEulerAngles = placeRotation;
 			yield return null;
 			
-			Vector3 temp = cubePlace.transform.position;float temp2 = halfHeight;Vector3 temp3 = new Vector3(0, temp2, 0);
-			cubePlace.transform.position = temp - temp3;
+			cubePlace.transform.position = cubePlace.transform.position - new Vector3(0, halfHeight, 0);
 			// The collider is enabled only after the cube has its final position and rotation.
 			cubePlace.collider.enabled = true;
 			(cubePlace.GetComponent(typeof(OneObject)) as OneObject).sleeping = false;
@@ -109,8 +108,7 @@ public class Build : MonoBehaviour
 				item.stacks = 1;
 				item.type = "Building Material";
 				item.amount = 1;
-				Vector3 tempVector3 = new Vector3(-760, 120, 0);
-				item.pos = tempVector3;
+				item.pos = new Vector3(-760, 120, 0);
 				Inventory.buildingMaterial = item;
 				Inventory.InvItems.Add(item);
 				item.digit = -1;
