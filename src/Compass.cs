@@ -32,9 +32,9 @@ public class Compass : MonoBehaviour
     {
         if (!Inventory.InventoryOn && !GetComponent<Talk>().enabled && !GetComponent<Quests>().enabled && !GetComponent<PlayerBooks>().enabled)
         {
-            float aspect = Screen.width;
-            float aspect1 = Screen.height;
-            cam2.rect = new Rect(0.03f, 0.08f, aspect1 * 0.29f / aspect, 0.29f);
+            float screenWidth = Screen.width;
+            float screenHeight = Screen.height;
+            cam2.rect = new Rect(0.03f, 0.08f, screenHeight * 0.29f / screenWidth, 0.29f);
             GUI.depth = 1;
             GUI.DrawTexture(rect, imageMinimap);
             angle = transform.eulerAngles.y;

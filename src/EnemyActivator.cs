@@ -16,54 +16,54 @@ public class EnemyActivator : MonoBehaviour
       GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
       for (int i = 0; i < enemies.Length; i++)
       {
-         GameObject gameObject = enemies[i];
-         float distance = Vector3.Distance(gameObject.transform.position, player.transform.position);
+         GameObject enemy = enemies[i];
+         float distance = Vector3.Distance(enemy.transform.position, player.transform.position);
          float activeDistance;
-         if (gameObject.GetComponent(typeof(Enemy)) != null)
+         if (enemy.GetComponent(typeof(Enemy)) != null)
          {
-            activeDistance = ((Enemy)gameObject.GetComponent(typeof(Enemy))).playerDistance;
+            activeDistance = ((Enemy)enemy.GetComponent(typeof(Enemy))).playerDistance;
          }
-         else if (gameObject.GetComponent(typeof(ShootingEnemy)) != null)
+         else if (enemy.GetComponent(typeof(ShootingEnemy)) != null)
          {
-            activeDistance = ((ShootingEnemy)gameObject.GetComponent(typeof(ShootingEnemy))).playerDistance;
+            activeDistance = ((ShootingEnemy)enemy.GetComponent(typeof(ShootingEnemy))).playerDistance;
          }
          else
          {
-            activeDistance = ((NPCEnemy)gameObject.GetComponent(typeof(NPCEnemy))).maximumDistance;
+            activeDistance = ((NPCEnemy)enemy.GetComponent(typeof(NPCEnemy))).maximumDistance;
          }
          if (distance < activeDistance)
          {
-            if (gameObject.GetComponent(typeof(Enemy)) != null)
+            if (enemy.GetComponent(typeof(Enemy)) != null)
             {
-               ((Enemy)gameObject.GetComponent(typeof(Enemy))).enabled = true;
+               ((Enemy)enemy.GetComponent(typeof(Enemy))).enabled = true;
             }
-            else if (gameObject.GetComponent(typeof(ShootingEnemy)) != null)
+            else if (enemy.GetComponent(typeof(ShootingEnemy)) != null)
             {
-               ((ShootingEnemy)gameObject.GetComponent(typeof(ShootingEnemy))).enabled = true;
+               ((ShootingEnemy)enemy.GetComponent(typeof(ShootingEnemy))).enabled = true;
             }
             else
             {
-               ((NPCEnemy)gameObject.GetComponent(typeof(NPCEnemy))).enabled = true;
-               ((NPCEnemy)gameObject.GetComponent(typeof(NPCEnemy))).DoWalkAnimation();
+               ((NPCEnemy)enemy.GetComponent(typeof(NPCEnemy))).enabled = true;
+               ((NPCEnemy)enemy.GetComponent(typeof(NPCEnemy))).DoWalkAnimation();
             }
-            gameObject.rigidbody.isKinematic = false;
+            enemy.rigidbody.isKinematic = false;
          }
          else
          {
-            if (gameObject.GetComponent(typeof(Enemy)) != null)
+            if (enemy.GetComponent(typeof(Enemy)) != null)
             {
-               ((Enemy)gameObject.GetComponent(typeof(Enemy))).enabled = false;
+               ((Enemy)enemy.GetComponent(typeof(Enemy))).enabled = false;
             }
-            else if (gameObject.GetComponent(typeof(ShootingEnemy)) != null)
+            else if (enemy.GetComponent(typeof(ShootingEnemy)) != null)
             {
-               ((ShootingEnemy)gameObject.GetComponent(typeof(ShootingEnemy))).enabled = false;
+               ((ShootingEnemy)enemy.GetComponent(typeof(ShootingEnemy))).enabled = false;
             }
             else
             {
-               ((NPCEnemy)gameObject.GetComponent(typeof(NPCEnemy))).DoIdleAnimation();
-               ((NPCEnemy)gameObject.GetComponent(typeof(NPCEnemy))).enabled = false;
+               ((NPCEnemy)enemy.GetComponent(typeof(NPCEnemy))).DoIdleAnimation();
+               ((NPCEnemy)enemy.GetComponent(typeof(NPCEnemy))).enabled = false;
             }
-            gameObject.rigidbody.isKinematic = true;
+            enemy.rigidbody.isKinematic = true;
          }
       }
    }

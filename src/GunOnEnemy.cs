@@ -71,7 +71,7 @@ public class GunOnEnemy : MonoBehaviour
          else if (hit.transform.tag == "Geometry")
          {
             Quaternion rotation = Quaternion.FromToRotation(Vector3.up, hit.normal);
-            GameObject hole = (GameObject)UnityEngine.Object.Instantiate(bulletHole, hit.point, rotation);
+            UnityEngine.Object.Instantiate(bulletHole, hit.point, rotation);
          }
          if (hit.collider.gameObject.tag == "Player")
          {

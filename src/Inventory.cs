@@ -168,15 +168,15 @@ public void StatsWindow(int id) {
 	        
 	        GUI.Label(new Rect(Screen.width/80, Screen.height/2.55f, Screen.width/4, Screen.height/30), "Bullets shot: " + bulletsShot);
 	        
-	        float weee1;
+	        float accuracy;
 	        if(bulletsHit == 0 && bulletsShot == 0)
-	        	weee1 = 100;
+	        	accuracy = 100;
 	        else if(bulletsShot != 0 && bulletsHit == 0)
-	        	weee1 = 0;
+	        	accuracy = 0;
 	        else
-	        	weee1 = (bulletsHit*100)/bulletsShot;
+	        	accuracy = (bulletsHit*100)/bulletsShot;
 	 
-	        GUI.Label(new Rect(Screen.width/80, Screen.height/2.35f, Screen.width/4, Screen.height/30), "Accuracy: " + weee1 + "%");
+	        GUI.Label(new Rect(Screen.width/80, Screen.height/2.35f, Screen.width/4, Screen.height/30), "Accuracy: " + accuracy + "%");
 	        
 	        StatsRect.x = Mathf.Clamp(StatsRect.x, 0, Screen.width-StatsRect.width);
 		StatsRect.y = Mathf.Clamp(StatsRect.y, 0, Screen.height-StatsRect.height);
@@ -184,7 +184,6 @@ public void StatsWindow(int id) {
 }
 
 public void InventoryWindow(int id) {
-	bool tru = true;
 	if(GUI.Button(new Rect(5,5,closeButtonWidth, closeButtonHeight), "Close")) {
 		SendMessage("ClearWindow");
 		shopping = false;
@@ -369,7 +368,7 @@ public void InventoryWindow(int id) {
         			InvItems.RemoveAt(cnt2);
         		}   		
         	}
-      }}} else if(GetComponent<Crafting>().enabled == tru && craftWhat != null) {
+      }}} else if(GetComponent<Crafting>().enabled == true && craftWhat != null) {
       	if(GUI.Button(new Rect((Screen.width/3.75f), 250, 125, 25), "Add to workbench")) {
 		     GetComponent<Crafting>().AddToBench(craftWhat);
 		     InvItems.RemoveAt(cnt2);
@@ -467,7 +466,6 @@ public void PlantTree(Item item) {
 }
 
 public void ToggleInventory() {
-	bool tru = true;
     InventoryOn=!InventoryOn;
     Screen.lockCursor=!Screen.lockCursor;
 	if(InventoryOn)
@@ -479,7 +477,7 @@ public void ToggleInventory() {
 		
 			foreach(Transform child in kamera.transform) {
 			
-				if(child.gameObject.active == tru && child.GetComponent<OneWeapon>() != null) { 
+				if(child.gameObject.active == true && child.GetComponent<OneWeapon>() != null) { 
 					StartCoroutine(UpdateAmmo());
 					break;
 				}
@@ -907,8 +905,7 @@ public IEnumerator Load() {
 
 		createItem.GetComponent<OneObject>().sleeping = false;
 		
-		int yees = stacks[u];
-		createItem.GetComponent<OneObject>().fakeItem.stacks = yees;
+		createItem.GetComponent<OneObject>().fakeItem.stacks = stacks[u];
 		
 		createItem.GetComponent<OneObject>().DoSomething();
 		Destroy(createItem);
@@ -950,30 +947,30 @@ public IEnumerator Load() {
 	}
 	
 	if(PlayerPrefs.HasKey("Helmet")) {
-		string getWeapon4 = PlayerPrefs.GetString("Helmet");
+		string getHelmet = PlayerPrefs.GetString("Helmet");
 		
-		GameObject createWeapon4 = (GameObject)Instantiate(Resources.Load("Prefabs/" + getWeapon4), transform.position, Quaternion.identity);
+		GameObject createHelmet = (GameObject)Instantiate(Resources.Load("Prefabs/" + getHelmet), transform.position, Quaternion.identity);
 		
 		yield return null;
 		
-		StartCoroutine(AddHelmet(createWeapon4.GetComponent<OneObject>().fakeItem));
-		Destroy(createWeapon4);
+		StartCoroutine(AddHelmet(createHelmet.GetComponent<OneObject>().fakeItem));
+		Destroy(createHelmet);
 
 	}
 	
 	if(PlayerPrefs.HasKey("BuildingMaterial")) {
-		string getWeapon5 = PlayerPrefs.GetString("BuildingMaterial");
+		string getBuildingMaterial = PlayerPrefs.GetString("BuildingMaterial");
 		
-		GameObject createWeapon5 = (GameObject)Instantiate(Resources.Load("Prefabs/" + getWeapon5), transform.position, Quaternion.identity);
+		GameObject createBuildingMaterial = (GameObject)Instantiate(Resources.Load("Prefabs/" + getBuildingMaterial), transform.position, Quaternion.identity);
 		
 		yield return null;
 		
 		int stacksVar = PlayerPrefs.GetInt("BuildingMaterialStacks");
-		OneObject tempAddToInventory = createWeapon5.GetComponent<OneObject>();
+		OneObject tempAddToInventory = createBuildingMaterial.GetComponent<OneObject>();
 		tempAddToInventory.fakeItem.stacks = stacksVar;
 		
-		StartCoroutine(AddBM(createWeapon5.GetComponent<OneObject>().fakeItem));
-		Destroy(createWeapon5);
+		StartCoroutine(AddBM(createBuildingMaterial.GetComponent<OneObject>().fakeItem));
+		Destroy(createBuildingMaterial);
 
 	}
 	
