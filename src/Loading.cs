@@ -13,10 +13,10 @@ public class Loading : UnityEngine.MonoBehaviour {
 	}
 	public virtual System.Collections.IEnumerator Load() {
 		// The inset is centred: on an 800x600 screen the rect is (-400, -300, 800, 600).
-		this.guiTexture.pixelInset = new UnityEngine.Rect(((float)((- UnityEngine.Screen.width) / 2)), ((float)((- UnityEngine.Screen.height) / 2)), ((float)UnityEngine.Screen.width), ((float)UnityEngine.Screen.height));
+		this.guiTexture.pixelInset = new UnityEngine.Rect((- UnityEngine.Screen.width) / 2, (- UnityEngine.Screen.height) / 2, UnityEngine.Screen.width, UnityEngine.Screen.height);
 		Loading.loadingOn = true;
 		this.guiTexture.enabled = true;
-		yield return new UnityEngine.WaitForSeconds(((float)1));
+		yield return new UnityEngine.WaitForSeconds(1f);
 		Loading.loadingOn = false;
 		this.guiTexture.enabled = false;
 		yield break;

@@ -41,10 +41,10 @@ public class Mikrofon : UnityEngine.MonoBehaviour {
 		// This is a non-looping five-second clip at 30000 Hz, and the wait below lets it fill
 		// before playback.
 		this.mikkClip = UnityEngine.Microphone.Start(this.mikkName, false, 5, 30000);
-		yield return new UnityEngine.WaitForSeconds(((float)5));
+		yield return new UnityEngine.WaitForSeconds(5f);
 		this.audio.clip = this.mikkClip;
 		this.audio.Play();
-		yield return new UnityEngine.WaitForSeconds(((float)5));
+		yield return new UnityEngine.WaitForSeconds(5f);
 		this.started = false;
 		yield break;
 	}

@@ -361,11 +361,11 @@ public class OneWeapon : UnityEngine.MonoBehaviour {
                 if (objectHit.collider.gameObject.tag != "Turret") ((PlayerLevels)FPS.GetComponent(typeof(PlayerLevels))).Rekyl();
                 objectHit.transform.BroadcastMessage("ApplyDamage", damage, UnityEngine.SendMessageOptions.DontRequireReceiver);
                 UnityEngine.Object createdSpark = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("Prefabs/GunParticles/BloodSpark"), objectHit.point, UnityEngine.Quaternion.FromToRotation(UnityEngine.Vector3.up, objectHit.normal));
-                UnityScript.Lang.UnityRuntimeServices.Invoke(Boo.Lang.Runtime.RuntimeServices.Invoke(createdSpark, "GetComponent", (object[])(new object[] { typeof(UnityEngine.ParticleEmitter) })), "Emit", (object[])(new object[0]), typeof(UnityEngine.MonoBehaviour));
+                UnityScript.Lang.UnityRuntimeServices.Invoke(Boo.Lang.Runtime.RuntimeServices.Invoke(createdSpark, "GetComponent", new object[] { typeof(UnityEngine.ParticleEmitter) }), "Emit", new object[0], typeof(UnityEngine.MonoBehaviour));
             }
             else {
                 UnityEngine.Object createdSpark = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("Prefabs/GunParticles/NormalSpark"), objectHit.point, UnityEngine.Quaternion.FromToRotation(UnityEngine.Vector3.up, objectHit.normal));
-                UnityScript.Lang.UnityRuntimeServices.Invoke(Boo.Lang.Runtime.RuntimeServices.Invoke(createdSpark, "GetComponent", (object[])(new object[] { typeof(UnityEngine.ParticleEmitter) })), "Emit", (object[])(new object[0]), typeof(UnityEngine.MonoBehaviour));
+                UnityScript.Lang.UnityRuntimeServices.Invoke(Boo.Lang.Runtime.RuntimeServices.Invoke(createdSpark, "GetComponent", new object[] { typeof(UnityEngine.ParticleEmitter) }), "Emit", new object[0], typeof(UnityEngine.MonoBehaviour));
             }
         }
     }
@@ -415,20 +415,20 @@ public class OneWeapon : UnityEngine.MonoBehaviour {
                 UnityEngine.MonoBehaviour.print(name);
                 UnityEngine.Object placeHolderPrefab = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("Prefabs/", name), " ore")), point, UnityEngine.Quaternion.identity);
                 int stackCount = testin;
-                object oreObject = UnityScript.Lang.UnityRuntimeServices.Invoke(placeHolderPrefab, "GetComponent", (object[])(new object[] { typeof(OneObject) }), typeof(UnityEngine.MonoBehaviour));
+                object oreObject = UnityScript.Lang.UnityRuntimeServices.Invoke(placeHolderPrefab, "GetComponent", new object[] { typeof(OneObject) }, typeof(UnityEngine.MonoBehaviour));
                 object fakeItem = UnityScript.Lang.UnityRuntimeServices.GetProperty(oreObject, "fakeItem");
                 Boo.Lang.Runtime.RuntimeServices.SetProperty(fakeItem, "stacks", stackCount);
-                UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges((UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[])(new UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[] { new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(oreObject, "fakeItem", fakeItem) }));
+                UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[] { new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(oreObject, "fakeItem", fakeItem) });
             }
             if ((bool)objectHit.rigidbody) objectHit.rigidbody.AddForceAtPosition(force * direction, objectHit.point);
             if (objectHit.collider.gameObject.tag == "Enemy" || objectHit.collider.gameObject.tag == "NPCEnemy" || objectHit.collider.gameObject.tag == "Talk" || objectHit.collider.gameObject.tag == "Shop" || objectHit.collider.gameObject.tag == "Turret") {
                 objectHit.transform.BroadcastMessage("ApplyDamage", damage, UnityEngine.SendMessageOptions.DontRequireReceiver);
                 UnityEngine.Object createdSpark = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("Prefabs/GunParticles/BloodSpark"), objectHit.point, UnityEngine.Quaternion.FromToRotation(UnityEngine.Vector3.up, objectHit.normal));
-                UnityScript.Lang.UnityRuntimeServices.Invoke(Boo.Lang.Runtime.RuntimeServices.Invoke(createdSpark, "GetComponent", (object[])(new object[] { typeof(UnityEngine.ParticleEmitter) })), "Emit", (object[])(new object[0]), typeof(UnityEngine.MonoBehaviour));
+                UnityScript.Lang.UnityRuntimeServices.Invoke(Boo.Lang.Runtime.RuntimeServices.Invoke(createdSpark, "GetComponent", new object[] { typeof(UnityEngine.ParticleEmitter) }), "Emit", new object[0], typeof(UnityEngine.MonoBehaviour));
             }
             else {
                 UnityEngine.Object createdSpark = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("Prefabs/GunParticles/NormalSpark"), objectHit.point, UnityEngine.Quaternion.FromToRotation(UnityEngine.Vector3.up, objectHit.normal));
-                UnityScript.Lang.UnityRuntimeServices.Invoke(Boo.Lang.Runtime.RuntimeServices.Invoke(createdSpark, "GetComponent", (object[])(new object[] { typeof(UnityEngine.ParticleEmitter) })), "Emit", (object[])(new object[0]), typeof(UnityEngine.MonoBehaviour));
+                UnityScript.Lang.UnityRuntimeServices.Invoke(Boo.Lang.Runtime.RuntimeServices.Invoke(createdSpark, "GetComponent", new object[] { typeof(UnityEngine.ParticleEmitter) }), "Emit", new object[0], typeof(UnityEngine.MonoBehaviour));
             }
         }
     }
@@ -477,11 +477,11 @@ public class OneWeapon : UnityEngine.MonoBehaviour {
                         if (shotSpread != 0) ((PlayerLevels)FPS.GetComponent(typeof(PlayerLevels))).HipFire();
                     }
                     UnityEngine.Object createdSpark = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("Prefabs/GunParticles/BloodSpark"), objectHit.point, UnityEngine.Quaternion.FromToRotation(UnityEngine.Vector3.up, objectHit.normal));
-                    UnityScript.Lang.UnityRuntimeServices.Invoke(Boo.Lang.Runtime.RuntimeServices.Invoke(createdSpark, "GetComponent", (object[])(new object[] { typeof(UnityEngine.ParticleEmitter) })), "Emit", (object[])(new object[0]), typeof(UnityEngine.MonoBehaviour));
+                    UnityScript.Lang.UnityRuntimeServices.Invoke(Boo.Lang.Runtime.RuntimeServices.Invoke(createdSpark, "GetComponent", new object[] { typeof(UnityEngine.ParticleEmitter) }), "Emit", new object[0], typeof(UnityEngine.MonoBehaviour));
                 }
                 else {
                     UnityEngine.Object createdSpark = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("Prefabs/GunParticles/NormalSpark"), objectHit.point, UnityEngine.Quaternion.FromToRotation(UnityEngine.Vector3.up, objectHit.normal));
-                    UnityScript.Lang.UnityRuntimeServices.Invoke(Boo.Lang.Runtime.RuntimeServices.Invoke(createdSpark, "GetComponent", (object[])(new object[] { typeof(UnityEngine.ParticleEmitter) })), "Emit", (object[])(new object[0]), typeof(UnityEngine.MonoBehaviour));
+                    UnityScript.Lang.UnityRuntimeServices.Invoke(Boo.Lang.Runtime.RuntimeServices.Invoke(createdSpark, "GetComponent", new object[] { typeof(UnityEngine.ParticleEmitter) }), "Emit", new object[0], typeof(UnityEngine.MonoBehaviour));
                 }
             }
             StartCoroutine_Auto(SRekyl());

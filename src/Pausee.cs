@@ -237,9 +237,9 @@ public class Pausee : MonoBehaviour {
 		// without a reference.
 		Pausee.InvertY = UnityEngine.GUILayout.Toggle(Pausee.InvertY, "Invert Y-axis");
 		UnityEngine.GUILayout.Label("Sensitivity x-axis:");
-		this.sensitivityX = UnityEngine.GUILayout.HorizontalSlider(this.sensitivityX, (float)1, (float)10);
+		this.sensitivityX = UnityEngine.GUILayout.HorizontalSlider(this.sensitivityX, 1f, 10f);
 		UnityEngine.GUILayout.Label("Sensitivity y-axis:");
-		this.sensitivityY = UnityEngine.GUILayout.HorizontalSlider(this.sensitivityY, (float)1, (float)10);
+		this.sensitivityY = UnityEngine.GUILayout.HorizontalSlider(this.sensitivityY, 1f, 10f);
 	}
 	public virtual void Qualities() {
 		// Shows the current quality name. A level outside these six shows no label.
@@ -292,20 +292,20 @@ public class Pausee : MonoBehaviour {
 			// Labels truncate to an int, so 87.6 displays as 87.
 			var grassDistance = ((int)UnityEngine.Terrain.activeTerrain.detailObjectDistance);
 			UnityEngine.GUILayout.Label(("Grass draw distance: " + grassDistance));
-			UnityEngine.Terrain.activeTerrain.detailObjectDistance = UnityEngine.GUILayout.HorizontalSlider(UnityEngine.Terrain.activeTerrain.detailObjectDistance, (float)0, (float)250);
+			UnityEngine.Terrain.activeTerrain.detailObjectDistance = UnityEngine.GUILayout.HorizontalSlider(UnityEngine.Terrain.activeTerrain.detailObjectDistance, 0f, 250f);
 			UnityEngine.GUILayout.Space(3);
 			// Density is stored from 0 to 1 and shown as a percent, so 0.456 displays as 45%.
 			var grassDensity = ((int)(UnityEngine.Terrain.activeTerrain.detailObjectDensity * 100));
 			UnityEngine.GUILayout.Label((("Grass density: " + grassDensity) + "%"));
-			UnityEngine.Terrain.activeTerrain.detailObjectDensity = UnityEngine.GUILayout.HorizontalSlider(UnityEngine.Terrain.activeTerrain.detailObjectDensity, (float)0, (float)1);
+			UnityEngine.Terrain.activeTerrain.detailObjectDensity = UnityEngine.GUILayout.HorizontalSlider(UnityEngine.Terrain.activeTerrain.detailObjectDensity, 0f, 1f);
 			UnityEngine.GUILayout.Space(3);
 			var treeDistance = ((int)UnityEngine.Terrain.activeTerrain.treeDistance);
 			UnityEngine.GUILayout.Label(("Tree draw distance: " + treeDistance));
-			UnityEngine.Terrain.activeTerrain.treeDistance = UnityEngine.GUILayout.HorizontalSlider(UnityEngine.Terrain.activeTerrain.treeDistance, (float)25, (float)2000);
+			UnityEngine.Terrain.activeTerrain.treeDistance = UnityEngine.GUILayout.HorizontalSlider(UnityEngine.Terrain.activeTerrain.treeDistance, 25f, 2000f);
 			UnityEngine.GUILayout.Space(3);
 			var treeDetailDistance = ((int)UnityEngine.Terrain.activeTerrain.treeBillboardDistance);
 			UnityEngine.GUILayout.Label(("Tree detail distance: " + treeDetailDistance));
-			UnityEngine.Terrain.activeTerrain.treeBillboardDistance = UnityEngine.GUILayout.HorizontalSlider(UnityEngine.Terrain.activeTerrain.treeBillboardDistance, (float)25, (float)2000);
+			UnityEngine.Terrain.activeTerrain.treeBillboardDistance = UnityEngine.GUILayout.HorizontalSlider(UnityEngine.Terrain.activeTerrain.treeBillboardDistance, 25f, 2000f);
 		}
 		UnityEngine.GUILayout.Space(3);
 		// Sets the active state of the Camera2 object found in Start or Load. SaveThis stores it
@@ -317,7 +317,7 @@ public class Pausee : MonoBehaviour {
 	public virtual void VolumeControl() {
 		UnityEngine.GUILayout.Label("Volume");
 		// The global listener volume is stored by SaveThis and restored by Load.
-		UnityEngine.AudioListener.volume = UnityEngine.GUILayout.HorizontalSlider(UnityEngine.AudioListener.volume, (float)0, (float)1);
+		UnityEngine.AudioListener.volume = UnityEngine.GUILayout.HorizontalSlider(UnityEngine.AudioListener.volume, 0f, 1f);
 	}
 	/// <summary>
 	/// Width and height are untyped, so the arithmetic is late-bound. The area is centred: 200x200

@@ -119,7 +119,7 @@ public class PlayerHealth : MonoBehaviour  {
 
 			if (skadaOn){
 
-				_alpha = Mathf.Lerp(_alpha , (float)0, Time.deltaTime);
+				_alpha = Mathf.Lerp(_alpha , 0f, Time.deltaTime);
 				skadaTexture.color = new Color(0.5f , 0.5f, 0.5f, _alpha);
 				if (_alpha < 0.05f) {
 					skadaTexture.enabled = false;

@@ -19,7 +19,7 @@ public class Shopping : MonoBehaviour
 	public int shopRader = 4;
 	private int shopWindowHeight = 90;
 	private int shopWindowId = 4;
-	private Rect shopRect = new Rect((float)0, (float)0, (float)0, (float)0);
+	private Rect shopRect = new Rect(0, 0, 0, 0);
 	private Vector2 shopWindowSlider = Vector2.zero;
 	private Inventory inventory;
 	private Looting looting;
@@ -44,7 +44,7 @@ public class Shopping : MonoBehaviour
 		this.shopRader = 4;
 		this.shopWindowHeight = 90;
 		this.shopWindowId = 4;
-		this.shopRect = new Rect((float)0, (float)0, (float)0, (float)0);
+		this.shopRect = new Rect(0, 0, 0, 0);
 		this.shopWindowSlider = Vector2.zero;
 		this.antallBoks = "1";
 		this.shopping = true;
@@ -52,7 +52,7 @@ public class Shopping : MonoBehaviour
 	public virtual void Start()
 	{
 		this.shopping = false;
-		this.shopRect = new Rect((float)0, (float)(Screen.height / 2), (float)(Screen.width / 2), (float)(Screen.height / 2));
+		this.shopRect = new Rect(0, Screen.height / 2, Screen.width / 2, Screen.height / 2);
 		this.looting = (Looting)this.GetComponent(typeof(Looting));
 		this.inventory = (Inventory)this.GetComponent(typeof(Inventory));
 		this.buttonWidth = Screen.width / 20;
@@ -62,7 +62,7 @@ public class Shopping : MonoBehaviour
 	}
 	public virtual void DoRes()
 	{
-		this.shopRect = new Rect((float)0, (float)(Screen.height / 2), (float)(Screen.width / 2), (float)(Screen.height / 2));
+		this.shopRect = new Rect(0, Screen.height / 2, Screen.width / 2, Screen.height / 2);
 		this.buttonWidth = Screen.width / 20;
 		this.buttonHeight = Screen.width / 20;
 		this.closeButtonWidth = Screen.width / 17;
@@ -77,7 +77,7 @@ public class Shopping : MonoBehaviour
 	}
 	public virtual void ShopWindow(int id)
 	{
-		if (GUI.Button(new Rect((float)1, (float)1, (float)this.closeButtonWidth, (float)this.closeButtonHeight), "Close"))
+		if (GUI.Button(new Rect(1, 1, this.closeButtonWidth, this.closeButtonHeight), "Close"))
 		{
 			this.SendMessage("ClearWindow");
 			this.shopping = false;
@@ -87,7 +87,7 @@ public class Shopping : MonoBehaviour
 		{
 			for (int j = 0; j < this.shopRader; ++j)
 			{
-				Rect rect = new Rect((float)(5 + (j * this.buttonWidth)), (float)(65 + (i * this.buttonHeight)), (float)this.buttonWidth, (float)this.buttonHeight);
+				Rect rect = new Rect(5 + j * this.buttonWidth, 65 + i * this.buttonHeight, this.buttonWidth, this.buttonHeight);
 				if (cnt < ShopItems.length)
 				{
 					if (RuntimeServices.ToBool(RuntimeServices.Invoke(typeof(GUI), "Button", new object[] {rect, UnityRuntimeServices.GetProperty(ShopItems[cnt], "texture")})))
@@ -96,22 +96,22 @@ public class Shopping : MonoBehaviour
 					}
 					if (RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(ShopItems[cnt], "stackAble")))
 					{
-						GUI.Label(new Rect((float)(5 + (j * this.buttonWidth)), (float)(63 + (i * this.buttonHeight)), (float)this.buttonWidth, (float)this.buttonHeight), UnityRuntimeServices.GetProperty(ShopItems[cnt], "stacks").ToString());
+						GUI.Label(new Rect(5 + j * this.buttonWidth, 63 + i * this.buttonHeight, this.buttonWidth, this.buttonHeight), UnityRuntimeServices.GetProperty(ShopItems[cnt], "stacks").ToString());
 					}
 				}
 				++cnt;
 			}
 		}
-		GUI.Label(new Rect((float)((float)Screen.width / 3.75f), (float)30, (float)150, (float)25), this.itemName);
-		GUI.Label(new Rect((float)((float)Screen.width / 3.75f), (float)50, (float)150, (float)25), this.itemType);
-		GUI.Label(new Rect((float)((float)Screen.width / 3.75f), (float)70, (float)150, (float)25), this.itemPrice);
-		GUI.Label(new Rect((float)((float)Screen.width / 3.75f), (float)90, (float)150, (float)25), this.itemEffect);
-		GUI.Label(new Rect((float)((float)Screen.width / 3.75f), (float)110, (float)150, (float)50), this.itemNote);
+		GUI.Label(new Rect(Screen.width / 3.75f, 30, 150, 25), this.itemName);
+		GUI.Label(new Rect(Screen.width / 3.75f, 50, 150, 25), this.itemType);
+		GUI.Label(new Rect(Screen.width / 3.75f, 70, 150, 25), this.itemPrice);
+		GUI.Label(new Rect(Screen.width / 3.75f, 90, 150, 25), this.itemEffect);
+		GUI.Label(new Rect(Screen.width / 3.75f, 110, 150, 50), this.itemNote);
 		if (this.shopping)
 		{
 			if (this.buyWhat.stackAble)
 			{
-				this.antallBoks = GUI.TextField(new Rect((float)((float)Screen.width / 3.75f), (float)180, (float)150, (float)25), this.antallBoks, 10);
+				this.antallBoks = GUI.TextField(new Rect(Screen.width / 3.75f, 180, 150, 25), this.antallBoks, 10);
 				if (this.antallBoks.Length != 0)
 				{
 					int parsed;
@@ -120,14 +120,14 @@ public class Shopping : MonoBehaviour
 						parsed = 0;
 					}
 					this.numberOfThings = Mathf.Abs(parsed);
-					GUI.Label(new Rect((float)((float)Screen.width / 3.75f), (float)160, (float)120, (float)25), RuntimeServices.op_Addition("How many? ", this.numberOfThings));
+					GUI.Label(new Rect(Screen.width / 3.75f, 160, 120, 25), RuntimeServices.op_Addition("How many? ", this.numberOfThings));
 				}
 				else
 				{
-					GUI.Label(new Rect((float)((float)Screen.width / 3.75f), (float)160, (float)120, (float)25), "How many? 0");
+					GUI.Label(new Rect(Screen.width / 3.75f, 160, 120, 25), "How many? 0");
 				}
 			}
-			if (GUI.Button(new Rect((float)((float)Screen.width / 3.75f), (float)220, (float)100, (float)25), "Buy!"))
+			if (GUI.Button(new Rect(Screen.width / 3.75f, 220, 100, 25), "Buy!"))
 			{
 				if (!this.buyWhat.stackAble)
 				{
